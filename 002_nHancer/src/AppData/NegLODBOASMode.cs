@@ -1,0 +1,71 @@
+using System.Text;
+using nHancer.Util;
+
+namespace nHancer.AppData
+{
+	/// <summary>
+	/// Settings relating to the Negative LOD BIAS Override and Anisotropis Filtering Mode.
+	/// </summary>
+	public class NegLODBOASMode : Setting
+	{
+		
+		#region Setting overrides
+		
+		public override object Clone()
+		{
+			return new NegLODBOASMode(this);
+		}
+		
+		public NegLODBOASMode(NegLODBOASMode src) : base(src)
+		{
+		}
+
+		public NegLODBOASMode() : base(SettingType.NegLODBIAS)
+		{
+			this.D3DHexValue = 0;
+		}
+
+		public override string D3DRegKey { get { return "D3D_16579523"; } }
+
+		public override string XMLPropertyName { get { return "d3d_negative_lod_bias_status"; } }
+
+		public override int RadioButtonIndex
+		{
+			get
+			{
+				return D3DHexValue >= 0 && D3DHexValue <= 1 ? (int)D3DHexValue : -1;
+			}
+			set
+			{
+				if (value >=0 && value <= 1)
+				{
+					D3DHexValue = (uint)value;
+				}
+			}
+		}
+
+		public override string GetSummary(bool bAlways)
+		{
+			if (Overridden || (bAlways && D3DHexValue != 0))
+			{
+				string sDesc = nHancerMain.TextRM.GetString("SetDescrNegLOD");
+				switch (D3DHexValue)
+				{
+					case 0x0000: sDesc += nHancerMain.TextRM.GetString("SetDescrNegLODAllow"); break;
+					case 0x0001: sDesc += nHancerMain.TextRM.GetString("SetDescrNegLODClamp"); break;
+					default: sDesc += D3DHexValue.ToString("X"); break;
+				}
+				return sDesc;
+			}
+			else
+				return "";
+		}
+		
+		public override void SetToDefault()
+		{
+			D3DHexValue = 0;
+		}
+
+		#endregion
+	}
+}
