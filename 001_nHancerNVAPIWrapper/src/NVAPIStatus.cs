@@ -52,7 +52,7 @@ namespace nHancerNVAPIWrapper
         NVAPI_END_ENUMERATION = -7, //Self explanatory, nothing to enumerate.
         NVAPI_NVIDIA_DEVICE_NOT_FOUND = -6, //No Nvidia GPU was found.
         NVAPI_INVALID_ARGUMENT = -5,
-        NVAPI_API_NOT_INTIALIZED = -4, //Call NvAPI_Initialize().
+        NVAPI_API_NOT_INITIALIZED = -4, //Call NvAPI_Initialize().
         NVAPI_NO_IMPLEMENTATION = -3, //Self explanatory, was not implemented into the DLL.
         NVAPI_LIBRARY_NOT_FOUND = -2, //Most likely nvapi.dll the wrapper depends on is missing.
         NVAPI_ERROR = -1, //General NVAPI call failure.

@@ -226,9 +226,9 @@ namespace nHancer.AppData
 			return true;
 		}
 
-		public NVAppsSchema.FILEPROFILESETPROFILE CreateXMLProfileEntry(bool extendedScheme, bool includeExecs, bool includePredefAsExtra, bool includePredefAsStandard, bool onlyPredefsAsExtra, bool suppressPreDefFlag)
+		public nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILE CreateXMLProfileEntry(bool extendedScheme, bool includeExecs, bool includePredefAsExtra, bool includePredefAsStandard, bool onlyPredefsAsExtra, bool suppressPreDefFlag)
 		{
-			NVAppsSchema.FILEPROFILESETPROFILE ret = new NVAppsSchema.FILEPROFILESETPROFILE();
+			nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILE ret = new nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILE();
 
             ret.Label = AppName.Trim();
             ret.OS_TYPE = OS_Type;
@@ -236,11 +236,11 @@ namespace nHancer.AppData
 
 			if (includeExecs)
 			{
-                ret.APPLICATION = new NVAppsSchema.FILEPROFILESETPROFILEAPPLICATION[this.Executables.Count];
+                ret.APPLICATION = new nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILEAPPLICATION[this.Executables.Count];
 				int i=0;
                 foreach (AppDefinition.ExecDefinition exe in this.Executables)
 				{
-                    ret.APPLICATION[i] = new NVAppsSchema.FILEPROFILESETPROFILEAPPLICATION();
+                    ret.APPLICATION[i] = new nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILEAPPLICATION();
                     ret.APPLICATION[i].Label = exe.Executable;
                     if (nHancerMain.GetInstance().Rel185DriverFound &&
                         exe.Launcher != null && exe.Launcher.Length > 0)

@@ -1,7 +1,6 @@
 using System;
 
 using nHancer.Properties;
-using nHancer.Forms;
 
 namespace nHancer.AppData
 {

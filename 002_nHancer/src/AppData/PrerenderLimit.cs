@@ -1,6 +1,5 @@
 using System;
 using nHancer.Registry;
-using nHancer.XScanUI;
 
 namespace nHancer.AppData
 {

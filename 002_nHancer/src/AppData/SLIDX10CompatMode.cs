@@ -126,30 +126,30 @@ namespace nHancer.AppData
 		{
 			if (this.Overridden || bAlways)	
 			{
-				string summary = Resolutions.Texts.SetDescrSLIDX10;
+				string summary = Texts.SetDescrSLIDX10;
 				switch (D3DHexValue & 0xF)
 				{
 					case 0: 
-						summary += Resolutions.Texts.SetDescrSLIAuto; 
+						summary += Texts.SetDescrSLIAuto; 
                         summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 1: 
-						summary += Resolutions.Texts.SetDescrSLIAFR;
+						summary += Texts.SetDescrSLIAFR;
                         summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 2: 
-						summary += Resolutions.Texts.SetDescrSLISFR; 
+						summary += Texts.SetDescrSLISFR; 
                         summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 3: 
-						summary += Resolutions.Texts.SetDescrSLIAFRSFR; 
+						summary += Texts.SetDescrSLIAFRSFR; 
                         summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 4: 
-						summary += Resolutions.Texts.SetDescrSLISingle;
+						summary += Texts.SetDescrSLISingle;
 						break;
 					case 5: 
-						summary += Resolutions.Texts.SetDescrSLIAFR4Way; 
+						summary += Texts.SetDescrSLIAFR4Way; 
                         summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					default: 
@@ -165,34 +165,34 @@ namespace nHancer.AppData
 		{
 			if (this.Overridden)
 			{
-                string summary = "\\b " + Resolutions.Texts.SetDescrSLIDX10 + "\\b0  ";
+                string summary = "\\b " + Texts.SetDescrSLIDX10 + "\\b0  ";
 				switch (D3DHexValue & 0x7)
 				{
 					case 0: 
-						summary += Resolutions.Texts.SetDescrSLIAuto; 
+						summary += Texts.SetDescrSLIAuto; 
                         summary += " [" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 1: 
-						summary += Resolutions.Texts.SetDescrSLIAFR; 
+						summary += Texts.SetDescrSLIAFR; 
                         summary += " [" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 3: 
-						summary += Resolutions.Texts.SetDescrSLIAFRSFR;  
+						summary += Texts.SetDescrSLIAFRSFR;  
                         summary += " [" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 2: 
-						summary += Resolutions.Texts.SetDescrSLISFR; 
+						summary += Texts.SetDescrSLISFR; 
                         summary += " [" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 4: 
-						summary += Resolutions.Texts.SetDescrSLISingle;
+						summary += Texts.SetDescrSLISingle;
 						break;
 					case 5: 
-						summary += Resolutions.Texts.SetDescrSLIAFR4Way; 
+						summary += Texts.SetDescrSLIAFR4Way; 
                         summary += " [" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					case 6: 
-						summary += Resolutions.Texts.SetDescrSLIAFR3Way; 
+						summary += Texts.SetDescrSLIAFR3Way; 
                         summary += " [" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
 					default: 

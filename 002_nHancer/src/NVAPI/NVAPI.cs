@@ -20,7 +20,7 @@ namespace nHancer.NVAPI
             wrapper = new nHancerNVAPIWrapper.NVAPIWrapper();
 
             NVAPIStatus status = wrapper.Initialize();
-            if (status != NVAPIStatus.OK)
+            if (status != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(status);
             }
@@ -34,7 +34,7 @@ namespace nHancer.NVAPI
             {
                 StringBuilder InterfaceVersionString = new StringBuilder();
                 NVAPIStatus status = wrapper.GetInterfaceVersionString(InterfaceVersionString);
-                if (status != NVAPIStatus.OK)
+                if (status != NVAPIStatus.NVAPI_OK)
                 {
                     throw new NVAPIException(status);
                 }
@@ -50,7 +50,7 @@ namespace nHancer.NVAPI
         {
             NVAPIPCIIdentifiers ids = new NVAPIPCIIdentifiers();
             NVAPIStatus ret = wrapper.GPU_GetPCIIdentifiers(physicalGPUHandle, ids);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
@@ -62,21 +62,21 @@ namespace nHancer.NVAPI
 
             StringBuilder fullName = new StringBuilder();
             ret = wrapper.GPU_GetFullName(physicalGPUHandle, fullName);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
 
             UIntWrapper uintWrapper = new UIntWrapper();
             ret = wrapper.GPU_GetSystemType(physicalGPUHandle, uintWrapper);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
             NVAPISystemType systemType = (NVAPISystemType)(int)uintWrapper.value;
 
             ret = wrapper.GPU_GetSystemType(physicalGPUHandle, uintWrapper);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
@@ -84,7 +84,7 @@ namespace nHancer.NVAPI
 
             ret = wrapper.GPU_GetPhysicalFrameBufferSize(
                 physicalGPUHandle, uintWrapper);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
@@ -92,7 +92,7 @@ namespace nHancer.NVAPI
 
             ret = wrapper.GPU_GetVirtualFrameBufferSize(
                 physicalGPUHandle, uintWrapper);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
@@ -101,14 +101,14 @@ namespace nHancer.NVAPI
             StringBuilder VBiosVersionString = new StringBuilder();
             ret = wrapper.GPU_GetVbiosVersionString(
                 physicalGPUHandle, VBiosVersionString);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
 
             ret = wrapper.GPU_GetCurrentPCIEDownstreamWidth(
                 physicalGPUHandle, uintWrapper);
-            if (ret != NVAPIStatus.OK)
+            if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
@@ -136,33 +136,33 @@ namespace nHancer.NVAPI
                 NVAPIDisplayHandle displayHandle = new NVAPIDisplayHandle();
                 ret = wrapper.EnumNvidiaDisplayHandle(i++, displayHandle);
 
-                if (ret == NVAPIStatus.OK)
+                if (ret == NVAPIStatus.NVAPI_OK)
                 {
                     StringBuilder name = new StringBuilder();
                     NVAPIStatus retStatus = wrapper.GetAssociatedNvidiaDisplayName(
                         displayHandle, name);
-                    if (retStatus != NVAPIStatus.OK)
+                    if (retStatus != NVAPIStatus.NVAPI_OK)
                     {
                         throw new NVAPIException(retStatus);
                     }
 
                     NVAPIDriverVersion driverVers = new NVAPIDriverVersion();
                     retStatus = wrapper.GetDisplayDriverVersion(displayHandle, driverVers);
-                    if (retStatus != NVAPIStatus.OK)
+                    if (retStatus != NVAPIStatus.NVAPI_OK)
                     {
                         throw new NVAPIException(retStatus);
                     }
 
                     NVAPILogicalGPUHandle logHandle = new NVAPILogicalGPUHandle();
                     retStatus = wrapper.GetLogicalGPUFromDisplay(displayHandle, logHandle);
-                    if (retStatus != NVAPIStatus.OK)
+                    if (retStatus != NVAPIStatus.NVAPI_OK)
                     {
                         throw new NVAPIException(retStatus);
                     }
 
                     ArrayList physHandleArray = new ArrayList();
                     retStatus = wrapper.GetPhysicalGPUsFromLogicalGPU(logHandle, physHandleArray);
-                    if (retStatus != NVAPIStatus.OK)
+                    if (retStatus != NVAPIStatus.NVAPI_OK)
                     {
                         throw new NVAPIException(retStatus);
                     }
@@ -181,7 +181,7 @@ namespace nHancer.NVAPI
                     displayList.Add(new NVAPIDisplay(displayHandle,
                         name.ToString(), driverVers, logGPU));
                 }
-            } while (ret == NVAPIStatus.OK);
+            } while (ret == NVAPIStatus.NVAPI_OK);
 
             i = 0;
             do
@@ -190,12 +190,12 @@ namespace nHancer.NVAPI
                     new NVAPIUnAttachedDisplayHandle();
                 ret = wrapper.EnumNvidiaUnAttachedDisplayHandle(i++, displayHandle);
 
-                if (ret == NVAPIStatus.OK)
+                if (ret == NVAPIStatus.NVAPI_OK)
                 {
                     NVAPIPhysicalGPUHandle physHandle = new NVAPIPhysicalGPUHandle();
                     NVAPIStatus retStatus =
                         wrapper.GetPhysicalGPUFromUnAttachedDisplay(displayHandle, physHandle);
-                    if (retStatus != NVAPIStatus.OK)
+                    if (retStatus != NVAPIStatus.NVAPI_OK)
                     {
                         throw new NVAPIException(retStatus);
                     }
@@ -205,9 +205,9 @@ namespace nHancer.NVAPI
                     unAttachedDisplayList.Add(new NVAPIUnAttachedDisplay(displayHandle,
                         physGPU));
                 }
-            } while (ret == NVAPIStatus.OK);
+            } while (ret == NVAPIStatus.NVAPI_OK);
 
-            if (ret != NVAPIStatus.END_ENUMERATION)
+            if (ret != NVAPIStatus.NVAPI_END_ENUMERATION)
             {
                 throw new NVAPIException(ret);
             }

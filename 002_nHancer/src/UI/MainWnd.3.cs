@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.ServiceProcess;
 using System.Globalization;
 
-using nHancer.DRS;
 using nHancer.AppData;
 
 namespace nHancer.UI

@@ -12,7 +12,6 @@ using System.Threading;
 using System.Windows.Forms;
 using nHancer;
 using nHancer.AppData;
-using nHancer.NVAPIWrapper;
 using nHancer.Options;
 using nHancer.Scanner;
 
