@@ -75,7 +75,7 @@ namespace nHancer.NVAPI
             }
             NVAPISystemType systemType = (NVAPISystemType)(int)uintWrapper.value;
 
-            ret = wrapper.GPU_GetSystemType(physicalGPUHandle, uintWrapper);
+            ret = wrapper.GPU_GetGPUType(physicalGPUHandle, uintWrapper);
             if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
