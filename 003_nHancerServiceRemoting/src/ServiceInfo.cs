@@ -1,0 +1,12 @@
+using System;
+
+namespace nHancerServiceRemoting
+{
+	public class ServiceInfo : MarshalByRefObject
+	{
+		public int getServiceVersion ()
+		{
+			return 2503;
+		}
+	}
+}
