@@ -4,9 +4,11 @@ using Microsoft.Win32;
 namespace nHancerServiceRemoting
 {
 	// Writes the display driver's HKLM key(s) on behalf of nHancer; the service keeps one instance for good.
+	// Each call opens the key anew: Mono's registry re-reads a key from disk only when no handle of it is open,
+	// so a key held open would overwrite changes made meanwhile by other processes.
 	public class RegistrySvc : MarshalByRefObject
 	{
-		private RegistryKey[] keys;
+		private string[] paths;
 
 		public override object InitializeLifetimeService ()
 		{
@@ -15,29 +17,34 @@ namespace nHancerServiceRemoting
 
 		public void Initialize (string[] paths)
 		{
-			keys = new RegistryKey [paths.Length];
-			for (int i = 0; i < paths.Length; i++)
-			{
-				keys [i] = Registry.LocalMachine.OpenSubKey (paths [i].TrimStart ('\\'), true);
-			}
+			this.paths = paths;
 		}
 
 		public void SetValue (string name, byte[] value)
 		{
-			foreach (RegistryKey key in keys)
+			foreach (string path in paths)
 			{
-				key.SetValue (name, value, RegistryValueKind.Binary);
-				key.Flush ();
+				using (RegistryKey key = OpenKey (path))
+				{
+					key.SetValue (name, value, RegistryValueKind.Binary);
+				}
 			}
 		}
 
 		public void DeleteValue (string name, bool throwOnMissing)
 		{
-			foreach (RegistryKey key in keys)
+			foreach (string path in paths)
 			{
-				key.DeleteValue (name, throwOnMissing);
-				key.Flush ();
+				using (RegistryKey key = OpenKey (path))
+				{
+					key.DeleteValue (name, throwOnMissing);
+				}
 			}
+		}
+
+		private static RegistryKey OpenKey (string path)
+		{
+			return Registry.LocalMachine.OpenSubKey (path.TrimStart ('\\'), true);
 		}
 	}
 }
