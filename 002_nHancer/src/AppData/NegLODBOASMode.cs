@@ -19,14 +19,14 @@ namespace nHancer.AppData
 		{
 		}
 
-		public NegLODBOASMode() : base(SettingType.NegLODBIAS)
+		public NegLODBOASMode(Settings settings) : base(SettingType.NegLODBIAS, settings)
 		{
 			this.D3DHexValue = 0;
 		}
 
-		public override string D3DRegKey { get { return "D3D_16579523"; } }
+		protected override string D3DRegKey { get { return "D3D_16579523"; } }
 
-		public override string XMLPropertyName { get { return "d3d_negative_lod_bias_status"; } }
+		protected override string XMLPropertyName { get { return "d3d_negative_lod_bias_status"; } }
 
 		public override int RadioButtonIndex
 		{
@@ -43,15 +43,15 @@ namespace nHancer.AppData
 			}
 		}
 
-		public override string GetSummary(bool bAlways)
+		public override string GetSummary(bool bAlways, Settings curSettings)
 		{
 			if (Overridden || (bAlways && D3DHexValue != 0))
 			{
-				string sDesc = nHancerMain.TextRM.GetString("SetDescrNegLOD");
+				string sDesc = Texts.SetDescrNegLOD;
 				switch (D3DHexValue)
 				{
-					case 0x0000: sDesc += nHancerMain.TextRM.GetString("SetDescrNegLODAllow"); break;
-					case 0x0001: sDesc += nHancerMain.TextRM.GetString("SetDescrNegLODClamp"); break;
+					case 0x0000: sDesc += Texts.SetDescrNegLODAllow; break;
+					case 0x0001: sDesc += Texts.SetDescrNegLODClamp; break;
 					default: sDesc += D3DHexValue.ToString("X"); break;
 				}
 				return sDesc;
@@ -59,9 +59,32 @@ namespace nHancer.AppData
 			else
 				return "";
 		}
+
+		public override string GetRTFSummary(Settings curSettings)
+		{
+			if (Overridden)
+			{
+				string sDesc = @"\b " + Texts.SetDescrNegLOD + @"\b0  ";
+				switch (D3DHexValue)
+				{
+					case 0x0000: sDesc += Texts.SetDescrNegLODAllow; break;
+					case 0x0001: sDesc += Texts.SetDescrNegLODClamp; break;
+					default: sDesc += D3DHexValue.ToString("X"); break;
+				}
+				return sDesc;
+			}
+			else
+				return "";
+		}
+
+		public override string GetDefaultDefaultValue()
+		{
+			return "0x00000000";
+		}
 		
 		public override void SetToDefault()
 		{
+			base.SetToDefault();
 			D3DHexValue = 0;
 		}
 
