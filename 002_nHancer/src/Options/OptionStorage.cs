@@ -27,7 +27,7 @@ namespace nHancer.Options
 			set
 			{
 				this.autoStart = value;
-				using (RegistryKey key = Registry.CurrentUser.CreateSubKey (RunKeyName))
+				using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey (RunKeyName))
 				{
 					if (value)
 						key.SetValue ("nHancer", "\"" + typeof (OptionStorage).Assembly.Location + "\" /tray");
@@ -49,7 +49,7 @@ namespace nHancer.Options
 
 		public void initOptions ()
 		{
-			using (RegistryKey key = Registry.CurrentUser.OpenSubKey (KeyName))
+			using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey (KeyName))
 			{
 				if (key == null)
 					return;
@@ -66,7 +66,7 @@ namespace nHancer.Options
 
 		public void StoreReg ()
 		{
-			using (RegistryKey key = Registry.CurrentUser.CreateSubKey (KeyName))
+			using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey (KeyName))
 			{
 				key.SetValue ("Language", this.Language);
 				key.SetValue ("SplashScreen", this.SplashScreen ? 1 : 0);
