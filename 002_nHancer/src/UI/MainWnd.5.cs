@@ -165,7 +165,7 @@ namespace nHancer.UI {
 			}
 			else
 			{
-				this.reselectProfile(args.Application);
+				this.reselectProfile(args.NewApp);
 			}
 		}
 
