@@ -29,21 +29,18 @@ namespace nHancer.AppData
 		/// <summary>Most modes in one category (dimension of the mode arrays of the UI).</summary>
 		public const int AASubIndexNum = 12;
 
-		/// <summary>Number of categories (Type 0..AATypeNum-1).</summary>
-		public const int AATypeNum = 6;
+		private const int AATypeNum = 6;
 
-		public const int TypeAppControlled = 0;
-		public const int TypeOff = 1;
-		public const int TypeMultisampling = 2;
-		public const int TypeSupersampling = 3;
-		public const int TypeCombined = 4;
-		public const int TypeSLI = 5;
+		private const int TypeAppControlled = 0;
+		private const int TypeOff = 1;
+		private const int TypeMultisampling = 2;
+		private const int TypeSupersampling = 3;
+		private const int TypeCombined = 4;
+		private const int TypeSLI = 5;
 
-		/// <summary>Bits of the AA value that name the mode.</summary>
-		public const uint ModeMask = 0xC00000FF;
+		private const uint ModeMask = 0xC00000FF;
 		private const uint SelectorMask = 0x30000000;
 		private const uint SelectorOverride = 0x10000000;
-		private const uint SLIBit = 0x40000000;
 
 		#region Instance
 
@@ -67,73 +64,56 @@ namespace nHancer.AppData
 			loadTexts();
 		}
 
-		/// <summary>Key part of the texts, e.g. "MS4X" (Texts AAName_MS4X, AADescr_MS4X).</summary>
-		public string ID
-		{
-			get { return id; }
-		}
-
-		/// <summary>Mode bits of the AA value (inside ModeMask).</summary>
 		public uint HexCode
 		{
 			get { return hexCode; }
 		}
 
-		/// <summary>Category 0..5.</summary>
 		public int Type
 		{
 			get { return type; }
 		}
 
-		/// <summary>Place of the mode within its category (-1 for a mode not in the table).</summary>
 		public int SubIndex
 		{
 			get { return subIndex; }
 		}
 
-		/// <summary>Help key of the mode without "AA_".</summary>
 		public string ResourceID
 		{
 			get { return resourceID; }
 		}
 
-		/// <summary>Help key of the category without "AA_".</summary>
 		public string CategoryResourceID
 		{
 			get { return categoryIDs[type]; }
 		}
 
-		/// <summary>Text of the mode's radio button / menu item.</summary>
 		public string Label
 		{
 			get { return label; }
 		}
 
-		/// <summary>Name of the mode in the tray menu.</summary>
 		public string Name
 		{
 			get { return name; }
 		}
 
-		/// <summary>Text of the category's radio button / submenu.</summary>
 		public string CategoryName
 		{
 			get { return text("AAName_" + categoryIDs[type], categoryIDs[type]); }
 		}
 
-		/// <summary>Description shown under the AA radio buttons.</summary>
 		public string Description
 		{
 			get { return description; }
 		}
 
-		/// <summary>Short text for the profile summary.</summary>
 		public string ShortDescription
 		{
 			get { return shortDescription; }
 		}
 
-		/// <summary>The mode of the same category at that place; null if none.</summary>
 		public AntiAliasing getAABySubIndex(int sub)
 		{
 			return getAABySubIndex(type, sub);
@@ -159,11 +139,6 @@ namespace nHancer.AppData
 				shortDescription = label;
 		}
 
-		public override string ToString()
-		{
-			return label;
-		}
-
 		#endregion
 
 		#region Table
@@ -179,7 +154,6 @@ namespace nHancer.AppData
 		private static AntiAliasing aaDefault;
 		private static AntiAliasing aaOff;
 
-		/// <summary>Makes the table of modes (texts in the current UI language).</summary>
 		public static void InitAAModes()
 		{
 			lock (tableLock)
@@ -276,7 +250,6 @@ namespace nHancer.AppData
 
 		#region Lookups
 
-		/// <summary>The driver's default: application-controlled.</summary>
 		public static AntiAliasing getAADefault()
 		{
 			ensureInit();
@@ -302,7 +275,6 @@ namespace nHancer.AppData
 			return new AntiAliasing(UnknownID, type, -1, mode, categoryIDs[type]);
 		}
 
-		/// <summary>The modes of a category in SubIndex order (a new list; empty for an unknown category).</summary>
 		public static ArrayList getModesForType(int type)
 		{
 			ensureInit();
@@ -311,7 +283,6 @@ namespace nHancer.AppData
 			return new ArrayList(modesByType[type]);
 		}
 
-		/// <summary>The mode at that place of a category; null if none.</summary>
 		public static AntiAliasing getAABySubIndex(int category, int sub)
 		{
 			ensureInit();
@@ -321,13 +292,6 @@ namespace nHancer.AppData
 			if (sub < 0 || sub >= list.Count)
 				return null;
 			return list[sub];
-		}
-
-		/// <summary>All modes of the table.</summary>
-		public static ArrayList getAllModes()
-		{
-			ensureInit();
-			return new ArrayList(modes);
 		}
 
 		#endregion

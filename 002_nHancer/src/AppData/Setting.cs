@@ -6,41 +6,29 @@ using System.Windows.Forms;
 namespace nHancer.AppData
 {
 	/// <summary>
-	/// Abstract base of every driver setting of a profile (or of the global settings).
-	///
-	/// A setting keeps one 32-bit value (D3DHexValue) that is stored
-	///  - in the registry under D3DRegKey (global) or "_exe:" + D3DRegKey (profile, RegistryStorage adds the prefix),
-	///    as a 4-byte little-endian REG_BINARY (uintToByteArray/byteArrayToUint);
-	///  - in nvapps.xml as PROPERTY Label=XMLPropertyName Value="0x%08X" (uintToXMLString/xmlStringToUInt).
-	/// Settings with more than one value override RegKeys/RegValues/XMLPropertyNames/XMLProperties etc.
-	///
-	/// Flags: Overridden (the profile sets the value, else the global one applies), IsPredefined (the value is
-	/// NVIDIA's, i.e. XMLItemType == ItemTypePreDef), IsPrevented / ModificationPrevented (the driver's
-	/// "prevented" values, Itemtype == ItemTypePrevented), Changed (not yet saved).
+	/// A driver setting of a profile or of the global settings: a 32-bit value (D3DHexValue), stored in the
+	/// registry as 4-byte little-endian REG_BINARY under D3DRegKey and in nvapps.xml as PROPERTY
+	/// XMLPropertyName = "0x%08X". Itemtype of the property: ItemTypePreDef = NVIDIA's (predefined) value,
+	/// ItemTypePrevented = predefined and prevented, "" = the user's value.
 	/// </summary>
 	public abstract class Setting : ICloneable
 	{
-		/// <summary>Itemtype attribute of a predefined (NVIDIA) value.</summary>
 		public const string ItemTypePreDef = "PreDef";
-		/// <summary>Itemtype attribute of a value NVIDIA prevents from being changed (predefined too).</summary>
 		public const string ItemTypePrevented = "Prevent";
 
 		#region Data members
 
 		private readonly SettingType type;
-		private Settings settings;
+		private readonly Settings settings;
 		private bool changed;
 		protected bool overridden;
 		private bool isPrevented;
 		private bool modificationPrevented;
 		private bool isSLISetting;
 		private string xmlItemType;
-		/// <summary>the value (D3D value) of the setting</summary>
-		protected uint d3dHexValue;
-		/// <summary>Default attribute of the (single) nvapps.xml property</summary>
-		protected string defaultValue;
-		/// <summary>OS_TYPE attribute of the (single) nvapps.xml property</summary>
-		protected string osType;
+		private uint d3dHexValue;
+		private string defaultValue;
+		private string osType;
 
 		#endregion
 
@@ -53,12 +41,6 @@ namespace nHancer.AppData
 			this.defaultValue = GetDefaultDefaultValue();
 		}
 
-		/// <summary>Only for the older classes that do not know their collection yet (Settings sets it).</summary>
-		protected Setting(SettingType type) : this(type, null)
-		{
-		}
-
-		/// <summary>Copy constructor: same collection, value and flags as src.</summary>
 		protected Setting(Setting src)
 		{
 			this.type = src.type;
@@ -81,17 +63,10 @@ namespace nHancer.AppData
 
 		public abstract object Clone();
 
-		/// <summary>Copies value and flags of src (same class); marks this setting changed if anything differs.</summary>
 		public virtual void CopyFrom(Setting src)
 		{
-			if (src == null || ReferenceEquals(src, this))
-				return;
-			bool differs = d3dHexValue != src.d3dHexValue || overridden != src.overridden
-				|| isPrevented != src.isPrevented || modificationPrevented != src.modificationPrevented
-				|| !string.Equals(xmlItemType, src.xmlItemType);
 			copyBaseState(src);
-			if (differs)
-				changed = true;
+			changed = true;
 		}
 
 		#endregion
@@ -103,11 +78,9 @@ namespace nHancer.AppData
 			get { return type; }
 		}
 
-		/// <summary>The collection this setting belongs to.</summary>
 		public Settings Settings
 		{
 			get { return settings; }
-			internal set { settings = value; }
 		}
 
 		public bool Changed
@@ -120,7 +93,6 @@ namespace nHancer.AppData
 
 		#region Value
 
-		/// <summary>The 32-bit value of the setting.</summary>
 		public virtual uint D3DHexValue
 		{
 			get { return d3dHexValue; }
@@ -134,10 +106,8 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>Index of the radio button (or choice) that shows the value; -1 when none fits.</summary>
 		public abstract int RadioButtonIndex { get; set; }
 
-		/// <summary>Index of the tray menu item that shows the value (default: the radio button index).</summary>
 		public virtual int TrayMenuIndex
 		{
 			get { return RadioButtonIndex; }
@@ -148,7 +118,6 @@ namespace nHancer.AppData
 
 		#region Flags
 
-		/// <summary>The profile sets this value itself (else the global value applies).</summary>
 		public virtual bool Overridden
 		{
 			get { return overridden; }
@@ -162,7 +131,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>Itemtype of the value in nvapps.xml ("PreDef" for NVIDIA's values, "" for the user's).</summary>
 		public string XMLItemType
 		{
 			get { return xmlItemType; }
@@ -178,13 +146,11 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>true for the item types that mark a predefined (NVIDIA) value</summary>
 		public static bool IsPredefinedItemType(string itemType)
 		{
 			return itemType != null && (itemType.Equals(ItemTypePreDef) || itemType.Equals(ItemTypePrevented));
 		}
 
-		/// <summary>The value is NVIDIA's (read from nvapps.xml as predefined).</summary>
 		public virtual bool IsPredefined
 		{
 			get { return IsPredefinedItemType(XMLItemType); }
@@ -200,7 +166,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The value is one NVIDIA prevents (it is written to the registry even if not overridden).</summary>
 		public virtual bool IsPrevented
 		{
 			get { return isPrevented; }
@@ -214,7 +179,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The user may not change the value (unless predefined values may be overridden).</summary>
 		public virtual bool ModificationPrevented
 		{
 			get { return modificationPrevented; }
@@ -228,44 +192,37 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The profile sets a value of its own (not NVIDIA's).</summary>
 		public virtual bool IsCustomized
 		{
 			get { return Overridden && !IsPredefined; }
 		}
 
-		/// <summary>Only profiles have this setting (no global value).</summary>
 		public virtual bool IsProfileOnly
 		{
 			get { return false; }
 		}
 
-		/// <summary>The setting only matters with SLI.</summary>
 		public virtual bool IsSLISetting
 		{
 			get { return isSLISetting; }
 			set { isSLISetting = value; }
 		}
 
-		/// <summary>The setting is one of the driver's nvapps.xml settings (else nHancer keeps it in its own file).</summary>
 		public virtual bool IsNVAppsSetting
 		{
 			get { return true; }
 		}
 
-		/// <summary>Executables with a path are allowed for this setting.</summary>
 		public virtual bool SupportsPathedExecutables
 		{
 			get { return false; }
 		}
 
-		/// <summary>The setting can be written for a profile as "_exe:" registry values.</summary>
 		public virtual bool SupportsAutoProfile
 		{
 			get { return true; }
 		}
 
-		/// <summary>false: the global registry values are deleted instead of written.</summary>
 		public virtual bool IsToBeWrittenToRegistry
 		{
 			get { return true; }
@@ -275,74 +232,48 @@ namespace nHancer.AppData
 
 		#region Registry
 
-		/// <summary>Name of the registry value (without "_exe:" prefix); null when the setting has none.</summary>
 		protected abstract string D3DRegKey { get; }
 
-		/// <summary>The value as REG_BINARY data.</summary>
 		protected virtual byte[] D3DRegValue
 		{
 			get { return uintToByteArray(D3DHexValue); }
 			set { D3DHexValue = byteArrayToUint(value); }
 		}
 
-		/// <summary>Names of the registry values that are written (parallel to RegValues).</summary>
 		public virtual string[] RegKeys
 		{
-			get
-			{
-				if (D3DRegKey == null || D3DRegKey.Length == 0)
-					return new string[0];
-				return new string[] { D3DRegKey };
-			}
+			get { return D3DRegKey == null ? new string[0] : new string[] { D3DRegKey }; }
 		}
 
-		/// <summary>Names of the registry values that are read (each is handed to SetRegValue).</summary>
 		public virtual string[] ReadRegKeys
 		{
-			get
-			{
-				if (D3DRegKey == null || D3DRegKey.Length == 0)
-					return new string[0];
-				return new string[] { D3DRegKey };
-			}
+			get { return D3DRegKey == null ? new string[0] : new string[] { D3DRegKey }; }
 		}
 
-		/// <summary>Data of the registry values named by RegKeys.</summary>
 		public virtual byte[][] RegValues
 		{
-			get
-			{
-				if (D3DRegKey == null || D3DRegKey.Length == 0)
-					return new byte[0][];
-				return new byte[][] { D3DRegValue };
-			}
+			get { return D3DRegKey == null ? new byte[0][] : new byte[][] { D3DRegValue }; }
 		}
 
-		/// <summary>Takes a value read from the registry (key without prefix); missing values (null) are ignored.</summary>
 		public virtual void SetRegValue(string key, byte[] val)
 		{
-			if (val == null || key == null || D3DRegKey == null)
-				return;
-			if (string.Equals(key, D3DRegKey, StringComparison.OrdinalIgnoreCase))
+			if (val != null && string.Equals(key, D3DRegKey, StringComparison.OrdinalIgnoreCase))
 			{
 				D3DRegValue = val;
 				Overridden = true;
 			}
 		}
 
-		/// <summary>OS_TYPE of each value ("XP", "Vista" or null for both); never null.</summary>
 		public virtual string[] OSTypes
 		{
 			get { return new string[] { osType }; }
 		}
 
-		/// <summary>Called before the global values are written; false skips writing them.</summary>
 		public virtual bool PreRegSetAction()
 		{
 			return true;
 		}
 
-		/// <summary>Called after the global values were written.</summary>
 		public virtual void PostRegSetAction()
 		{
 		}
@@ -351,41 +282,34 @@ namespace nHancer.AppData
 
 		#region nvapps.xml
 
-		/// <summary>Label of the (main) nvapps.xml property.</summary>
 		protected abstract string XMLPropertyName { get; }
 
-		/// <summary>The value as nvapps.xml text ("0x%08X").</summary>
 		protected virtual string XMLProperty
 		{
 			get { return uintToXMLString(D3DHexValue); }
 			set { D3DHexValue = xmlStringToUInt(value); }
 		}
 
-		/// <summary>Labels of the properties written when overridden; a null entry is not written.</summary>
 		public virtual string[] XMLPropertyNames
 		{
 			get { return new string[] { XMLPropertyName }; }
 		}
 
-		/// <summary>Values of the properties named by XMLPropertyNames.</summary>
 		public virtual string[] XMLProperties
 		{
 			get { return new string[] { XMLProperty }; }
 		}
 
-		/// <summary>Default attributes of the properties named by XMLPropertyNames.</summary>
 		public virtual string[] DefaultValues
 		{
 			get { return new string[] { defaultValue }; }
 		}
 
-		/// <summary>Itemtype attributes of the properties named by XMLPropertyNames (as read).</summary>
 		public virtual string[] XMLItemTypes
 		{
 			get { return new string[] { XMLItemType }; }
 		}
 
-		/// <summary>Properties written whether the setting is overridden or not (null: none).</summary>
 		public virtual string[] XMLPropertyNamesNonOverridden
 		{
 			get { return null; }
@@ -411,14 +335,11 @@ namespace nHancer.AppData
 			get { return null; }
 		}
 
-		/// <summary>true if this setting reads the nvapps.xml property of that label.</summary>
 		public virtual bool MatchesXMLProperty(string property)
 		{
-			string name = XMLPropertyName;
-			return property != null && name != null && name.Length > 0 && property.Equals(name);
+			return property.Equals(XMLPropertyName);
 		}
 
-		/// <summary>Takes a PROPERTY read from nvapps.xml (one this setting matches); marks it overridden.</summary>
 		public virtual void SetXMLProperty(string property, string val, string defValue, string os_Type, string itemType)
 		{
 			if (!MatchesXMLProperty(property))
@@ -431,7 +352,6 @@ namespace nHancer.AppData
 				XMLItemType = itemType;
 		}
 
-		/// <summary>The driver's default of the value, as nvapps.xml text (Default attribute); null if none.</summary>
 		public virtual string GetDefaultDefaultValue()
 		{
 			return null;
@@ -441,82 +361,54 @@ namespace nHancer.AppData
 
 		#region Converters
 
-		/// <summary>4-byte little-endian REG_BINARY data of a value.</summary>
 		public static byte[] uintToByteArray(uint val)
 		{
 			return new byte[] { (byte)(val & 0xFF), (byte)((val >> 8) & 0xFF), (byte)((val >> 16) & 0xFF), (byte)((val >> 24) & 0xFF) };
 		}
 
-		/// <summary>Value of little-endian REG_BINARY data (up to 4 bytes; null or empty give 0).</summary>
 		public static uint byteArrayToUint(byte[] val)
 		{
 			uint ret = 0;
-			if (val == null)
-				return 0;
 			for (int i = Math.Min(val.Length, 4) - 1; i >= 0; i--)
 				ret = (ret << 8) | val[i];
 			return ret;
 		}
 
-		/// <summary>"0x%08X"</summary>
 		public static string uintToXMLString(uint val)
 		{
 			return "0x" + val.ToString("X8", CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>Parses "0x..." (or bare hex digits); anything else gives 0.</summary>
 		public static uint xmlStringToUInt(string val)
 		{
-			if (val == null)
-				return 0;
 			string s = val.Trim();
 			if (s.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
 				s = s.Substring(2);
 			uint ret;
-			if (s.Length > 0 && uint.TryParse(s, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out ret))
-				return ret;
-			return 0;
+			uint.TryParse(s, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out ret);
+			return ret;
 		}
 
-		/// <summary>Decimal text (e.g. ogl_version).</summary>
 		public static string uintDecToXMLString(uint val)
 		{
 			return val.ToString(CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>Parses decimal text ("0x..." is taken as hex); anything else gives 0.</summary>
 		public static uint xmlStringToUIntDec(string val)
 		{
-			if (val == null)
-				return 0;
-			string s = val.Trim();
-			if (s.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
-				return xmlStringToUInt(s);
 			uint ret;
-			if (uint.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out ret))
-				return ret;
-			int iret;
-			if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out iret))
-				return unchecked((uint)iret);
-			return 0;
+			uint.TryParse(val.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out ret);
+			return ret;
 		}
 
-		/// <summary>REG_BINARY data of a string: UTF-16LE with a terminating zero (null gives one zero char).</summary>
 		public static byte[] stringToByteArray(string val)
 		{
-			return Encoding.Unicode.GetBytes((val ?? "") + "\0");
+			return Encoding.Unicode.GetBytes(val + "\0");
 		}
 
-		/// <summary>String of REG_BINARY data (UTF-16LE, or single-byte text when it is not), up to the first zero.</summary>
 		public static string byteArrayToString(byte[] val)
 		{
-			if (val == null || val.Length == 0)
-				return "";
-			string s;
-			if (val.Length >= 2 && val[1] == 0 && val[0] != 0 || val.Length >= 2 && val[0] == 0 && val[1] == 0)
-				s = Encoding.Unicode.GetString(val, 0, val.Length & ~1);
-			else
-				s = Encoding.Default.GetString(val);
+			string s = Encoding.Unicode.GetString(val, 0, val.Length & ~1);
 			int end = s.IndexOf('\0');
 			return end >= 0 ? s.Substring(0, end) : s;
 		}
@@ -525,7 +417,6 @@ namespace nHancer.AppData
 
 		#region Defaults
 
-		/// <summary>The driver's default: not overridden, not predefined, value from GetDefaultDefaultValue().</summary>
 		public virtual void SetToDefault()
 		{
 			Overridden = false;
@@ -537,7 +428,6 @@ namespace nHancer.AppData
 				XMLProperty = def;
 		}
 
-		/// <summary>Best image quality: the default, which the quality settings change further.</summary>
 		public virtual void SetToBestQuality()
 		{
 			SetToDefault();
@@ -547,7 +437,6 @@ namespace nHancer.AppData
 
 		#region Summaries and warnings
 
-		/// <summary>One line of plain text for the profile summary ("" when not overridden, unless bAlways).</summary>
 		public virtual string GetSummary(bool bAlways, Settings curSettings)
 		{
 			if (Overridden || bAlways)
@@ -555,7 +444,6 @@ namespace nHancer.AppData
 			return "";
 		}
 
-		/// <summary>An RTF fragment for the profile description ("" when not overridden).</summary>
 		public virtual string GetRTFSummary(Settings curSettings)
 		{
 			if (Overridden)
@@ -563,13 +451,11 @@ namespace nHancer.AppData
 			return "";
 		}
 
-		/// <summary>Asked before a profile overrides the setting; false keeps it un-overridden.</summary>
 		public virtual bool OverrideWarning()
 		{
 			return true;
 		}
 
-		/// <summary>Warns about the D3D bug of older drivers; true if the user goes on.</summary>
 		public bool OverrideD3DBugWarning()
 		{
 			DialogResult res = MessageBox.Show(Texts.OverrideD3DBugWarning, "nHancer", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
@@ -580,25 +466,13 @@ namespace nHancer.AppData
 
 		#region Equality
 
-		/// <summary>Same class and value; for profile settings also the same override/predefined/prevented flags.</summary>
 		public override bool Equals(object cmp)
 		{
 			Setting s = cmp as Setting;
-			if (s == null)
+			if (s == null || GetType() != s.GetType() || D3DHexValue != s.D3DHexValue)
 				return false;
-			if (ReferenceEquals(this, s))
-				return true;
-			if (GetType() != s.GetType() || Type != s.Type)
-				return false;
-			if (D3DHexValue != s.D3DHexValue)
-				return false;
-			bool thisBase = Settings == null || Settings.IsBaseSetting;
-			bool otherBase = s.Settings == null || s.Settings.IsBaseSetting;
-			if (!thisBase && !otherBase)
-			{
-				if (Overridden != s.Overridden || IsPrevented != s.IsPrevented || IsPredefined != s.IsPredefined)
-					return false;
-			}
+			if (!Settings.IsBaseSetting && !s.Settings.IsBaseSetting)
+				return Overridden == s.Overridden && IsPrevented == s.IsPrevented && IsPredefined == s.IsPredefined;
 			return true;
 		}
 
@@ -608,10 +482,5 @@ namespace nHancer.AppData
 		}
 
 		#endregion
-
-		public override string ToString()
-		{
-			return type.ToString() + "=" + uintToXMLString(D3DHexValue);
-		}
 	}
 }

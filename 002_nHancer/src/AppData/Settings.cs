@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text;
 using nHancer.XML.NVAppsSchema;
 
@@ -21,7 +20,6 @@ namespace nHancer.AppData
 	/// </summary>
 	public class Settings
 	{
-		/// <summary>Number of settings (SettingType values 0..36).</summary>
 		public const int SettingCount = 37;
 
 		private readonly Setting[] settings;
@@ -31,17 +29,14 @@ namespace nHancer.AppData
 
 		#region Construction
 
-		/// <summary>A new collection with every setting at its default; owner null = the global settings.</summary>
 		public Settings(AppDefinition owner)
 		{
 			this.appDefinition = owner;
 			this.settings = new Setting[SettingCount];
 			for (int i = 0; i < SettingCount; i++)
 			{
-				Setting setting = createSetting((SettingType)i);
-				setting.Settings = this;
-				setting.Changed = false;
-				settings[i] = setting;
+				settings[i] = createSetting((SettingType)i);
+				settings[i].Changed = false;
 			}
 		}
 
@@ -71,91 +66,23 @@ namespace nHancer.AppData
 				case SettingType.HybridSLIDX10: return new HybridSLIDX10Mode(this);
 				case SettingType.OGLMultiMonitorBuffer: return new OGLMultiMonitorBuffer(this);
 				case SettingType.PowerMode: return new PowerMode(this);
-				default: return createOtherSetting(type);
+				case SettingType.AnisoFiltering: return new AFMode(this);
+				case SettingType.D3D9ControlBits: return new D3D9ControlBits(this);
+				case SettingType.TrilinearOpt: return new TrilinearOptMode(this);
+				case SettingType.ForceDXT3: return new ForceDXT3Mode(this);
+				case SettingType.ForceMipMap: return new ForceMipMapMode(this);
+				case SettingType.OGLSupportBits2: return new OGLCompatBits2(this);
+				case SettingType.DynTiling: return new DynTilingMode(this);
+				case SettingType.SLIStereo: return new SLIStereoMode(this);
+				case SettingType.MultiCPU: return new MultiCPUMode(this);
+				case SettingType.OGLThreading: return new OGLThreadingMode(this);
+				case SettingType.OGLMultiDispMode: return new OGLMultiDisplayMode(this);
+				case SettingType.HybridSLI: return new HybridSLIMode(this);
+				case SettingType.HybridSLIOGL: return new HybridSLIOGLMode(this);
+				case SettingType.AmbientOcclusionMode: return new AmbientOcclusionMode(this);
+				case SettingType.OGLSingleBackDepthBuffer: return new OGLSingleBackDepthBufferMode(this);
+				default: throw new ArgumentOutOfRangeException("type");
 			}
-		}
-
-		// The other SettingTypes (AnisoFiltering = AFMode, D3D9ControlBits, TrilinearOpt, ForceDXT3, ForceMipMap,
-		// OGLSupportBits2 = OGLCompatBits2, DynTiling, SLIStereo, MultiCPU, OGLThreading = OGLThreadingMode,
-		// OGLMultiDispMode, HybridSLI, HybridSLIOGL, AmbientOcclusionMode, OGLSingleBackDepthBuffer) are made by the
-		// class of this assembly that derives from Setting, has a public ctor(Settings) and reports that Type.
-		// They are found once; a type without a class gets a plain value setting (no registry value, no property).
-		private static Dictionary<SettingType, ConstructorInfo> otherSettingCtors;
-		private static readonly object otherSettingLock = new object();
-
-		private Setting createOtherSetting(SettingType type)
-		{
-			lock (otherSettingLock)
-			{
-				if (otherSettingCtors == null)
-					otherSettingCtors = findOtherSettingClasses();
-			}
-			ConstructorInfo ctor;
-			if (otherSettingCtors.TryGetValue(type, out ctor))
-				return (Setting)ctor.Invoke(new object[] { this });
-			return new PlainSetting(type, this);
-		}
-
-		private Dictionary<SettingType, ConstructorInfo> findOtherSettingClasses()
-		{
-			Dictionary<SettingType, ConstructorInfo> found = new Dictionary<SettingType, ConstructorInfo>();
-			foreach (Type t in typeof(Setting).Assembly.GetTypes())
-			{
-				if (t.IsAbstract || !t.IsSubclassOf(typeof(Setting)) || t == typeof(PlainSetting))
-					continue;
-				ConstructorInfo ctor = t.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
-					null, new Type[] { typeof(Settings) }, null);
-				if (ctor == null)
-					continue;
-				Setting probe;
-				try
-				{
-					probe = (Setting)ctor.Invoke(new object[] { this });
-				}
-				catch (TargetInvocationException)
-				{
-					continue;
-				}
-				if (!isExplicitType(probe.Type) && !found.ContainsKey(probe.Type))
-					found.Add(probe.Type, ctor);
-			}
-			return found;
-		}
-
-		private static bool isExplicitType(SettingType type)
-		{
-			switch (type)
-			{
-				case SettingType.SLIGraph: case SettingType.SLI: case SettingType.SLIDX10: case SettingType.AntiAliasing:
-				case SettingType.AAFeatureBits: case SettingType.AAFeatureBitsDX10: case SettingType.VSync:
-				case SettingType.ColorScheme: case SettingType.SysPerformance: case SettingType.AnisoFilterOpt:
-				case SettingType.AnisoSampleOpt: case SettingType.NegLODBIAS: case SettingType.PrerenderLimit:
-				case SettingType.ConfTextureClamp: case SettingType.OGLSupportBits: case SettingType.DriverExtLimit:
-				case SettingType.OGLVersion: case SettingType.LODBIAS: case SettingType.HDR: case SettingType.HybridSLIDX10:
-				case SettingType.OGLMultiMonitorBuffer: case SettingType.PowerMode:
-					return true;
-				default:
-					return false;
-			}
-		}
-
-		/// <summary>Stand-in for a SettingType that has no class: keeps a value, is never stored.</summary>
-		private sealed class PlainSetting : Setting
-		{
-			public PlainSetting(SettingType type, Settings settings) : base(type, settings) { }
-			private PlainSetting(PlainSetting src) : base(src) { }
-			public override object Clone() { return new PlainSetting(this); }
-			protected override string D3DRegKey { get { return null; } }
-			protected override string XMLPropertyName { get { return null; } }
-			public override int RadioButtonIndex
-			{
-				get { return (int)D3DHexValue; }
-				set { if (value >= 0) D3DHexValue = (uint)value; }
-			}
-			public override bool IsNVAppsSetting { get { return false; } }
-			public override bool SupportsAutoProfile { get { return false; } }
-			public override string GetSummary(bool bAlways, Settings curSettings) { return ""; }
-			public override string GetRTFSummary(Settings curSettings) { return ""; }
 		}
 
 		#endregion
@@ -177,7 +104,6 @@ namespace nHancer.AppData
 			get { return settings.Length; }
 		}
 
-		/// <summary>The profile these settings belong to; null for the global settings.</summary>
 		public AppDefinition AppDefinition
 		{
 			get { return appDefinition; }
@@ -209,13 +135,6 @@ namespace nHancer.AppData
 				s.Changed = false;
 		}
 
-		/// <summary>The nvapps.xml properties kept as read: NVIDIA's (predefined) values and unknown properties.</summary>
-		public IList<FILEPROFILESETPROFILEPROPERTY> PredefinedProperties
-		{
-			get { return predefProperties.AsReadOnly(); }
-		}
-
-		/// <summary>The setting that reads the nvapps.xml property of that label; null if none.</summary>
 		public Setting FindSettingForXMLProperty(string label)
 		{
 			if (label == null)
@@ -439,7 +358,6 @@ namespace nHancer.AppData
 			return equals(other, ignorePredefFlags, false);
 		}
 
-		/// <summary>As Equals, but only for the settings that are nvapps.xml settings.</summary>
 		public bool EqualsIgnoreNonNVOpts(Settings other, bool ignorePredefFlag)
 		{
 			return equals(other, ignorePredefFlag, true);
@@ -517,7 +435,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>Copies the settings that are not nvapps.xml settings (nHancer keeps them in its own file).</summary>
 		public void CopyNonNVOpts(Settings src)
 		{
 			if (src == null || ReferenceEquals(src, this))
@@ -633,7 +550,6 @@ namespace nHancer.AppData
 
 		#region Queries
 
-		/// <summary>The profile sets a value of the user's.</summary>
 		public bool IncludesCustomSettings
 		{
 			get
@@ -659,7 +575,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The profile holds NVIDIA values and none of the user's.</summary>
 		public bool OnlyPredefinedSettings
 		{
 			get { return IncludesPredefinedSettings && !IncludesCustomSettings; }
@@ -696,7 +611,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The profile sets an SLI setting.</summary>
 		public bool IncludesSLISettings
 		{
 			get
@@ -708,7 +622,6 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The profile sets SLI settings and nothing else.</summary>
 		public bool OnlySLISettings
 		{
 			get
@@ -800,14 +713,12 @@ namespace nHancer.AppData
 
 		#region Defaults
 
-		/// <summary>Every setting to the driver's default.</summary>
 		public void SetToDefault()
 		{
 			foreach (Setting s in settings)
 				s.SetToDefault();
 		}
 
-		/// <summary>Every setting to the default, the quality settings to their best quality.</summary>
 		public void SetToBestQuality()
 		{
 			foreach (Setting s in settings)
