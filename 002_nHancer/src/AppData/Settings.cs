@@ -135,10 +135,8 @@ namespace nHancer.AppData
 				s.Changed = false;
 		}
 
-		public Setting FindSettingForXMLProperty(string label)
+		private Setting findSetting(string label)
 		{
-			if (label == null)
-				return null;
 			foreach (Setting s in settings)
 				if (s.MatchesXMLProperty(label))
 					return s;
@@ -168,7 +166,7 @@ namespace nHancer.AppData
 			string itemType = p.Itemtype;
 			bool predef = Setting.IsPredefinedItemType(itemType) || (itemType == null && predefinedByDefault);
 
-			Setting setting = FindSettingForXMLProperty(label);
+			Setting setting = findSetting(label);
 			if (setting == null || (predef && keepPredefined))
 			{
 				keepProperty(p);
@@ -275,7 +273,7 @@ namespace nHancer.AppData
 		// a kept property is written unless the setting it belongs to no longer holds NVIDIA's value
 		private bool keptPropertyStillValid(FILEPROFILESETPROFILEPROPERTY p)
 		{
-			Setting s = FindSettingForXMLProperty(p.Label);
+			Setting s = findSetting(p.Label);
 			if (s == null)
 				return true;
 			return (s.IsPredefined && s.Overridden) || s.IsPrevented;
@@ -513,7 +511,7 @@ namespace nHancer.AppData
 			}
 			foreach (FILEPROFILESETPROFILEPROPERTY p in predefProperties)
 			{
-				Setting s = FindSettingForXMLProperty(p.Label);
+				Setting s = findSetting(p.Label);
 				if (s != null && reset.Contains(s))
 					applyKeptProperty(s, p);
 			}
@@ -529,7 +527,7 @@ namespace nHancer.AppData
 			}
 			foreach (FILEPROFILESETPROFILEPROPERTY p in predefProperties)
 			{
-				Setting s = FindSettingForXMLProperty(p.Label);
+				Setting s = findSetting(p.Label);
 				if (s != null)
 					applyKeptProperty(s, p);
 			}
