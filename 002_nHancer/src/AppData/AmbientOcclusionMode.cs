@@ -76,8 +76,8 @@ namespace nHancer.AppData
 
         public override string[] XMLPropertyNames { get { return new string[] { XMLPropertyName, aoFlags != 0 ? FlagsXMLName : null }; } }
         public override string[] XMLProperties { get { return new string[] { XMLProperty, uintToXMLString(aoFlags) }; } }
-        public override string[] DefaultValues { get { return new string[] { defaultValue, "0x00000000" }; } }
-        public override string[] OSTypes { get { return new string[] { osType, osType }; } }
+        public override string[] DefaultValues { get { return new string[] { base.DefaultValues[0], "0x00000000" }; } }
+        public override string[] OSTypes { get { return new string[] { base.OSTypes[0], base.OSTypes[0] }; } }
         public override string[] XMLItemTypes { get { return new string[] { XMLItemType, XMLItemType }; } }
         public override bool MatchesXMLProperty(string property)
         {
