@@ -297,6 +297,8 @@ namespace nHancer
 				if (!suppressSplash  &&  this.Options.SplashScreen)
 				{
 					trace ("Showing splash window");
+					// libgdiplus (Mono) crashes when two threads load the fonts at once: load them before the splash thread
+					TextRenderer.MeasureText ("nHancer", SystemFonts.DefaultFont);
 					Thread thread = new System.Threading.Thread(new ThreadStart(SplashThread));
 					thread.Start ();
 				}
