@@ -31,6 +31,7 @@ namespace nHancer.UI {
         private GroupBox GrpAA;
         private CheckBox ChkOvrdAntiAliasing;
         private RadioButton[] rdButtonsAA;
+        private Panel PanelAAModes;
         private RadioButton[] rdButtonsAAModes;
         private CheckBox ChkBtnAAGamma;
         private Label labTranspAA;
@@ -422,6 +423,7 @@ namespace nHancer.UI {
             this.tabOpenGL = new TabPage();
             this.tabSLI = new TabPage();
             this.GrpAA = new GroupBox();
+            this.PanelAAModes = new Panel();
             this.ChkBtnAAGamma = new CheckBox();
             this.labTranspAA = new Label();
             this.ComboTranspAA = new ComboBox();
@@ -517,11 +519,11 @@ namespace nHancer.UI {
                 group.Controls.Add(box);
                 return box;
             }
-            // radio buttons of one option, laid out in rows of 'columns' below 'top'; texts from the resources
-            RadioButton[] CreateRadioButtons(GroupBox group, string name, int count, int columns, int top,
+            // the radio buttons of one option, in rows of 'columns' from 'top' on; texts from the resources
+            RadioButton[] CreateRadioButtons(Control parent, string name, int count, int columns, int top,
                     EventHandler checkedChanged, EventHandler click, params string[] tags) {
                 RadioButton[] buttons = new RadioButton[count];
-                int width = (group.Width - 28) / columns;
+                int width = (parent.Width - 28) / columns;
                 for (int i = 0; i < count; i++) {
                     RadioButton button = new RadioButton();
                     resources.ApplyResources(button, name + i);
@@ -533,7 +535,7 @@ namespace nHancer.UI {
                     }
                     button.CheckedChanged += checkedChanged;
                     button.Click += click;
-                    group.Controls.Add(button);
+                    parent.Controls.Add(button);
                     buttons[i] = button;
                 }
                 return buttons;
@@ -660,7 +662,13 @@ namespace nHancer.UI {
             this.ChkOvrdAntiAliasing = CreateOverrideCheckBox(this.GrpAA, "ChkOvrdAntiAliasing");
             this.tabQuality.Controls.Add(this.GrpAA);
             this.rdButtonsAA = CreateRadioButtons(this.GrpAA, "RdBtnAA", 6, 2, 15, new EventHandler(this.RdBtnAACategory_CheckedChanged), help);
-            this.rdButtonsAAModes = CreateRadioButtons(this.GrpAA, "RdBtnAAMode", 12, 2, 79, new EventHandler(this.RdBtnAAMode_CheckedChanged), new EventHandler(this.AAModeHelp_Click));
+            //
+            // PanelAAModes
+            //
+            resources.ApplyResources(this.PanelAAModes, "PanelAAModes");
+            this.PanelAAModes.Name = "PanelAAModes";
+            this.GrpAA.Controls.Add(this.PanelAAModes);
+            this.rdButtonsAAModes = CreateRadioButtons(this.PanelAAModes, "RdBtnAAMode", 12, 2, 0, new EventHandler(this.RdBtnAAMode_CheckedChanged), new EventHandler(this.AAModeHelp_Click));
             //
             // ChkBtnAAGamma
             //
