@@ -661,7 +661,7 @@ namespace nHancer.UI {
             this.GrpAA.Name = "GrpAA";
             this.ChkOvrdAntiAliasing = CreateOverrideCheckBox(this.GrpAA, "ChkOvrdAntiAliasing");
             this.tabQuality.Controls.Add(this.GrpAA);
-            this.rdButtonsAA = CreateRadioButtons(this.GrpAA, "RdBtnAA", 6, 2, 15, new EventHandler(this.RdBtnAACategory_CheckedChanged), help);
+            this.rdButtonsAA = CreateRadioButtons(this.GrpAA, "RdBtnAA", 6, 1, 15, new EventHandler(this.RdBtnAACategory_CheckedChanged), help);
             //
             // PanelAAModes
             //
@@ -853,7 +853,7 @@ namespace nHancer.UI {
             this.GrpPowerMode.Name = "GrpPowerMode";
             this.ChkOvrdPowerMode = CreateOverrideCheckBox(this.GrpPowerMode, "ChkOvrdPowerMode");
             this.tabFiltering.Controls.Add(this.GrpPowerMode);
-            this.rdButtonsPowerMode = CreateRadioButtons(this.GrpPowerMode, "RdBtnPowerMode", 2, 2, 15, new EventHandler(this.RdBtnPowerMode_CheckedChanged), help, "PowerMode_Adapt", "PowerMode_Max");
+            this.rdButtonsPowerMode = CreateRadioButtons(this.GrpPowerMode, "RdBtnPowerMode", 2, 1, 15, new EventHandler(this.RdBtnPowerMode_CheckedChanged), help, "PowerMode_Adapt", "PowerMode_Max");
             //
             // GrpMipMap
             //
