@@ -31,6 +31,7 @@ namespace nHancer.UI {
         private GroupBox GrpAA;
         private CheckBox ChkOvrdAntiAliasing;
         private RadioButton[] rdButtonsAA;
+        private Panel PanelAAModes;
         private RadioButton[] rdButtonsAAModes;
         private CheckBox ChkBtnAAGamma;
         private Label labTranspAA;
@@ -422,6 +423,7 @@ namespace nHancer.UI {
             this.tabOpenGL = new TabPage();
             this.tabSLI = new TabPage();
             this.GrpAA = new GroupBox();
+            this.PanelAAModes = new Panel();
             this.ChkBtnAAGamma = new CheckBox();
             this.labTranspAA = new Label();
             this.ComboTranspAA = new ComboBox();
@@ -517,11 +519,11 @@ namespace nHancer.UI {
                 group.Controls.Add(box);
                 return box;
             }
-            // radio buttons of one option, laid out in rows of 'columns' below 'top'; texts from the resources
-            RadioButton[] CreateRadioButtons(GroupBox group, string name, int count, int columns, int top,
+            // the radio buttons of one option, in rows of 'columns' from 'top' on; texts from the resources
+            RadioButton[] CreateRadioButtons(Control parent, string name, int count, int columns, int top,
                     EventHandler checkedChanged, EventHandler click, params string[] tags) {
                 RadioButton[] buttons = new RadioButton[count];
-                int width = (group.Width - 28) / columns;
+                int width = (parent.Width - 28) / columns;
                 for (int i = 0; i < count; i++) {
                     RadioButton button = new RadioButton();
                     resources.ApplyResources(button, name + i);
@@ -533,7 +535,7 @@ namespace nHancer.UI {
                     }
                     button.CheckedChanged += checkedChanged;
                     button.Click += click;
-                    group.Controls.Add(button);
+                    parent.Controls.Add(button);
                     buttons[i] = button;
                 }
                 return buttons;
@@ -659,8 +661,14 @@ namespace nHancer.UI {
             this.GrpAA.Name = "GrpAA";
             this.ChkOvrdAntiAliasing = CreateOverrideCheckBox(this.GrpAA, "ChkOvrdAntiAliasing");
             this.tabQuality.Controls.Add(this.GrpAA);
-            this.rdButtonsAA = CreateRadioButtons(this.GrpAA, "RdBtnAA", 6, 2, 15, new EventHandler(this.RdBtnAACategory_CheckedChanged), help);
-            this.rdButtonsAAModes = CreateRadioButtons(this.GrpAA, "RdBtnAAMode", 12, 2, 79, new EventHandler(this.RdBtnAAMode_CheckedChanged), new EventHandler(this.AAModeHelp_Click));
+            this.rdButtonsAA = CreateRadioButtons(this.GrpAA, "RdBtnAA", 6, 1, 15, new EventHandler(this.RdBtnAACategory_CheckedChanged), help);
+            //
+            // PanelAAModes
+            //
+            resources.ApplyResources(this.PanelAAModes, "PanelAAModes");
+            this.PanelAAModes.Name = "PanelAAModes";
+            this.GrpAA.Controls.Add(this.PanelAAModes);
+            this.rdButtonsAAModes = CreateRadioButtons(this.PanelAAModes, "RdBtnAAMode", 12, 2, 0, new EventHandler(this.RdBtnAAMode_CheckedChanged), new EventHandler(this.AAModeHelp_Click));
             //
             // ChkBtnAAGamma
             //
@@ -845,7 +853,7 @@ namespace nHancer.UI {
             this.GrpPowerMode.Name = "GrpPowerMode";
             this.ChkOvrdPowerMode = CreateOverrideCheckBox(this.GrpPowerMode, "ChkOvrdPowerMode");
             this.tabFiltering.Controls.Add(this.GrpPowerMode);
-            this.rdButtonsPowerMode = CreateRadioButtons(this.GrpPowerMode, "RdBtnPowerMode", 2, 2, 15, new EventHandler(this.RdBtnPowerMode_CheckedChanged), help, "PowerMode_Adapt", "PowerMode_Max");
+            this.rdButtonsPowerMode = CreateRadioButtons(this.GrpPowerMode, "RdBtnPowerMode", 2, 1, 15, new EventHandler(this.RdBtnPowerMode_CheckedChanged), help, "PowerMode_Adapt", "PowerMode_Max");
             //
             // GrpMipMap
             //
@@ -1440,40 +1448,40 @@ namespace nHancer.UI {
             this.menuHelpAbout = CreateMenuItem("menuHelpAbout", new EventHandler(this.menuHelpAbout_Click));
             this.MenuMain.MenuItems.AddRange(new MenuItem[] {
                 CreateMenuItem("menuProfile", null,
-                this.menuProfileImport,
-                this.menuProfileExport,
-                this.menuProfileRestore,
-                new MenuItem("-"),
-                this.menuItemQuit),
+                    this.menuProfileImport,
+                    this.menuProfileExport,
+                    this.menuProfileRestore,
+                    new MenuItem("-"),
+                    this.menuItemQuit),
                 CreateMenuItem("menuTools", null,
-                this.menuToolsGPUInfo,
-                this.menuToolsUpdateRegistry,
-                this.menuToolsRestoreDefault,
-                this.menuToolsRestoreBestQuality,
-                this.menuToolsRemoveCustomProfiles,
-                new MenuItem("-"),
-                this.menuToolsAllowOverridePreDef,
-                this.menuOptAdvancedMode,
-                this.menuToolsTrayMode,
-                this.menuToolsAutoStart,
-                this.menuToolsSplashScreen,
-                CreateMenuItem("menuToolsLanguage", null,
-                this.menuToolsLangAuto,
-                this.menuToolsLangEN,
-                this.menuToolsLangDE,
-                this.menuToolsLangPL,
-                this.menuToolsLangES,
-                this.menuToolsLangIT,
-                this.menuToolsLangFR,
-                this.menuToolsLangJP)),
+                    this.menuToolsGPUInfo,
+                    this.menuToolsUpdateRegistry,
+                    this.menuToolsRestoreDefault,
+                    this.menuToolsRestoreBestQuality,
+                    this.menuToolsRemoveCustomProfiles,
+                    new MenuItem("-"),
+                    this.menuToolsAllowOverridePreDef,
+                    this.menuOptAdvancedMode,
+                    this.menuToolsTrayMode,
+                    this.menuToolsAutoStart,
+                    this.menuToolsSplashScreen,
+                    CreateMenuItem("menuToolsLanguage", null,
+                        this.menuToolsLangAuto,
+                        this.menuToolsLangEN,
+                        this.menuToolsLangDE,
+                        this.menuToolsLangPL,
+                        this.menuToolsLangES,
+                        this.menuToolsLangIT,
+                        this.menuToolsLangFR,
+                        this.menuToolsLangJP)),
                 CreateMenuItem("menuHelp", null,
-                this.menuHelpHelp,
-                this.menuHelp3DCenter,
-                new MenuItem("-"),
-                this.menuHelpCheckUpdate,
-                this.menuHelpConfigAutoUpdate,
-                new MenuItem("-"),
-                this.menuHelpAbout)});
+                    this.menuHelpHelp,
+                    this.menuHelp3DCenter,
+                    new MenuItem("-"),
+                    this.menuHelpCheckUpdate,
+                    this.menuHelpConfigAutoUpdate,
+                    new MenuItem("-"),
+                    this.menuHelpAbout)});
             this.menuProfileNew = CreateMenuItem("menuProfileNew", new EventHandler(this.menuProfileNew_Click));
             this.menuProfileRename = CreateMenuItem("menuProfileRename", new EventHandler(this.menuProfileRename_Click));
             this.menuProfileDelete = CreateMenuItem("menuProfileDelete", new EventHandler(this.menuProfileDelete_Click));
@@ -1516,13 +1524,13 @@ namespace nHancer.UI {
             this.MenuTrayIcon.MenuItems.AddRange(new MenuItem[] {
                 this.menuTrayAA,
                 CreateMenuItem("menuTrayAF", null,
-                this.trayMenuAF),
+                    this.trayMenuAF),
                 this.menuTrayVSync,
                 CreateMenuItem("menuTraySLI", null,
-                this.trayMenuSLI),
+                    this.trayMenuSLI),
                 this.menuTraySLIGraph,
                 CreateMenuItem("menuTrayPerf", null,
-                this.trayMenuPerf),
+                    this.trayMenuPerf),
                 new MenuItem("-"),
                 this.menuTrayOptTrilinear,
                 this.menuTrayOptAnisoFilter,
@@ -1530,7 +1538,7 @@ namespace nHancer.UI {
                 this.menuTrayOptLODClamp,
                 this.menuTrayOptForceDXT3,
                 CreateMenuItem("menuTrayLOD", null,
-                this.trayMenuLOD),
+                    this.trayMenuLOD),
                 this.menuTrayMultiCPU,
                 new MenuItem("-"),
                 this.menuTrayAutoStart,
