@@ -7,13 +7,14 @@
 # - the HKCU NVTweak colour schemes (in $HOME/.mono/registry);
 # - the driver's nvapps.xml (driver/nvapps.xml) where nHancer reads it under Mono: the System32 copy, the file
 #   "\nvapps.xml" in the working folder $HOME/.windows/system32, and the ProgramData copy, "/usr/share\NVIDIA\nvapps.xml"
-#   (the file named "share\NVIDIA\nvapps.xml" in /usr);
+#   (the file named "share\NVIDIA\nvapps.xml" in /usr; COMMON_APPDATA replaces /usr/share, as the tests do);
 # - the common Start Menu and Desktop folders that libwinstub.so's SHGetSpecialFolderPath reports.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 video="${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine/system/currentcontrolset/control/video/{d0a2f3c1-7e45-4b8a-9f21-3c6e8b1d0a57}/0000"
 schemes="$HOME/.mono/registry/CurrentUser/software/nvidia corporation/global/nvtweak/devices/0/color/schemes"
 sysdir="$HOME/.windows/system32"
+common="${COMMON_APPDATA:-/usr/share}"
 
 seed() { # seed FILE: writes standard input to FILE unless it exists
 	mkdir -p "$(dirname "$1")"
@@ -39,5 +40,5 @@ seed "$schemes/values.xml" <<'XML'
 </values>
 XML
 seed "$sysdir/\\nvapps.xml" <"$here/driver/nvapps.xml"
-seed "/usr/share\\NVIDIA\\nvapps.xml" <"$here/driver/nvapps.xml"
-mkdir -p "/usr/share/Microsoft/Windows/Start Menu" /usr/share/Desktop
+seed "$common\\NVIDIA\\nvapps.xml" <"$here/driver/nvapps.xml"
+mkdir -p "$common/Microsoft/Windows/Start Menu" "$common/Desktop"

@@ -3,7 +3,7 @@ using System.Text;
 using nHancerNVAPIWrapper;
 using Xunit;
 
-namespace nHancer.Tests
+namespace nHancerTests
 {
     // J1/J24: GPU detection through the wrapper, on the NVAPI stand-in
     public class NVAPIWrapperTests

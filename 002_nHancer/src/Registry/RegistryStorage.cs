@@ -294,7 +294,7 @@ namespace nHancer.Registry
             try
             {
                 val = (byte[]) baseKey.GetValue(KeyName);
-                return true;
+                return val != null;
             }
             catch (System.IO.IOException)
             {

@@ -1156,7 +1156,7 @@ namespace nHancer.UI {
             this.GrpOGLMultiDispMode.Name = "GrpOGLMultiDispMode";
             this.ChkOvrdOGLMultiDispMode = CreateOverrideCheckBox(this.GrpOGLMultiDispMode, "ChkOvrdOGLMultiDispMode");
             this.tabOpenGL.Controls.Add(this.GrpOGLMultiDispMode);
-            this.rdButtonsOGLMultiDispMode = CreateRadioButtons(this.GrpOGLMultiDispMode, "RdBtnOGLMultiDispMode", 3, 1, 15, new EventHandler(this.RdBtnOGLMultiDispMode_CheckedChanged), help, "OGLMultiDisp_Single", "OGLMultiDisp_Compat", "OGLMultiDisp_Multi");
+            this.rdButtonsOGLMultiDispMode = CreateRadioButtons(this.GrpOGLMultiDispMode, "RdBtnOGLMultiDispMode", 3, 1, 15, new EventHandler(this.RdBtnOGLMultiDispMode_CheckedChanged), help, "OGLMultiDisp_Compat", "OGLMultiDisp_Multi", "OGLMultiDisp_Single");
             //
             // GrpOGLSnglBckDpthBuf
             //
