@@ -227,7 +227,15 @@ namespace nHancer
 				{
 					trace ("Checking for already running nHancer process.");
 					Process currentProcess = Process.GetCurrentProcess();
-					Process[] processes = Process.GetProcessesByName(currentProcess.ProcessName);
+					List<Process> processes = new List<Process>(Process.GetProcessesByName(currentProcess.ProcessName));
+					// Mono lists other Mono programs as "mono-sgen": add those whose command line runs this exe
+					foreach (Process process in Process.GetProcessesByName("mono-sgen"))
+					{
+						string cmdLine = "/proc/" + process.Id + "/cmdline";
+						if (System.IO.File.Exists(cmdLine)  &&  Array.Exists(System.IO.File.ReadAllText(cmdLine).Split('\0'),
+								arg => System.IO.Path.GetFileName(arg) == System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location)))
+							processes.Add(process);
+					}
 					foreach (Process process in processes)
 					{
 						if (!process.Id.Equals(currentProcess.Id))
