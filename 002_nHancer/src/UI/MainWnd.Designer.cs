@@ -350,6 +350,7 @@ namespace nHancer.UI {
         }
 
         public void Shutdown() {
+            this.nHancerMainInst.Shutdown();
             this.finalClose = true;
             this.BackWorkerScan.CancelAsync();
             this.Close();
