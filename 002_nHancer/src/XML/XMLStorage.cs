@@ -436,7 +436,8 @@ namespace nHancer.XML
 			if (this.fileWatcher == null)
 			{
 				String directory = Path.GetDirectoryName(this.FileName);
-				String filter = Path.GetFileName(this.FileName);
+				// Mono's watcher filter matches no '\\' (a plain character of our file names there): let '?' stand for it
+				String filter = Path.GetFileName(this.FileName).Replace('\\', '?');
 				this.fileWatcher = new FileSystemWatcher(directory, filter);
 				this.fileWatcher.SynchronizingObject = nHancerMain.GetInstance().MainWindow;
 				this.fileWatcher.NotifyFilter = NotifyFilters.LastWrite;
