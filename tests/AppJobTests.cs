@@ -1,0 +1,362 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using nHancer;
+using nHancer.AppData;
+using nHancer.Options;
+using Xunit;
+
+namespace nHancerTests
+{
+    // Start-up, options, outside changes, language, the support service (JOBS.md J1, J2, J17, J26-J30, issue #6).
+    public class AppJobTests
+    {
+        private static readonly string Exe = typeof(nHancerMain).Assembly.Location;
+        private static readonly string LogFile = App.Storage + "\\nHancer.log.txt";
+        private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+
+        // nHancer.exe.config's expert overrides (nHancer.Properties.Settings.Default, internal)
+        private static ApplicationSettingsBase Overrides
+        {
+            get { return (ApplicationSettingsBase)typeof(nHancerMain).Assembly.GetType("nHancer.Properties.Settings").GetProperty("Default").GetValue(null); }
+        }
+
+        private static void ResetOverrides()
+        {
+            Overrides["ForceSLI"] = false;
+            Overrides["DisableNVDetection"] = false;
+            Overrides["ForceHardwareID"] = "";
+            Overrides["ForceDriverVersion"] = 0u;
+        }
+
+        private static T Field<T>(string name)
+        {
+            return App.GetField<T>(App.Window, name);
+        }
+
+        private static void Menu(string name)
+        {
+            App.Invoke(() => Field<MenuItem>(name).PerformClick());
+        }
+
+        private static object UserValue(string key, string name)
+        {
+            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key))
+                return k == null ? null : k.GetValue(name);
+        }
+
+        // J1: a driver below 182.00 stops the start with the WrongDriverVersion message: no window
+        [Fact]
+        public void OldDriverStopsTheStart()
+        {
+            App.Reset();
+            Overrides["ForceDriverVersion"] = 18122u;
+            try
+            {
+                Task<nHancerMain> start = Task.Run(() => App.Start("/nosplash"));
+                string text = App.AnswerMessageBox(DialogResult.OK);
+                Assert.Contains("Installed: 181.22", text);
+                Assert.Null(start.Result.MainWindow);
+                Assert.False(App.Running);
+            }
+            finally
+            {
+                ResetOverrides();
+            }
+        }
+
+        // J2: a second nHancer.exe finds the running one, wakes it and exits; the hidden (tray) window comes back
+        [Fact]
+        public void SecondStartWakesTheRunningInstance()
+        {
+            App.Reset();
+            Process first = StartExe("/nosplash", "/tray");
+            try
+            {
+                App.WaitFor(() => X11.NHancerWindow() != null, "the first nHancer's window");
+                Thread.Sleep(2000);
+                Assert.False(X11.NHancerWindow(), "tray start: the window is hidden");
+                Process second = StartExe("/nosplash");
+                Assert.True(second.WaitForExit(20000), "the second nHancer ends by itself");
+                Assert.Equal(0, second.ExitCode);
+                App.WaitFor(() => X11.NHancerWindow() == true, "the first window to show", 10);
+                Assert.False(first.HasExited);
+            }
+            finally
+            {
+                if (!first.HasExited)
+                    first.Kill();
+            }
+        }
+
+        private static Process StartExe(params string[] args)
+        {
+            return Process.Start(new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
+            {
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(App.System32NVApps),
+            });
+        }
+
+        // J17: autostart writes the Run value and turns tray mode on; a /tray start (log-on) stays in the tray;
+        // tray mode off also ends autostart; the splash option is stored
+        [Fact]
+        public void AutoStartTrayModeAndSplashOptions()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Menu("menuToolsAutoStart");
+            Assert.Equal("\"" + Exe + "\" /tray", UserValue(RunKey, "nHancer"));
+            Assert.True(App.Invoke(() => Field<MenuItem>("menuToolsTrayMode").Checked && Field<MenuItem>("menuTrayAutoStart").Checked
+                && Field<NotifyIcon>("SysTrayIconMain").Visible));
+            Menu("menuToolsSplashScreen");
+            Assert.Equal(0, UserValue(@"Software\nHancer", "SplashScreen"));
+            App.Stop();
+
+            App.Start("/tray");
+            App.WaitFor(() => !App.Invoke(() => App.Window.Visible), "the window to hide in the tray");
+            Assert.True(App.Invoke(() => Field<NotifyIcon>("SysTrayIconMain").Visible && Field<MenuItem>("menuToolsAutoStart").Checked
+                && !Field<MenuItem>("menuToolsSplashScreen").Checked));
+            Menu("menuToolsTrayMode");
+            Assert.Null(UserValue(RunKey, "nHancer"));
+            Assert.False(App.Invoke(() => Field<MenuItem>("menuToolsAutoStart").Checked || Field<MenuItem>("menuToolsTrayMode").Checked
+                || Field<NotifyIcon>("SysTrayIconMain").Visible));
+            Assert.Equal(0, UserValue(@"Software\nHancer", "AutoStart"));
+            App.Stop();
+        }
+
+        // J26: Quit stores the window bounds and the options; the next start uses them
+        [Fact]
+        public void QuitSavesWindowBoundsAndOptions()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Assert.Equal(new Size(780, 670), App.Invoke(() => App.Window.Size));
+            Rectangle bounds = new Rectangle(40, 30, 820, 700);
+            App.Invoke(() => App.Window.Bounds = bounds);
+            Menu("menuOptAdvancedMode");
+            Menu("menuToolsTrayMode");
+            Menu("menuItemQuit");
+            App.WaitFor(() => !App.Running, "nHancer to quit");
+
+            nHancerMain main = App.Start("/nosplash");
+            Assert.Equal(bounds, App.Invoke(() => App.Window.Bounds));
+            Assert.True(main.Options.AdvancedMode && main.Options.TrayMode);
+            Assert.True(App.Invoke(() => Field<MenuItem>("menuOptAdvancedMode").Checked && Field<MenuItem>("menuToolsTrayMode").Checked));
+            App.Stop();
+        }
+
+        // J27: ForceSLI, ForceHardwareID, and DisableNVDetection with ForceDriverVersion: a start without NVAPI
+        [Fact]
+        public void ConfigOverridesReplaceTheDetection()
+        {
+            App.Reset();
+            // a fresh process: no driver key left open by an earlier run in this test process
+            typeof(nHancer.Registry.RegistryStorage).GetField("baseKey", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            Overrides["ForceSLI"] = true;
+            Overrides["DisableNVDetection"] = true;
+            Overrides["ForceHardwareID"] = "0400";
+            Overrides["ForceDriverVersion"] = 18618u;
+            try
+            {
+                nHancerMain main = App.Start("/nosplash", "/log");
+                Assert.True(App.Running);
+                Assert.Null(main.NvAPI);
+                Assert.Equal(18618u, main.GeForceDriverVersion);
+                Assert.Equal(0x400u, main.HardwareID);
+                Assert.True(main.SLIEnabled && main.SLICapable);
+                Assert.Equal(nHancerMain.TextRM.GetString("SLIEnabled"), App.Invoke(() => Field<Label>("labSLIDetect2").Text));
+                Assert.True(App.Invoke(() => Field<MenuItem>("menuTraySLIGraph").Enabled));
+                App.Stop();
+                Assert.Contains("nHancer.exe.settings: forceSLI: True  forceDX10SLI: False  ForceSingle: False  DisableNVDetection: True"
+                    + "  ForceHardwareID: 0400  ForceDriverVersion: 18618", File.ReadAllText(LogFile, Encoding.Unicode));
+            }
+            finally
+            {
+                ResetOverrides();
+            }
+        }
+
+        // J28: a global value written from outside (another process's write reaches the key's values.xml) shows in
+        // the window; a rewritten ProgramData nvapps.xml with a new profile shows in the list, ExtendedProfile.xml is rewritten
+        [Fact]
+        public void FollowsOutsideChanges()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            RadioButton[] vsync = Field<RadioButton[]>("rdButtonsVSync");
+            Assert.True(App.Invoke(() => vsync[1].Checked));
+            string values = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", App.VideoKey.Replace('\\', '/').ToLowerInvariant(), "values.xml");
+            string on = Convert.ToBase64String(BitConverter.GetBytes(0x47814940u));
+            File.WriteAllText(values, Regex.Replace(File.ReadAllText(values), "(name=\"D3D_60461791\"\\s+type=\"bytearray\">)[^<]*", "${1}" + on));
+            App.WaitFor(() => App.Invoke(() => vsync[2].Checked), "the VSync radio to follow the registry", 3);
+
+            string extended = App.Storage + "\\ExtendedProfile.xml";
+            DateTime written = File.GetLastWriteTimeUtc(extended);
+            Thread.Sleep(1100);
+            File.WriteAllText(App.ProgramDataNVApps, File.ReadAllText(App.System32NVApps).Replace("</PROFILESET>",
+                "<PROFILE Label=\"Zed\"><APPLICATION Label=\"zed.exe\"/></PROFILE></PROFILESET>"));
+            App.WaitFor(() => App.Invoke(() => Field<ListView>("LstProfiles").Items.Cast<ListViewItem>().Any(i => i.Text == "Zed")), "Zed in the list", 5);
+            Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), app => app.AppName == "Zed");
+            Assert.True(File.GetLastWriteTimeUtc(extended) > written, "ExtendedProfile.xml rewritten");
+            App.Stop();
+        }
+
+        // J29: /log writes the start-up lines in order (UTF-16), then a global change and the watcher's echo; no /log, no file
+        [Fact]
+        public void LogWritesStartUpLinesOnlyWithSwitch()
+        {
+            App.Reset();
+            App.Start("/nosplash", "/log");
+            App.Invoke(() => Field<RadioButton[]>("rdButtonsVSync")[2].PerformClick());
+            App.WaitFor(() => File.ReadAllText(LogFile, Encoding.Unicode).Contains("Timer reenabled!!!"), "the watcher's re-enable line", 5);
+            App.Stop();
+            byte[] bytes = File.ReadAllBytes(LogFile);
+            Assert.Equal(new byte[] { 0xFF, 0xFE }, bytes.Take(2));
+            string log = Encoding.Unicode.GetString(bytes);
+            int at = 0;
+            foreach (string line in new[] { "Starting nHancer. SuppressSplash: True  Tray: False", "nHancer.exe.settings: forceSLI: False",
+                "Initializing remoting...", "Checking for already running nHancer process.", "Querying nvapi.dll", "Initializing Registry",
+                "Detected Driver Version: 18618", "Creating Main Window", "Activating registry Watcher", "Starting application",
+                "ActiveSettingChangedEvent Sent!", "Registry Change!!!", "Timer reenabled!!!", "Shutting down nHancer" })
+            {
+                int found = log.IndexOf(": " + line, at, StringComparison.Ordinal);
+                Assert.True(found >= 0, "in order after " + at + ": " + line + "\n" + log);
+                at = found;
+            }
+
+            App.Reset();
+            App.Start("/nosplash");
+            App.Stop();
+            Assert.False(File.Exists(LogFile));
+        }
+
+        // J30: Tools -> Language -> Deutsch stores the language and restarts nHancer in-process (Main's loop):
+        // the new run takes the restart branch (no splash) in the German UI culture, at the same place
+        [Fact]
+        public void LanguageSwitchRestartsInProcess()
+        {
+            App.Reset();
+            App.Start();
+            App.WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f is nHancer.UI.SplashWindow && f.Visible), "the splash to close", 15);
+            Rectangle bounds = App.Invoke(() => App.Window.Bounds);
+            nHancerMain first = App.Main;
+            Menu("menuToolsLangDE");
+            App.WaitFor(() => !App.Running, "the first run to end");
+            Assert.Equal("de", UserValue(@"Software\nHancer", "Language"));
+            Assert.True((bool)typeof(nHancerMain).GetField("restart", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
+
+            App.Start(); // Main's do/while: the same arguments again
+            App.Invoke(() => { });
+            Assert.NotSame(first, App.Main);
+            Assert.False((bool)typeof(nHancerMain).GetField("restart", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
+            Assert.False(Application.OpenForms.Cast<Form>().Any(f => f is nHancer.UI.SplashWindow), "no splash on a restart");
+            using (ExecutionContext.SuppressFlow()) // Mono's Invoke would run it in the caller's culture
+                Assert.Equal("de", App.Invoke(() => Thread.CurrentThread.CurrentUICulture.Name));
+            Assert.True(App.Invoke(() => Field<MenuItem>("menuToolsLangDE").Checked && !Field<MenuItem>("menuToolsLangAuto").Checked));
+            Assert.Equal(bounds, App.Invoke(() => App.Window.Bounds));
+            App.Stop();
+        }
+
+        // Issue #6: the support service serves the four types over IPC; a client registered as InitRemoting does
+        // (insecure channel) gets version 2503 and writes a value of the driver key through RegistrySvc
+        [Fact]
+        public void SupportServiceAnswersOverIpc()
+        {
+            App.Reset();
+            string tmp = Path.GetDirectoryName(App.Home) + "/ipc";
+            Directory.CreateDirectory(tmp);
+            string dir = Path.GetDirectoryName(typeof(AppJobTests).Assembly.Location);
+            string client = tmp + "/client.csx";
+            File.WriteAllText(client, @"
+using System.Runtime.Remoting; using System.Runtime.Remoting.Channels; using System.Runtime.Remoting.Channels.Ipc;
+ChannelServices.RegisterChannel(new IpcChannel(), false);
+foreach (var t in new[] { new[] { ""ServiceInfo"", ""ServiceInfo"" }, new[] { ""RegistrySvc"", ""Registry"" }, new[] { ""FileSvc"", ""File"" }, new[] { ""Wakeup"", ""Wakeup"" } })
+    RemotingConfiguration.RegisterWellKnownClientType(new WellKnownClientTypeEntry(typeof(nHancerServiceRemoting.ServiceInfo).Assembly.GetType(""nHancerServiceRemoting."" + t[0]), ""ipc://nHancerPipe/"" + t[1] + "".rem""));
+System.Console.WriteLine(""version "" + new nHancerServiceRemoting.ServiceInfo().getServiceVersion());
+var reg = new nHancerServiceRemoting.RegistrySvc();
+System.Console.WriteLine(""remote "" + RemotingServices.IsTransparentProxy(reg));
+reg.Initialize(new[] { @""" + App.VideoKey + @""" });
+reg.SetValue(""ServiceTest"", new byte[] { 1, 2, 3, 4 });
+System.Console.WriteLine(""written "" + System.Convert.ToBase64String((byte[])Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@""" + App.VideoKey + @""").GetValue(""ServiceTest"")));
+");
+            ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + dir + "/nHancerService.exe\"") { UseShellExecute = false };
+            service.EnvironmentVariables["TMPDIR"] = tmp;
+            Process svc = Process.Start(service);
+            try
+            {
+                App.WaitFor(() => File.Exists(tmp + "/nHancerPipe"), "the service's pipe", 15);
+                ProcessStartInfo run = new ProcessStartInfo("csharp", "-r:System.Runtime.Remoting \"-r:" + dir + "/nHancerServiceRemoting.dll\" \"" + client + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                run.EnvironmentVariables["TMPDIR"] = tmp;
+                Process p = Process.Start(run);
+                Task<string> error = p.StandardError.ReadToEndAsync();
+                string output = p.StandardOutput.ReadToEnd() + error.Result;
+                Assert.True(p.WaitForExit(30000), "the client ends");
+                Assert.True(p.ExitCode == 0, output);
+                Assert.Contains("version 2503", output);
+                Assert.Contains("remote True", output);
+                Assert.Contains("written AQIDBA==", output); // read back from the registry files by the client's process
+            }
+            finally
+            {
+                svc.Kill();
+                svc.WaitForExit();
+            }
+        }
+    }
+
+    // The X server's view of nHancer's top-level window (for a nHancer run in another process)
+    internal static class X11
+    {
+        [DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libX11.so.6")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11.so.6")] private static extern int XQueryTree(IntPtr display, IntPtr w, out IntPtr root, out IntPtr parent, out IntPtr children, out uint count);
+        [DllImport("libX11.so.6")] private static extern int XFetchName(IntPtr display, IntPtr w, out IntPtr name);
+        [DllImport("libX11.so.6")] private static extern int XGetWindowAttributes(IntPtr display, IntPtr w, byte[] attributes);
+        [DllImport("libX11.so.6")] private static extern int XFree(IntPtr data);
+
+        // null: no window named "nHancer"; else whether one is viewable (XWindowAttributes.map_state == IsViewable)
+        public static bool? NHancerWindow()
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            try
+            {
+                IntPtr root, parent, children;
+                uint count;
+                XQueryTree(display, XDefaultRootWindow(display), out root, out parent, out children, out count);
+                bool? found = null;
+                for (int i = 0; i < count; i++)
+                {
+                    IntPtr w = Marshal.ReadIntPtr(children, i * IntPtr.Size), name;
+                    if (XFetchName(display, w, out name) == 0 || name == IntPtr.Zero)
+                        continue;
+                    string title = Marshal.PtrToStringAnsi(name);
+                    XFree(name);
+                    byte[] attributes = new byte[256];
+                    XGetWindowAttributes(display, w, attributes);
+                    if (title == "nHancer")
+                        found = (found ?? false) || BitConverter.ToInt32(attributes, 92) == 2;
+                }
+                if (children != IntPtr.Zero)
+                    XFree(children);
+                return found;
+            }
+            finally
+            {
+                XCloseDisplay(display);
+            }
+        }
+    }
+}
