@@ -224,6 +224,7 @@ namespace nHancerTests
             byte[] bytes = File.ReadAllBytes(LogFile);
             Assert.Equal(new byte[] { 0xFF, 0xFE }, bytes.Take(2));
             string log = Encoding.Unicode.GetString(bytes);
+            Assert.DoesNotContain("Registry Change handled!!!", log); // nHancer's own write is not taken for an outside change
             int at = 0;
             foreach (string line in new[] { "Starting nHancer. SuppressSplash: True  Tray: False", "nHancer.exe.settings: forceSLI: False",
                 "Initializing remoting...", "Checking for already running nHancer process.", "Querying nvapi.dll", "Initializing Registry",
@@ -241,13 +242,13 @@ namespace nHancerTests
             Assert.False(File.Exists(LogFile));
         }
 
-        // J30: Tools -> Language -> Deutsch stores the language and restarts nHancer in-process (Main's loop):
-        // the new run takes the restart branch (no splash) in the German UI culture, at the same place
+        // J30: Tools -> Language -> Deutsch stores the language and restarts nHancer in-process (Main's loop, the same
+        // arguments): the new run takes the restart branch (no splash, /tray dropped) in the German UI culture, at the same place
         [Fact]
         public void LanguageSwitchRestartsInProcess()
         {
             App.Reset();
-            App.Start();
+            App.Start("/tray");
             App.WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f is nHancer.UI.SplashWindow && f.Visible), "the splash to close", 15);
             Rectangle bounds = App.Invoke(() => App.Window.Bounds);
             nHancerMain first = App.Main;
@@ -256,8 +257,8 @@ namespace nHancerTests
             Assert.Equal("de", UserValue(@"Software\nHancer", "Language"));
             Assert.True((bool)typeof(nHancerMain).GetField("restart", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
 
-            App.Start(); // Main's do/while: the same arguments again
-            App.Invoke(() => { });
+            App.Start("/tray"); // Main's do/while: the same arguments again
+            Assert.True(App.Invoke(() => App.Window.Visible), "shown, not in the tray");
             Assert.NotSame(first, App.Main);
             Assert.False((bool)typeof(nHancerMain).GetField("restart", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
             Assert.False(Application.OpenForms.Cast<Form>().Any(f => f is nHancer.UI.SplashWindow), "no splash on a restart");
@@ -266,6 +267,45 @@ namespace nHancerTests
             Assert.True(App.Invoke(() => Field<MenuItem>("menuToolsLangDE").Checked && !Field<MenuItem>("menuToolsLangAuto").Checked));
             Assert.Equal(bounds, App.Invoke(() => App.Window.Bounds));
             App.Stop();
+        }
+
+        // CreateMainWnd: a saved position off the screen's top/left keeps only the size (centred); a size of at most
+        // 100x50 is ignored (780x670, centred)
+        [Fact]
+        public void SavedWindowPositionRules()
+        {
+            foreach (var saved in new[] { new { Pos = "-20, 40, 900, 700", Size = new Size(900, 700) }, new { Pos = "30, 40, 100, 600", Size = new Size(780, 670) } })
+            {
+                App.Reset();
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\nHancer"))
+                    key.SetValue("MainWindowPos", saved.Pos);
+                App.Start("/nosplash");
+                Rectangle bounds = App.Invoke(() => App.Window.Bounds), screen = Screen.PrimaryScreen.WorkingArea;
+                Assert.Equal(saved.Size, bounds.Size);
+                Assert.InRange(bounds.Left + bounds.Width / 2 - (screen.Left + screen.Width / 2), -2, 2);
+                Assert.InRange(bounds.Top + bounds.Height / 2 - (screen.Top + screen.Height / 2), -2, 2);
+                App.Stop();
+            }
+        }
+
+        // Tray mode: closing the window only hides it (nHancer keeps running); the tray's "Show window" brings it back,
+        // also from minimised
+        [Fact]
+        public void TrayModeCloseHidesAndShowWindowRestores()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Menu("menuToolsTrayMode");
+            App.Invoke(() => App.Window.Close());
+            Assert.False(App.Invoke(() => App.Window.Visible));
+            Assert.True(App.Running);
+            Menu("menuTrayShowWin");
+            Assert.True(App.Invoke(() => App.Window.Visible));
+            App.Invoke(() => App.Window.WindowState = FormWindowState.Minimized);
+            Menu("menuTrayShowWin");
+            Assert.Equal(FormWindowState.Normal, App.Invoke(() => App.Window.WindowState));
+            Menu("menuTrayQuit");
+            App.WaitFor(() => !App.Running, "Quit to end nHancer");
         }
 
         // Issue #6: the support service serves the four types over IPC; a client registered as InitRemoting does
