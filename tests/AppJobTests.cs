@@ -80,13 +80,13 @@ namespace nHancerTests
         public void SecondStartWakesTheRunningInstance()
         {
             App.Reset();
-            Process first = StartExe("/nosplash", "/tray");
+            Process first = StartExe("/nosplash", "/tray"), second = null;
             try
             {
                 App.WaitFor(() => X11.NHancerWindow() != null, "the first nHancer's window");
                 Thread.Sleep(2000);
                 Assert.False(X11.NHancerWindow(), "tray start: the window is hidden");
-                Process second = StartExe("/nosplash");
+                second = StartExe("/nosplash");
                 Assert.True(second.WaitForExit(20000), "the second nHancer ends by itself");
                 Assert.Equal(0, second.ExitCode);
                 App.WaitFor(() => X11.NHancerWindow() == true, "the first window to show", 10);
@@ -94,8 +94,8 @@ namespace nHancerTests
             }
             finally
             {
-                if (!first.HasExited)
-                    first.Kill();
+                foreach (Process p in new[] { first, second }.Where(p => p != null && !p.HasExited))
+                    p.Kill();
             }
         }
 
