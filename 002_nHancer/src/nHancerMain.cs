@@ -231,8 +231,10 @@ namespace nHancer
 					// Mono lists other Mono programs as "mono-sgen": add those whose command line runs this exe
 					foreach (Process process in Process.GetProcessesByName("mono-sgen"))
 					{
-						string cmdLine = "/proc/" + process.Id + "/cmdline";
-						if (System.IO.File.Exists(cmdLine)  &&  Array.Exists(System.IO.File.ReadAllText(cmdLine).Split('\0'),
+						string cmdLine = "";
+						try { cmdLine = System.IO.File.ReadAllText("/proc/" + process.Id + "/cmdline"); }
+						catch (Exception ) { /* the process has ended meanwhile */ }
+						if (Array.Exists(cmdLine.Split('\0'),
 								arg => System.IO.Path.GetFileName(arg) == System.IO.Path.GetFileName(Assembly.GetExecutingAssembly().Location)))
 							processes.Add(process);
 					}
