@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Win32;
+using nHancer;
+using nHancer.AppData;
+using nHancer.UI;
+using Xunit;
+
+namespace nHancerTests
+{
+    // The jobs on profiles and files (JOBS.md J3, J4, J8, J10-J14), worked through the main window's menus and dialogs.
+    public class ProfileJobTests
+    {
+        static readonly string ExtendedProfile = App.Storage + "\\ExtendedProfile.xml";
+        const uint VSyncOn = 0x47814940;
+
+        static string Temp(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(App.Home), name);
+        }
+
+        static ListView Profiles { get { return App.GetField<ListView>(App.Window, "LstProfiles"); } }
+
+        static void SelectProfile(string name)
+        {
+            App.Invoke(() =>
+            {
+                foreach (ListViewItem item in Profiles.Items)
+                    item.Selected = item.Text == name;
+            });
+            App.WaitFor(() => App.Invoke(() => App.Main.CurrentApplication != null && App.Main.CurrentApplication.AppName == name), "profile " + name);
+        }
+
+        // ticks the VSync override box of the selected profile and chooses "On"
+        static void SetVSyncOn()
+        {
+            CheckBox overrideBox = App.GetField<CheckBox[]>(App.Window, "overrideCheckBoxes")[(int)SettingType.VSync];
+            RadioButton on = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync")[2];
+            App.Invoke(() => overrideBox.Checked = true);
+            App.Invoke(() => on.Checked = true);
+        }
+
+        static void ClickMenu(string menuItem)
+        {
+            MenuItem item = App.GetField<MenuItem>(App.Window, menuItem);
+            App.Window.BeginInvoke((Action)(() => item.PerformClick()));
+        }
+
+        static void PressOk(ProfileSelect dialog)
+        {
+            App.GetField<Button>(dialog, "BtnOk").PerformClick();
+        }
+
+        static string[] Listed(ProfileSelect dialog, bool onlyChecked)
+        {
+            return App.GetField<ListView>(dialog, "lstProfiles").Items.Cast<ListViewItem>()
+                .Where(i => i.Checked || !onlyChecked).Select(i => i.Text).ToArray();
+        }
+
+        static XElement[] ProfilesIn(string file, string label)
+        {
+            return XDocument.Parse(File.ReadAllText(file)).Descendants("PROFILE").Where(p => (string)p.Attribute("Label") == label).ToArray();
+        }
+
+        static string[] ValueNames()
+        {
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey))
+                return video.GetValueNames();
+        }
+
+        static string WriteImportFile(string name, string profiles)
+        {
+            string file = Temp(name);
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<FILE>\n<INFO Number=\"00000000\" Version=\"3\"/>\n<PROFILESET>\n"
+                + profiles + "\n</PROFILESET>\n</FILE>\n");
+            return file;
+        }
+
+        const string FooProfile = "<PROFILE Label=\"Foo\"><APPLICATION Label=\"foo.exe\"/><PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"/></PROFILE>";
+
+        // Profile → Import with this file, OK in the import dialog; returns the profiles the dialog listed
+        static string[] ImportByMenu(string file)
+        {
+            ClickMenu("menuProfileImport");
+            App.AnswerFileDialog("ImportFileDlg", file);
+            string[] listed = null;
+            App.Dialog<ProfileSelect>(d => { listed = Listed(d, true); PressOk(d); });
+            App.Invoke(() => { });
+            return listed;
+        }
+
+        // J3: a new driver version backs up the System32 nvapps.xml into FileStoragePath, once per driver
+        [Fact]
+        public void DriverChangeBacksUpSystem32NVApps()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            App.Stop();
+            string backup = App.Storage + "\\nvapps_backup_18618";
+            Assert.Equal(File.ReadAllBytes(App.System32NVApps), File.ReadAllBytes(backup + ".xml"));
+            App.Start("/nosplash");
+            App.Stop();
+            Assert.False(File.Exists(backup + "_1.xml"));
+            using (RegistryKey options = Registry.CurrentUser.OpenSubKey(@"Software\nHancer", true))
+                options.SetValue("LastDriverRel", 18275);
+            App.Start("/nosplash");
+            App.Stop();
+            Assert.Equal(File.ReadAllBytes(App.System32NVApps), File.ReadAllBytes(backup + "_1.xml"));
+        }
+
+        // J4 (a): an unknown attribute in System32's nvapps.xml brings the warning; Cancel ends the load, "ignore" stops it
+        [Fact]
+        public void XmlErrorWarningCancelsOrIsIgnoredForThisDriver()
+        {
+            App.Reset();
+            File.WriteAllText(App.System32NVApps, File.ReadAllText(App.System32NVApps).Replace("<PROFILE Label=\"Crysis\">", "<PROFILE Label=\"Crysis\" Foo=\"1\">"));
+            Task<nHancerMain> start = Task.Run(() => App.Start("/nosplash"));
+            string[] errors = null;
+            App.Dialog<XMLErrorWarning>(d => { errors = App.GetField<TextBox>(d, "txtErrors").Lines; App.GetField<Button>(d, "BtnCancel").PerformClick(); });
+            start.Wait();
+            Assert.False(App.Running);
+            Assert.Matches(@"^Unknown Attribute: Foo='1' - LineNumber: \d+ - LinePosition: \d+$", Assert.Single(errors));
+
+            start = Task.Run(() => App.Start("/nosplash"));
+            App.Dialog<XMLErrorWarning>(d => { App.GetField<CheckBox>(d, "ChkIgnore").Checked = true; App.GetField<Button>(d, "BtnContinue").PerformClick(); });
+            start.Wait();
+            Assert.True(App.Running);
+            Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Crysis");
+            App.Stop();
+            App.Start("/nosplash");
+            Assert.True(App.Running);
+            App.Stop();
+        }
+
+        // J4 (b): a customised profile lost from nvapps.xml (a stock driver copy) is offered again by the Adapt dialog
+        [Fact]
+        public void CustomisedProfileIsReappliedAfterDriverUpdate()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            SelectProfile("Half-Life 2");
+            SetVSyncOn();
+            Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
+            App.Stop();
+            foreach (string file in new[] { App.System32NVApps, App.ProgramDataNVApps })
+                File.Copy(Path.Combine(App.Repo, "stubs/driver/nvapps.xml"), file, true);
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
+                video.DeleteValue("_hl2.exe:D3D_60461791");
+
+            Task<nHancerMain> start = Task.Run(() => App.Start("/nosplash"));
+            App.Dialog<ProfileSelect>(d =>
+            {
+                Assert.Equal(nHancer.Texts.TitleAdaptExtendedProfiles, d.Text);
+                Assert.Equal(new[] { "Half-Life 2" }, Listed(d, false));
+                Assert.Equal(new[] { "Half-Life 2" }, Listed(d, true));
+                Assert.True(d.OverwritePredef);
+                PressOk(d);
+            });
+            start.Wait();
+            Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
+            XElement hl2 = Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Half-Life 2"));
+            Assert.Contains(hl2.Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default" && (string)p.Attribute("Value") == "0x47814940");
+            App.Stop();
+        }
+    }
+}
