@@ -68,7 +68,7 @@ namespace nHancerTests
 
         static string[] ValueNames()
         {
-            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey))
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
                 return video.GetValueNames();
         }
 
@@ -91,6 +91,26 @@ namespace nHancerTests
             App.Dialog<ProfileSelect>(d => { listed = Listed(d, true); PressOk(d); });
             App.Invoke(() => { });
             return listed;
+        }
+
+        // types this name into the profile list's open label editor and ends the edit as Enter does (not waiting)
+        static void EndLabelEdit(string name)
+        {
+            object itemControl = App.GetField<object>(Profiles, "item_control");
+            App.WaitFor(() => App.GetField<ListViewItem>(itemControl, "edit_item") != null, "the label editor");
+            App.Window.BeginInvoke((Action)(() =>
+            {
+                App.GetField<Control>(itemControl, "edit_text_box").Text = name;
+                App.Call(itemControl, "EndEdit", App.GetField<ListViewItem>(itemControl, "edit_item"));
+            }));
+        }
+
+        static void AddExe(string exe)
+        {
+            File.WriteAllText(Temp(exe), "");
+            App.ClickLater("BtnAddExe_Click");
+            App.AnswerFileDialog("ExeFileDlg", Temp(exe));
+            App.Invoke(() => { });
         }
 
         // J3: a new driver version backs up the System32 nvapps.xml into FileStoragePath, once per driver
@@ -164,6 +184,54 @@ namespace nHancerTests
             Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
             XElement hl2 = Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Half-Life 2"));
             Assert.Contains(hl2.Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default" && (string)p.Attribute("Value") == "0x47814940");
+            App.Stop();
+        }
+    
+
+        // J8: new profile, renamed "Bar", exes bar.exe and bar2, VSync on; bad names refused; an exe removed; deleted
+        [Fact]
+        public void ProfileCommandsNewRenameExesDelete()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            ClickMenu("menuProfileNew");
+            EndLabelEdit("Bar");
+            App.WaitFor(() => App.Invoke(() => App.Main.CurrentApplication != null && App.Main.CurrentApplication.AppName == "Bar"), "profile Bar");
+            AddExe("bar.exe");
+            AddExe("bar2");
+            SetVSyncOn();
+            foreach (string prefix in new[] { "_bar.exe:", "_bar2:", "_bar2.exe:" })
+                Assert.Equal(VSyncOn, App.DriverUInt(prefix + "D3D_60461791"));
+            XElement bar = Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Bar"));
+            Assert.Equal(new[] { "bar.exe", "bar2" }, bar.Elements("APPLICATION").Select(a => (string)a.Attribute("Label")));
+            Assert.Contains(bar.Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default" && (string)p.Attribute("Value") == "0x47814940");
+            Assert.Equal("True", (string)Assert.Single(ProfilesIn(ExtendedProfile, "Bar")).Element("Manual"));
+
+            ClickMenu("menuProfileRename");
+            EndLabelEdit(" ");
+            Assert.Equal(nHancer.Texts.InvalidAppName, App.AnswerMessageBox(DialogResult.OK));
+            ClickMenu("menuProfileRename");
+            EndLabelEdit("Crysis");
+            Assert.Contains("Crysis", App.AnswerMessageBox(DialogResult.OK));
+            Assert.Equal("Bar", App.Invoke(() => App.Main.CurrentApplication.AppName));
+            Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Crysis"));
+
+            ListBox exes = App.GetField<ListBox>(App.Window, "LstExecutables");
+            App.Invoke(() => exes.SelectedItem = "bar2");
+            App.ClickLater("BtnRemoveExe_Click");
+            Assert.Contains("bar2", App.AnswerMessageBox(DialogResult.Yes));
+            App.Invoke(() => { });
+            Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_bar2"));
+            Assert.Equal(VSyncOn, App.DriverUInt("_bar.exe:D3D_60461791"));
+            Assert.Equal(new[] { "bar.exe" }, Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Bar")).Elements("APPLICATION").Select(a => (string)a.Attribute("Label")));
+
+            ClickMenu("menuProfileDelete");
+            Assert.Contains("Bar", App.AnswerMessageBox(DialogResult.Yes));
+            App.Invoke(() => { });
+            Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_bar"));
+            Assert.Empty(ProfilesIn(App.ProgramDataNVApps, "Bar"));
+            Assert.Empty(ProfilesIn(ExtendedProfile, "Bar"));
+            Assert.DoesNotContain(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Bar");
             App.Stop();
         }
     }
