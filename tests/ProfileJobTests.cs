@@ -234,5 +234,154 @@ namespace nHancerTests
             Assert.DoesNotContain(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Bar");
             App.Stop();
         }
+    
+
+        // J10 (menu): a new profile is imported, one identical to an existing profile is not offered; a second import
+        // finds nothing that differs
+        [Fact]
+        public void ImportByMenuAddsNewProfileOnce()
+        {
+            App.Reset();
+            string file = WriteImportFile("foo.nhai", FooProfile
+                + "<PROFILE Label=\"Doom 3\"><APPLICATION Label=\"doom3.exe\"/><PROPERTY Label=\"multichip_rendering_mode\" Value=\"0x02400005\"/>"
+                + "<PROPERTY Label=\"multichip_ogl_options\" Value=\"0x0000FFFF\"/><PROPERTY Label=\"conformant_texture_clamp\" Value=\"0x00000001\"/></PROFILE>");
+            App.Start("/nosplash");
+            Assert.Equal(new[] { "Foo" }, ImportByMenu(file));
+            Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Foo");
+            Assert.Equal(VSyncOn, App.DriverUInt("_foo.exe:D3D_60461791"));
+            Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Foo"));
+            Assert.Single(ProfilesIn(ExtendedProfile, "Foo"));
+            Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Doom 3"));
+
+            ClickMenu("menuProfileImport");
+            App.AnswerFileDialog("ImportFileDlg", file);
+            Assert.Equal(nHancer.Texts.NoDifferingImportProfiles, App.AnswerMessageBox(DialogResult.OK));
+            App.Stop();
+        }
+
+        // J10 (command line): /import with /overridepredef shows the import dialog with "overwrite predefined" ticked,
+        // without a splash; /quit ends nHancer after the import
+        [Fact]
+        public void ImportByCommandLineThenQuits()
+        {
+            App.Reset();
+            string file = WriteImportFile("foo.nhai", FooProfile);
+            Task<nHancerMain> start = Task.Run(() => App.Start("/import", file, "/overridepredef", "/quit"));
+            App.Dialog<ProfileSelect>(d =>
+            {
+                Assert.True(d.OverwritePredef);
+                Assert.Equal(new[] { "Foo" }, Listed(d, true));
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is SplashWindow);
+                PressOk(d);
+            });
+            start.Wait();
+            Assert.False(App.Running);
+            Assert.Equal(VSyncOn, App.DriverUInt("_foo.exe:D3D_60461791"));
+            Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Foo"));
+        }
+
+        // J11: export of the selected customised profile: UTF-8 with BOM, extended scheme; importing it finds no difference
+        [Fact]
+        public void ExportWritesExtendedSchemeWithBom()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            SelectProfile("Half-Life 2");
+            SetVSyncOn();
+            TextBox description = App.GetField<TextBox>(App.Window, "TxtProfileDescr");
+            App.Invoke(() => description.Text = "d");
+            App.Click("TxtProfileDescr_Leave");
+            ClickMenu("menuProfileExport");
+            string[] listed = null;
+            App.Dialog<ProfileSelect>(d => { listed = Listed(d, false); Assert.Equal(new[] { "Half-Life 2" }, Listed(d, true)); PressOk(d); });
+            Assert.DoesNotContain("Base Profile", listed);
+            Assert.Contains("Crysis", listed);
+            string file = Temp("x.nhai");
+            File.Delete(file);
+            App.AnswerFileDialog("ExportFileDlg", file);
+            App.Invoke(() => { });
+
+            byte[] bytes = File.ReadAllBytes(file);
+            Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF }, bytes.Take(3));
+            XDocument doc = XDocument.Parse(File.ReadAllText(file));
+            XElement info = doc.Root.Element("INFO");
+            Assert.Equal("00000000", (string)info.Attribute("Number"));
+            Assert.Equal("3", (string)info.Attribute("Version"));
+            XElement hl2 = Assert.Single(doc.Descendants("PROFILE"));
+            Assert.Equal("Half-Life 2", (string)hl2.Attribute("Label"));
+            Assert.Equal("hl2.exe", (string)hl2.Element("APPLICATION").Attribute("Label"));
+            Assert.Contains(hl2.Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default" && (string)p.Attribute("Value") == "0x47814940");
+            Assert.Equal(new[] { "d", "False", "True", "False" }, new[] { "Description", "Manual", "Customized", "Shadowed" }.Select(n => (string)hl2.Element(n)));
+            Assert.NotNull(hl2.Element("FoundOnSystem"));
+
+            ClickMenu("menuProfileImport");
+            App.AnswerFileDialog("ImportFileDlg", file);
+            Assert.Equal(nHancer.Texts.NoDifferingImportProfiles, App.AnswerMessageBox(DialogResult.OK));
+            App.Stop();
+        }
+
+        // J12: restoring the driver-change backup offers the profile that differs from it, with "overwrite predefined"
+        [Fact]
+        public void RestoreFromBackupRevertsChangedProfile()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            SelectProfile("Half-Life 2");
+            SetVSyncOn();
+            ClickMenu("menuProfileRestore");
+            App.AnswerFileDialog("RestoreFileDlg", App.Storage + "\\nvapps_backup_18618.xml");
+            App.Dialog<ProfileSelect>(d =>
+            {
+                Assert.Equal(new[] { "Half-Life 2" }, Listed(d, false));
+                Assert.True(d.OverwritePredef);
+                PressOk(d);
+            });
+            App.Invoke(() => { });
+            Assert.DoesNotContain("_hl2.exe:D3D_60461791", ValueNames());
+            Assert.Contains("_hl2.exe:D3DOGL_67207556", ValueNames());
+            Assert.DoesNotContain(Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Half-Life 2")).Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default");
+            App.Stop();
+        }
+
+        // J13: removing all custom profiles restores the driver's nvapps.xml and clears the custom registry values
+        [Fact]
+        public void RemoveAllCustomProfilesRestoresDriverProfiles()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            ImportByMenu(WriteImportFile("foo.nhai", FooProfile));
+            SelectProfile("Half-Life 2");
+            SetVSyncOn();
+            ClickMenu("menuToolsRemoveCustomProfiles");
+            Assert.Equal(nHancer.Texts.ConfirmDeleteCustomProfiles, App.AnswerMessageBox(DialogResult.Yes));
+            App.Invoke(() => { });
+            Assert.Equal(File.ReadAllBytes(App.System32NVApps), File.ReadAllBytes(App.ProgramDataNVApps));
+            Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_foo.exe:"));
+            Assert.DoesNotContain("_hl2.exe:D3D_60461791", ValueNames());
+            Assert.Empty(ProfilesIn(ExtendedProfile, "Foo"));
+            Assert.DoesNotContain(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Foo");
+            App.WaitFor(() => !App.GetField<System.ComponentModel.BackgroundWorker>(App.Window, "BackWorkerScan").IsBusy, "the scan");
+            App.Stop();
+        }
+
+        // J14: Update registry writes a deleted profile value again and removes values of profiles that do not exist
+        [Fact]
+        public void UpdateRegistryRewritesProfileValues()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            SelectProfile("Half-Life 2");
+            SetVSyncOn();
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
+            {
+                video.DeleteValue("_hl2.exe:D3D_60461791");
+                video.SetValue("_ghost.exe:D3D_60461791", BitConverter.GetBytes(VSyncOn), RegistryValueKind.Binary);
+            }
+            ClickMenu("menuToolsUpdateRegistry");
+            Assert.Equal(nHancer.Texts.RegistryUpdated, App.AnswerMessageBox(DialogResult.OK));
+            Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
+            Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_ghost.exe:"));
+            App.Stop();
+        }
     }
 }
