@@ -1294,7 +1294,7 @@ namespace nHancer
 			
 			public int CompareTo (MatchLevel x)
 			{
-				return Value - x.Value;
+				return x.Value - Value;
 			}
 		};
 		
