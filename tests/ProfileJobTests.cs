@@ -156,6 +156,38 @@ namespace nHancerTests
             App.Stop();
         }
 
+        // J4: the profiles come from ProgramData's nvapps.xml when it is newer, from System32's when ProgramData's holds
+        // fewer than two profiles or is missing; with neither file nHancer ends
+        [Fact]
+        public void LoadsProfilesFromNewerOrFullerNVApps()
+        {
+            string stock = File.ReadAllText(Path.Combine(App.Repo, "stubs/driver/nvapps.xml"));
+            string zed = stock.Replace("</PROFILESET>", "<PROFILE Label=\"Zed\"><APPLICATION Label=\"zed.exe\"/></PROFILE></PROFILESET>");
+            string baseOnly = stock.Substring(0, stock.IndexOf("<PROFILE Label=\"Crysis\">")) + "</PROFILESET></FILE>";
+            foreach (var c in new[] { new { programData = zed, system32 = stock, expect = "Zed" }, new { programData = baseOnly, system32 = zed, expect = "Zed" },
+                new { programData = zed, system32 = (string)null, expect = "Zed" }, new { programData = (string)null, system32 = (string)null, expect = (string)null } })
+            {
+                App.Reset();
+                File.Delete(App.ProgramDataNVApps);
+                File.Delete(App.System32NVApps);
+                if (c.system32 != null)
+                {
+                    File.WriteAllText(App.System32NVApps, c.system32);
+                    File.SetLastWriteTime(App.System32NVApps, DateTime.Now.AddHours(-1));
+                }
+                if (c.programData != null)
+                    File.WriteAllText(App.ProgramDataNVApps, c.programData);
+                App.Start("/nosplash");
+                Assert.Equal(c.expect != null, App.Running);
+                if (c.expect != null)
+                {
+                    Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == c.expect);
+                    Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Crysis");
+                }
+                App.Stop();
+            }
+        }
+
         // J4 (b): a customised profile lost from nvapps.xml (a stock driver copy) is offered again by the Adapt dialog
         [Fact]
         public void CustomisedProfileIsReappliedAfterDriverUpdate()
@@ -355,12 +387,13 @@ namespace nHancerTests
             ClickMenu("menuToolsRemoveCustomProfiles");
             Assert.Equal(nHancer.Texts.ConfirmDeleteCustomProfiles, App.AnswerMessageBox(DialogResult.Yes));
             App.Invoke(() => { });
+            // the rescan that ends the job rewrites ExtendedProfile.xml when it is through
+            App.WaitFor(() => App.Invoke(() => !App.GetField<System.ComponentModel.BackgroundWorker>(App.Window, "BackWorkerScan").IsBusy), "the scan");
             Assert.Equal(File.ReadAllBytes(App.System32NVApps), File.ReadAllBytes(App.ProgramDataNVApps));
             Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_foo.exe:"));
             Assert.DoesNotContain("_hl2.exe:D3D_60461791", ValueNames());
             Assert.Empty(ProfilesIn(ExtendedProfile, "Foo"));
             Assert.DoesNotContain(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Foo");
-            App.WaitFor(() => !App.GetField<System.ComponentModel.BackgroundWorker>(App.Window, "BackWorkerScan").IsBusy, "the scan");
             App.Stop();
         }
 
