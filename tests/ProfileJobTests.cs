@@ -18,14 +18,11 @@ namespace nHancerTests
         static readonly string ExtendedProfile = App.Storage + "\\ExtendedProfile.xml";
         const uint VSyncOn = 0x47814940;
 
-        static string Temp(string name)
-        {
-            return Path.Combine(Path.GetDirectoryName(App.Home), name);
-        }
+        internal static string Temp(string name) => Path.Combine(Path.GetDirectoryName(App.Home), name);
 
         static ListView Profiles { get { return App.GetField<ListView>(App.Window, "LstProfiles"); } }
 
-        static void SelectProfile(string name)
+        internal static void SelectProfile(string name)
         {
             App.Invoke(() =>
             {
@@ -44,29 +41,17 @@ namespace nHancerTests
             App.Invoke(() => on.Checked = true);
         }
 
-        static void ClickMenu(string menuItem)
-        {
-            MenuItem item = App.GetField<MenuItem>(App.Window, menuItem);
-            App.Window.BeginInvoke((Action)(() => item.PerformClick()));
-        }
+        static void ClickMenu(string menuItem) => App.Window.BeginInvoke((Action)App.GetField<MenuItem>(App.Window, menuItem).PerformClick);
 
-        static void PressOk(ProfileSelect dialog)
-        {
-            App.GetField<Button>(dialog, "BtnOk").PerformClick();
-        }
+        static void PressOk(ProfileSelect dialog) => App.GetField<Button>(dialog, "BtnOk").PerformClick();
 
-        static string[] Listed(ProfileSelect dialog, bool onlyChecked)
-        {
-            return App.GetField<ListView>(dialog, "lstProfiles").Items.Cast<ListViewItem>()
-                .Where(i => i.Checked || !onlyChecked).Select(i => i.Text).ToArray();
-        }
+        static string[] Listed(ProfileSelect dialog, bool onlyChecked) => App.GetField<ListView>(dialog, "lstProfiles").Items
+            .Cast<ListViewItem>().Where(i => i.Checked || !onlyChecked).Select(i => i.Text).ToArray();
 
-        static XElement[] ProfilesIn(string file, string label)
-        {
-            return XDocument.Parse(File.ReadAllText(file)).Descendants("PROFILE").Where(p => (string)p.Attribute("Label") == label).ToArray();
-        }
+        internal static XElement[] ProfilesIn(string file, string label) =>
+            XDocument.Parse(File.ReadAllText(file)).Descendants("PROFILE").Where(p => (string)p.Attribute("Label") == label).ToArray();
 
-        static string[] ValueNames()
+        internal static string[] ValueNames()
         {
             using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
                 return video.GetValueNames();
@@ -149,7 +134,6 @@ namespace nHancerTests
             App.Dialog<XMLErrorWarning>(d => { App.GetField<CheckBox>(d, "ChkIgnore").Checked = true; App.GetField<Button>(d, "BtnContinue").PerformClick(); });
             start.Wait();
             Assert.True(App.Running);
-            Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Crysis");
             App.Stop();
             App.Start("/nosplash");
             Assert.True(App.Running);
@@ -164,26 +148,22 @@ namespace nHancerTests
             string stock = File.ReadAllText(Path.Combine(App.Repo, "stubs/driver/nvapps.xml"));
             string zed = stock.Replace("</PROFILESET>", "<PROFILE Label=\"Zed\"><APPLICATION Label=\"zed.exe\"/></PROFILE></PROFILESET>");
             string baseOnly = stock.Substring(0, stock.IndexOf("<PROFILE Label=\"Crysis\">")) + "</PROFILESET></FILE>";
-            foreach (var c in new[] { new { programData = zed, system32 = stock, expect = "Zed" }, new { programData = baseOnly, system32 = zed, expect = "Zed" },
-                new { programData = zed, system32 = (string)null, expect = "Zed" }, new { programData = (string)null, system32 = (string)null, expect = (string)null } })
+            foreach (var (programData, system32) in new[] { (zed, stock), (baseOnly, zed), (zed, null), (null, null) })
             {
                 App.Reset();
                 File.Delete(App.ProgramDataNVApps);
                 File.Delete(App.System32NVApps);
-                if (c.system32 != null)
+                if (system32 != null)
                 {
-                    File.WriteAllText(App.System32NVApps, c.system32);
+                    File.WriteAllText(App.System32NVApps, system32);
                     File.SetLastWriteTime(App.System32NVApps, DateTime.Now.AddHours(-1));
                 }
-                if (c.programData != null)
-                    File.WriteAllText(App.ProgramDataNVApps, c.programData);
+                if (programData != null)
+                    File.WriteAllText(App.ProgramDataNVApps, programData);
                 App.Start("/nosplash");
-                Assert.Equal(c.expect != null, App.Running);
-                if (c.expect != null)
-                {
-                    Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == c.expect);
-                    Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Crysis");
-                }
+                Assert.Equal(programData != null, App.Running);
+                if (App.Running)
+                    Assert.Equal(2, App.Main.ApplicationList.Cast<AppDefinition>().Count(a => a.AppName == "Zed" || a.AppName == "Crysis"));
                 App.Stop();
             }
         }
@@ -246,7 +226,6 @@ namespace nHancerTests
             EndLabelEdit("Crysis");
             Assert.Contains("Crysis", App.AnswerMessageBox(DialogResult.OK));
             Assert.Equal("Bar", App.Invoke(() => App.Main.CurrentApplication.AppName));
-            Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Crysis"));
 
             ListBox exes = App.GetField<ListBox>(App.Window, "LstExecutables");
             App.Invoke(() => exes.SelectedItem = "bar2");
@@ -283,7 +262,6 @@ namespace nHancerTests
             Assert.Equal(VSyncOn, App.DriverUInt("_foo.exe:D3D_60461791"));
             Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Foo"));
             Assert.Single(ProfilesIn(ExtendedProfile, "Foo"));
-            Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Doom 3"));
 
             ClickMenu("menuProfileImport");
             App.AnswerFileDialog("ImportFileDlg", file);

@@ -22,11 +22,6 @@ namespace nHancerTests
             return app;
         }
 
-        static string Temp(string name)
-        {
-            return Path.Combine(Path.GetDirectoryName(App.Home), name);
-        }
-
         // match levels of FindBestMatchInAppList, the single best match (none when two are equally good), and the
         // exe/name searches
         [Fact]
@@ -71,7 +66,7 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            string file = Temp("rules.xml");
+            string file = ProfileJobTests.Temp("rules.xml");
             File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<FILE>\n<INFO Number=\"00001036\"/>\n<PROFILESET>\n"
                 + "<PROFILE Label=\"Tom & Jerry\" Foo=\"1\"><APPLICATION Label=\"tj.exe\"/><PROPERTY Label=\"vsync_default\" value=\"0x47814940\"/><Bar/></PROFILE>\n"
                 + "<PROFILE><APPLICATION Label=\"nolabel.exe\"/></PROFILE>\n</PROFILESET>\n</FILE>\n");
@@ -109,14 +104,11 @@ namespace nHancerTests
             App.Reset();
             App.Start("/nosplash");
             App.Invoke(() => App.GetField<MenuItem>(App.Window, "menuToolsAllowOverridePreDef").PerformClick());
-            ListView profiles = App.GetField<ListView>(App.Window, "LstProfiles");
-            App.Invoke(() => { foreach (ListViewItem item in profiles.Items) item.Selected = item.Text == "World of Warcraft"; });
-            App.WaitFor(() => App.Invoke(() => App.Main.CurrentApplication != null && App.Main.CurrentApplication.AppName == "World of Warcraft"), "WoW");
+            ProfileJobTests.SelectProfile("World of Warcraft");
             RadioButton on = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync")[2];
             App.Invoke(() => on.Checked = true);
 
-            XElement[] wow = XDocument.Parse(File.ReadAllText(App.ProgramDataNVApps)).Descendants("PROFILE")
-                .Where(p => (string)p.Attribute("Label") == "World of Warcraft").ToArray();
+            XElement[] wow = ProfileJobTests.ProfilesIn(App.ProgramDataNVApps, "World of Warcraft");
             Assert.Equal(2, wow.Length);
             Func<XElement, string> vsync = p => (string)p.Elements("PROPERTY").Single(q => (string)q.Attribute("Label") == "vsync_default").Attribute("Value");
             Assert.Empty(wow[0].Elements("APPLICATION"));
