@@ -200,7 +200,8 @@ namespace nHancerTests
         }
     
 
-        // J8: new profile, renamed "Bar", exes bar.exe and bar2, VSync on; bad names refused; an exe removed; deleted
+        // J8: new profile, renamed "Bar", exes bar.exe and bar2, VSync on; bad names refused; another profile's exe
+        // warned about and both shown red; exes removed; deleted
         [Fact]
         public void ProfileCommandsNewRenameExesDelete()
         {
@@ -227,10 +228,17 @@ namespace nHancerTests
             Assert.Contains("Crysis", App.AnswerMessageBox(DialogResult.OK));
             Assert.Equal("Bar", App.Invoke(() => App.Main.CurrentApplication.AppName));
 
+            AddExe("crysis.exe");
+            Assert.Contains("crysis.exe", App.AnswerMessageBox(DialogResult.OK));
+            Assert.Equal(System.Drawing.Color.Red, App.Invoke(() => Profiles.Items.Cast<ListViewItem>().Single(i => i.Text == "Crysis").ForeColor));
             ListBox exes = App.GetField<ListBox>(App.Window, "LstExecutables");
             App.Invoke(() => exes.SelectedItem = "bar2");
             App.ClickLater("BtnRemoveExe_Click");
             Assert.Contains("bar2", App.AnswerMessageBox(DialogResult.Yes));
+            App.Invoke(() => { });
+            App.Invoke(() => exes.SelectedItem = "crysis.exe");
+            App.ClickLater("BtnRemoveExe_Click");
+            App.AnswerMessageBox(DialogResult.Yes);
             App.Invoke(() => { });
             Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_bar2"));
             Assert.Equal(VSyncOn, App.DriverUInt("_bar.exe:D3D_60461791"));
