@@ -168,7 +168,8 @@ namespace nHancerTests
             }
         }
 
-        // J4 (b): a customised profile lost from nvapps.xml (a stock driver copy) is offered again by the Adapt dialog
+        // J4 (b): a customised and a shadowed profile lost from nvapps.xml (a stock driver copy) are offered again by the
+        // Adapt dialog
         [Fact]
         public void CustomisedProfileIsReappliedAfterDriverUpdate()
         {
@@ -176,7 +177,10 @@ namespace nHancerTests
             App.Start("/nosplash");
             SelectProfile("Half-Life 2");
             SetVSyncOn();
-            Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
+            ClickMenu("menuToolsAllowOverridePreDef");
+            SelectProfile("World of Warcraft");
+            SetVSyncOn();
+            Assert.True(App.Main.CurrentApplication.Shadowed);
             App.Stop();
             foreach (string file in new[] { App.System32NVApps, App.ProgramDataNVApps })
                 File.Copy(Path.Combine(App.Repo, "stubs/driver/nvapps.xml"), file, true);
@@ -187,13 +191,15 @@ namespace nHancerTests
             App.Dialog<ProfileSelect>(d =>
             {
                 Assert.Equal(nHancer.Texts.TitleAdaptExtendedProfiles, d.Text);
-                Assert.Equal(new[] { "Half-Life 2" }, Listed(d, false));
-                Assert.Equal(new[] { "Half-Life 2" }, Listed(d, true));
+                Assert.Equal(new[] { "Half-Life 2", "World of Warcraft" }, Listed(d, false));
+                Assert.Equal(new[] { "Half-Life 2", "World of Warcraft" }, Listed(d, true));
                 Assert.True(d.OverwritePredef);
                 PressOk(d);
             });
             start.Wait();
             Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
+            Assert.Equal(VSyncOn, App.DriverUInt("_wow.exe:D3D_60461791"));
+            Assert.Equal(2, ProfilesIn(App.ProgramDataNVApps, "World of Warcraft").Length);
             XElement hl2 = Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Half-Life 2"));
             Assert.Contains(hl2.Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default" && (string)p.Attribute("Value") == "0x47814940");
             App.Stop();
