@@ -199,7 +199,10 @@ namespace nHancerTests
             start.Wait();
             Assert.Equal(VSyncOn, App.DriverUInt("_hl2.exe:D3D_60461791"));
             Assert.Equal(VSyncOn, App.DriverUInt("_wow.exe:D3D_60461791"));
-            Assert.Equal(2, ProfilesIn(App.ProgramDataNVApps, "World of Warcraft").Length);
+            // the shadowed profile's two nvapps.xml entries: the driver's value without exes, the new one with them
+            XElement[] wow = ProfilesIn(App.ProgramDataNVApps, "World of Warcraft");
+            Assert.Equal(new[] { "", "wow.exe" }, wow.Select(p => (string)p.Element("APPLICATION")?.Attribute("Label") ?? ""));
+            Assert.Equal(new[] { "0x60925292", "0x47814940" }, wow.Select(p => (string)p.Elements("PROPERTY").Single(q => (string)q.Attribute("Label") == "vsync_default").Attribute("Value")));
             XElement hl2 = Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Half-Life 2"));
             Assert.Contains(hl2.Elements("PROPERTY"), p => (string)p.Attribute("Label") == "vsync_default" && (string)p.Attribute("Value") == "0x47814940");
             App.Stop();

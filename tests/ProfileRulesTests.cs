@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
-using System.Xml.Linq;
 using nHancer;
 using nHancer.AppData;
 using nHancer.XML;
@@ -93,29 +91,6 @@ namespace nHancerTests
             extended.WriteStorage(false);
             Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF }, File.ReadAllBytes(file).Take(3));
             Assert.Contains("Label=\"Tom &amp; Jerry\"", File.ReadAllText(file));
-            App.Stop();
-        }
-
-        // a predefined value changed with "allow override" makes the profile shadowed: nvapps.xml gets an entry without
-        // executables holding the driver's value, and one with the executables holding the new value
-        [Fact]
-        public void ShadowedProfileIsWrittenTwice()
-        {
-            App.Reset();
-            App.Start("/nosplash");
-            App.Invoke(() => App.GetField<MenuItem>(App.Window, "menuToolsAllowOverridePreDef").PerformClick());
-            ProfileJobTests.SelectProfile("World of Warcraft");
-            RadioButton on = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync")[2];
-            App.Invoke(() => on.Checked = true);
-
-            XElement[] wow = ProfileJobTests.ProfilesIn(App.ProgramDataNVApps, "World of Warcraft");
-            Assert.Equal(2, wow.Length);
-            Func<XElement, string> vsync = p => (string)p.Elements("PROPERTY").Single(q => (string)q.Attribute("Label") == "vsync_default").Attribute("Value");
-            Assert.Empty(wow[0].Elements("APPLICATION"));
-            Assert.Equal("0x60925292", vsync(wow[0]));
-            Assert.Equal("wow.exe", (string)wow[1].Element("APPLICATION").Attribute("Label"));
-            Assert.Equal("0x47814940", vsync(wow[1]));
-            Assert.Equal(0x47814940u, App.DriverUInt("_wow.exe:D3D_60461791"));
             App.Stop();
         }
     }
