@@ -57,8 +57,9 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // reading: a bare '&' and 'value=' are accepted, unknown attributes and elements go to ErrorList, profiles
-        // without a label are skipped; writing: "+" for "&" without BOM in NV format, "&amp;" with BOM in the extended scheme
+        // reading: a bare '&' and 'value=' are accepted, unknown attributes and elements go to ErrorList, profiles without
+        // a label are skipped, a broken file is not read; writing: "+" for "&" without BOM in NV format, "&amp;" with BOM
+        // in the extended scheme
         [Fact]
         public void XmlReadAndWriteRules()
         {
@@ -91,6 +92,9 @@ namespace nHancerTests
             extended.WriteStorage(false);
             Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF }, File.ReadAllBytes(file).Take(3));
             Assert.Contains("Label=\"Tom &amp; Jerry\"", File.ReadAllText(file));
+            File.WriteAllText(file, "<FILE><PROFILESET><PROFILE Label=\"X\"></PROFILESET></FILE>");
+            Assert.False(extended.ReadStorage(true));
+            Assert.Empty(extended.GetAppSettings());
             App.Stop();
         }
     }
