@@ -1,13 +1,16 @@
 // STAND-IN for RegistryMonitor, the public helper that waits in advapi32 RegNotifyChangeKeyValue (missing under Mono).
 // It re-reads the watched key on a timer and raises RegChanged when its values differ.
 // Mono's registry keeps one in-memory copy of a key per process, shared by all its open handles, read from disk only
-// when the first handle opens it. So the key is kept open here and, when another process has rewritten its file and
-// this process has nothing unsaved in it, re-read from disk (Mono's KeyHandler.Load), which also shows the outside
-// change to the other handles.
+// when the first handle opens it. So the key is kept open here and, when another process has rewritten its file with
+// other values and this process has nothing unsaved in it, re-read from disk (Mono's KeyHandler.Load), which also
+// shows the outside change to the other handles.
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 using Microsoft.Win32;
 
 namespace nHancer
@@ -78,21 +81,47 @@ namespace nHancer
             }
             lock (keyHandler)
             {
-                DateTime written = System.IO.File.GetLastWriteTimeUtc((string)Field("file", handler));
+                string file = (string)Field("file", handler);
+                DateTime written = File.GetLastWriteTimeUtc(file);
                 if (written != lastWritten && !(bool)Field("dirty", handler))
                 {
-                    lastWritten = written;
-                    keyHandler.GetMethod("Load").Invoke(handler, null);
+                    string saved = FileValues(file);
+                    if (saved != null)
+                    {
+                        lastWritten = written;
+                        if (saved != MemoryValues())
+                            keyHandler.GetMethod("Load").Invoke(handler, null);
+                    }
                 }
             }
+            return MemoryValues();
+        }
 
+        private string MemoryValues()
+        {
             StringBuilder values = new StringBuilder();
-            foreach (string name in key.GetValueNames())
+            foreach (string name in key.GetValueNames().OrderBy(n => n, StringComparer.Ordinal))
             {
                 object val = key.GetValue(name);
                 values.Append(name).Append('=').Append(val is byte[] ? Convert.ToBase64String((byte[])val) : val).Append('\n');
             }
             return values.ToString();
+        }
+
+        // the values as the key's file holds them; null while it can't be read whole (another process writes it)
+        private static string FileValues(string file)
+        {
+            try
+            {
+                StringBuilder values = new StringBuilder();
+                foreach (XElement value in XDocument.Load(file).Root.Elements("value").OrderBy(v => (string)v.Attribute("name"), StringComparer.Ordinal))
+                    values.Append((string)value.Attribute("name")).Append('=').Append(value.Value).Append('\n');
+                return values.ToString();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
     }
 }
