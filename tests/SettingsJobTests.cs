@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using nHancer;
+using nHancer.AppData;
+using Xunit;
+
+namespace nHancerTests
+{
+    // The settings jobs of JOBS.md (J5-J7, J9, J15, J16, J18), worked through the main window's controls and menus.
+    public class SettingsJobTests
+    {
+        // A value of the driver key. Opened writable: under Mono, closing a read-only handle of a key (as App.DriverValue
+        // does) drops the key for every other handle, also for RegistryStorage's open baseKey, which then reads nothing.
+        private static byte[] RegBytes(string name)
+        {
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
+                return video.GetValue(name) as byte[];
+        }
+
+        private static uint Reg(string name)
+        {
+            return BitConverter.ToUInt32(RegBytes(name), 0);
+        }
+
+        private static T Ctl<T>(string name)
+        {
+            return App.GetField<T>(App.Window, name);
+        }
+
+        private static void Check(string radios, int index)
+        {
+            RadioButton button = Ctl<RadioButton[]>(radios)[index];
+            App.Invoke(() => button.Checked = true);
+        }
+
+        private static void SelectMask(string combo, uint mask)
+        {
+            ComboBox box = Ctl<ComboBox>(combo);
+            App.Invoke(() => box.SelectedItem = box.Items.Cast<object>().First(item =>
+                (uint)item.GetType().GetProperty("BitMask").GetValue(item, null) == mask));
+        }
+
+        private static string NVApps()
+        {
+            return File.ReadAllText(App.ProgramDataNVApps);
+        }
+
+        private static string Extended()
+        {
+            return File.ReadAllText(App.Storage + "\\ExtendedProfile.xml");
+        }
+
+        // the PROFILE element of this label in an XML text (the first one after `from`)
+        private static string Profile(string xml, string label, int from = 0)
+        {
+            int start = xml.IndexOf("<PROFILE Label=\"" + label + "\"", from);
+            Assert.True(start >= 0, label + " not found");
+            return xml.Substring(start, xml.IndexOf("</PROFILE>", start) - start);
+        }
+
+        // J6: global settings of every tab, among them one of each of the fifteen newer setting classes
+        [Fact]
+        public void GlobalSettingsReachRegistryAndBaseProfile()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Check("rdButtonsVSync", 2);
+            Assert.Equal(0x47814940u, Reg("D3D_60461791"));
+            Assert.Equal(0x10000001u, Reg("Ogl_DefaultSwapInterval"));
+            Assert.Equal(4, RegBytes("D3D_60461791").Length);
+            CheckBox tripleBuffer = Ctl<CheckBox>("ChkBtnVSyncTripleBuffer");
+            App.Invoke(() => tripleBuffer.Checked = false);
+            Assert.Equal(0u, Reg("Ogl_TripleBuffer"));
+            Check("rdButtonsPerf", 2);
+            Assert.Equal(0u, Reg("D3D_QualityEnhancements"));
+            Assert.Equal(0u, Reg("Ogl_QualityEnhancements"));
+            ComboBox oglVersion = Ctl<ComboBox>("ComboOGLVersion");
+            App.Invoke(() => oglVersion.SelectedItem = "2.1");
+            Assert.Equal(new byte[] { 0x32, 0x2E, 0x31, 0 }, RegBytes("OGL_308826"));
+            NumericUpDown lodBias = Ctl<NumericUpDown>("NumLODBIAS");
+            App.Invoke(() => lodBias.Value = 0.5M);
+            Assert.Equal(4u, Reg("D3D_88481200"));
+            Assert.Equal(8u, Reg("Ogl_TexLODBias"));
+
+            // the fifteen newer classes
+            Check("rdButtonsAF", 7);
+            Assert.Equal(16u, Reg("D3DOGL_AnisoLevel"));
+            SelectMask("ComboD3D9ControlBits", 0x400);
+            Assert.Equal(0x400u, Reg("D3D_ControlBits"));
+            Check("rdButtonsTriOpt", 1);
+            Assert.Equal(1u, Reg("D3DOGL_TrilinearOpt"));
+            Check("rdButtonsForceDXT3", 1);
+            Assert.Equal(1u, Reg("D3D_ForceDXT3"));
+            Check("rdButtonsMipMap", 2);
+            Assert.Equal(2u, Reg("D3D_ForceMipMaps"));
+            SelectMask("ComboCompatBits2", 2);
+            Assert.Equal(2u, Reg("OGL_App_SupportBits2"));
+            TextBox dynTiling = Ctl<TextBox>("TxtDynTiling");
+            App.Invoke(() => dynTiling.Text = "1f");
+            Assert.Equal(0x1Fu, Reg("D3DOGL_DynamicTiling"));
+            TextBox sliStereo = Ctl<TextBox>("TxtSLIStereo");
+            App.Invoke(() => sliStereo.Text = "3");
+            Assert.Equal(3u, Reg("D3DOGL_SLIStereoBlit"));
+            Check("rdButtonsMultiCPU", 1);
+            Assert.Equal(1u, Reg("D3DOGL_MultiCore"));
+            CheckBox threadingOn = Ctl<CheckBox>("ChkBtnOGLCtrlThreadingOn");
+            CheckBox errorOn = Ctl<CheckBox>("ChkBtnOGLCtrlErrorRepOn");
+            App.Invoke(() => { threadingOn.Checked = true; errorOn.Checked = true; });
+            Assert.Equal(5u, Reg("Ogl_ThreadControl"));
+            Check("rdButtonsOGLMultiDispMode", 2);
+            Assert.Equal(2u, Reg("OGL_MultiDisplayMode"));
+            TextBox hybrid = Ctl<TextBox>("TxtHybridMode");
+            TextBox hybridOGL = Ctl<TextBox>("TxtHybridModeOGL");
+            App.Invoke(() => { hybrid.Text = "a"; hybridOGL.Text = "b"; });
+            Assert.Equal(0xAu, Reg("D3D_HybridRenderingMode"));
+            Assert.Equal(0xBu, Reg("OGL_HybridRenderingMode"));
+            CheckBox aoOn = Ctl<CheckBox>("ChkBtnAOEnabled");
+            App.Invoke(() => aoOn.Checked = true);
+            SelectMask("ComboAOFlags", 0x50000);
+            Assert.Equal(1u, Reg("D3D_AmbientOcclusion"));
+            Assert.Equal(0x50000u, Reg("D3D_AmbientOcclusionFlags"));
+            Check("rdButtonsOGLSnglBckDpthBuf", 1);
+            Assert.Equal(1u, Reg("OGL_SingleBackDepthBuffer"));
+
+            // the Base Profile of nvapps.xml follows
+            string baseProfile = Profile(NVApps(), "Base Profile");
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", baseProfile);
+            Assert.Contains("<PROPERTY Label=\"aniso_level\" Value=\"0x00000010\"", baseProfile);
+            Assert.DoesNotContain("triple_buffering", baseProfile);
+            Assert.DoesNotContain("lod_bias", baseProfile);
+            string extendedBase = Profile(Extended(), "Base Profile");
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", extendedBase);
+            Assert.Contains("<PROPERTY Label=\"lod_bias\" Value=\"0x00000004\"", extendedBase);
+
+            // nHancer reads the values back from the driver key (RegistryStorage keeps its key open meanwhile)
+            Settings readBack = new Settings(null);
+            App.Invoke(() => App.Main.RegStorage.LoadBaseSettings(readBack));
+            Assert.True(readBack.Equals(App.Main.BaseSettings, false));
+            Assert.Equal(2, readBack[SettingType.VSync].RadioButtonIndex);
+            Assert.Equal(0x50000u, ((AmbientOcclusionMode)readBack[SettingType.AmbientOcclusionMode]).AoFlags);
+            App.Stop();
+        }
+    }
+}
