@@ -61,6 +61,48 @@ namespace nHancerTests
             return xml.Substring(start, xml.IndexOf("</PROFILE>", start) - start);
         }
 
+        // selects these profiles in the list as a user's click does, and waits for the selection to be handled
+        private static void Select(params string[] names)
+        {
+            ListView list = Ctl<ListView>("LstProfiles");
+            App.Invoke(() =>
+            {
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = names.Contains(item.Text);
+            });
+            App.Invoke(() => { });
+        }
+
+        private static AppDefinition AddProfile(string name, string exe)
+        {
+            AppDefinition app = new AppDefinition(name, false);
+            app.AddExecutable(new AppDefinition.ExecDefinition(app, exe, null));
+            App.Invoke(() =>
+            {
+                App.Main.ApplicationList.Add(app);
+                App.Window.InitializeUI();
+            });
+            return app;
+        }
+
+        private static bool Enabled(string name)
+        {
+            Control control = Ctl<Control>(name);
+            return App.Invoke(() => control.Enabled);
+        }
+
+        private static bool Ticked(string name)
+        {
+            CheckBox box = Ctl<CheckBox>(name);
+            return App.Invoke(() => box.Checked);
+        }
+
+        private static bool Selected(string radios, int index)
+        {
+            RadioButton button = Ctl<RadioButton[]>(radios)[index];
+            return App.Invoke(() => button.Checked && button.Enabled);
+        }
+
         // J6: global settings of every tab, among them one of each of the fifteen newer setting classes
         [Fact]
         public void GlobalSettingsReachRegistryAndBaseProfile()
@@ -141,6 +183,105 @@ namespace nHancerTests
             Assert.True(readBack.Equals(App.Main.BaseSettings, false));
             Assert.Equal(2, readBack[SettingType.VSync].RadioButtonIndex);
             Assert.Equal(0x50000u, ((AmbientOcclusionMode)readBack[SettingType.AmbientOcclusionMode]).AoFlags);
+            App.Stop();
+        }
+
+        // J5: Global or a profile; a profile shows its own values where overridden, the global ones greyed out elsewhere
+        [Fact]
+        public void ChoosingGlobalOrProfilesSetsTheControls()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Assert.True(Ticked("ChkOvrdVSync"));
+            Assert.False(Enabled("ChkOvrdVSync"));
+            Assert.True(Selected("rdButtonsVSync", 1));
+
+            Select("World of Warcraft");
+            Assert.False(App.Window.GlobalSettingsActive);
+            Assert.True(Ticked("ChkOvrdVSync") && Enabled("ChkOvrdVSync"));
+            Assert.True(Selected("rdButtonsVSync", 0));
+            Assert.False(Ticked("ChkOvrdSysPerformance"));
+            Assert.True(Ctl<RadioButton[]>("rdButtonsPerf")[3].Checked);
+            Assert.False(Enabled("ChkBtnVSyncTripleBuffer") && Ctl<RadioButton[]>("rdButtonsPerf")[3].Enabled);
+
+            Select("World of Warcraft", "Crysis");
+            Assert.False(Enabled("ChkOvrdVSync") || Enabled("ChkOvrdSLI") || Enabled("ComboSLIMode"));
+            Assert.False(App.Invoke(() => Ctl<RadioButton[]>("rdButtonsVSync").Any(b => b.Enabled)));
+
+            RadioButton global = Ctl<RadioButton>("RdBtnSettGlobal");
+            App.Invoke(() => global.Checked = true);
+            Assert.True(App.Main.GlobalSettingsActive);
+            Assert.True(Selected("rdButtonsVSync", 1));
+            Assert.False(Enabled("ChkOvrdVSync"));
+            App.Stop();
+        }
+
+        // J7: a profile's setting: override box + control -> _exe: values (also _exe.exe: for an exe without ".exe"),
+        // nvapps.xml and ExtendedProfile.xml; untick -> all gone
+        [Fact]
+        public void ProfileSettingIsWrittenAndRemoved()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            AddProfile("Foo", "foo");
+            Select("Foo");
+            Assert.False(Ticked("ChkOvrdVSync"));
+            Assert.False(Ctl<RadioButton[]>("rdButtonsVSync")[1].Enabled);
+            CheckBox overrideVSync = Ctl<CheckBox>("ChkOvrdVSync");
+            App.Invoke(() => overrideVSync.Checked = true);
+            Check("rdButtonsVSync", 2);
+            foreach (string prefix in new[] { "_foo:", "_foo.exe:" })
+            {
+                Assert.Equal(0x47814940u, Reg(prefix + "D3D_60461791"));
+                Assert.Equal(0x10000001u, Reg(prefix + "Ogl_DefaultSwapInterval"));
+                Assert.Equal(0u, Reg(prefix + "Ogl_TripleBuffer"));
+            }
+            Assert.Equal(0x08416747u, Reg("D3D_60461791"));
+            string foo = Profile(NVApps(), "Foo");
+            Assert.Contains("<APPLICATION Label=\"foo\" />", foo);
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", foo);
+            string extended = Profile(Extended(), "Foo");
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", extended);
+            Assert.Contains("<Customized>True</Customized>", extended);
+
+            App.Invoke(() => overrideVSync.Checked = false);
+            Assert.Null(RegBytes("_foo:D3D_60461791"));
+            Assert.Null(RegBytes("_foo.exe:Ogl_TripleBuffer"));
+            Assert.DoesNotContain("vsync_default", Profile(NVApps(), "Foo"));
+            Assert.DoesNotContain("vsync_default", Profile(Extended(), "Foo"));
+            App.Stop();
+        }
+
+        // J9: a predefined NVIDIA value is refused until "allow override"; then the profile is shadowed and written twice
+        [Fact]
+        public void PredefinedValuesAreProtectedUntilOverrideIsAllowed()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Select("World of Warcraft");
+            RadioButton on = Ctl<RadioButton[]>("rdButtonsVSync")[2];
+            App.Window.BeginInvoke((Action)(() => on.Checked = true));
+            Assert.Equal(Texts.OptionPredefined, App.AnswerMessageBox(DialogResult.OK));
+            App.Invoke(() => { });
+            Assert.True(Selected("rdButtonsVSync", 0));
+            Assert.Null(RegBytes("_wow.exe:D3D_60461791"));
+
+            MenuItem allow = Ctl<MenuItem>("menuToolsAllowOverridePreDef");
+            App.Invoke(() => allow.PerformClick());
+            Assert.True(allow.Checked);
+            Check("rdButtonsVSync", 2);
+            AppDefinition wow = App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "World of Warcraft");
+            Assert.Equal(2, wow.Settings[SettingType.VSync].RadioButtonIndex);
+            Assert.True(wow.Shadowed);
+            Assert.Equal(0x47814940u, Reg("_wow.exe:D3D_60461791"));
+            string xml = NVApps();
+            string original = Profile(xml, "World of Warcraft");
+            string shadow = Profile(xml, "World of Warcraft", xml.IndexOf(original) + original.Length);
+            Assert.DoesNotContain("<APPLICATION", original);
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x60925292\"", original);
+            Assert.Contains("<APPLICATION Label=\"wow.exe\" />", shadow);
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", shadow);
+            Assert.Contains("<PROPERTY Label=\"multichip_rendering_mode\" Value=\"0x02400005\"", shadow);
             App.Stop();
         }
     }
