@@ -774,7 +774,9 @@ public partial class MainWnd : System.Windows.Forms.Form
             trayMenuAAFlags[i] = temp.MenuItems[idx];
         }
         newMenu.Text = menuTrayAA.Text;
-        temp.MergeMenu(newMenu);
+        System.Windows.Forms.MenuItem[] aaItems = new System.Windows.Forms.MenuItem[newMenu.MenuItems.Count];
+        newMenu.MenuItems.CopyTo(aaItems, 0);
+        temp.MenuItems.AddRange(aaItems);
         MenuTrayIcon.MenuItems.RemoveAt(AAMenuIndex);
         MenuTrayIcon.MenuItems.Add( AAMenuIndex, temp );
   }
