@@ -22,7 +22,9 @@ namespace nHancerTests
 
         private static uint Reg(string name)
         {
-            return BitConverter.ToUInt32(RegBytes(name), 0);
+            byte[] value = RegBytes(name);
+            Assert.True(value != null, name + " is missing");
+            return BitConverter.ToUInt32(value, 0);
         }
 
         private static T Ctl<T>(string name)
@@ -282,6 +284,108 @@ namespace nHancerTests
             Assert.Contains("<APPLICATION Label=\"wow.exe\" />", shadow);
             Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", shadow);
             Assert.Contains("<PROPERTY Label=\"multichip_rendering_mode\" Value=\"0x02400005\"", shadow);
+            App.Stop();
+        }
+
+        // J15: Tools -> restore driver defaults, then "best quality": the global view, and the registry follow
+        [Fact]
+        public void RestoreDefaultsAndBestQuality()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Check("rdButtonsHDR", 0);
+            Assert.Equal(0u, Reg("D3D_95739038"));
+            Select("Doom 3");
+            Assert.False(App.Main.GlobalSettingsActive);
+            MenuItem defaults = Ctl<MenuItem>("menuToolsRestoreDefault");
+            App.Invoke(() => defaults.PerformClick());
+            Assert.True(App.Main.GlobalSettingsActive);
+            Assert.True(Selected("rdButtonsVSync", 0));
+            Assert.Equal(0x60925292u, Reg("D3D_60461791"));
+            Assert.Equal(1u, Reg("Ogl_DefaultSwapInterval"));
+            Assert.Equal(0u, Reg("Ogl_TripleBuffer"));
+            Assert.Equal(0u, Reg("D3D_QualityEnhancements"));
+            Assert.Equal(3u, Reg("D3D_98764205"));
+            Assert.Equal(0x1Fu, Reg("D3D_95739038"));
+
+            Check("rdButtonsTriOpt", 1);
+            Check("rdButtonsAnisoSample", 1);
+            MenuItem best = Ctl<MenuItem>("menuToolsRestoreBestQuality");
+            App.Invoke(() => best.PerformClick());
+            Assert.True(Selected("rdButtonsPerf", 3));
+            Assert.Equal(0xFFFFFFF6u, Reg("D3D_QualityEnhancements"));
+            Assert.Equal(0xFFFFFFF6u, Reg("Ogl_QualityEnhancements"));
+            Assert.Equal(0u, Reg("D3D_30913648"));
+            Assert.Equal(0u, Reg("D3DOGL_TrilinearOpt"));
+            Assert.Contains("<PROPERTY Label=\"image_settings\" Value=\"0xFFFFFFF6\"", Profile(NVApps(), "Base Profile"));
+            App.Stop();
+        }
+
+        // J16: the tray menu's quick settings are global, whatever the window shows, and the window follows
+        [Fact]
+        public void TrayQuickSettingsChangeGlobalValues()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            App.Invoke(() => Ctl<MenuItem[]>("trayMenuVSync")[2].PerformClick());
+            Assert.Equal(0x47814940u, Reg("D3D_60461791"));
+            Assert.True(Selected("rdButtonsVSync", 2));
+            Assert.True(Ctl<MenuItem[]>("trayMenuVSync")[2].Checked);
+            App.Invoke(() => Ctl<MenuItem[]>("trayMenuLOD")[6].PerformClick());
+            Assert.Equal(2u, Reg("D3D_88481200"));
+            Assert.Equal(4u, Reg("Ogl_TexLODBias"));
+            Assert.Equal(0.25M, Ctl<NumericUpDown>("NumLODBIAS").Value);
+            App.Invoke(() => Ctl<MenuItem[]>("trayMenuAF")[3].PerformClick());
+            Assert.Equal(4u, Reg("D3DOGL_AnisoLevel"));
+            Assert.True(Selected("rdButtonsAF", 3));
+
+            // the AA submenu as it is shown: off, then multisampling 4x from its category
+            Select("Doom 3");
+            ContextMenu tray = Ctl<ContextMenu>("MenuTrayIcon");
+            Func<MenuItem> aaMenu = () => tray.MenuItems[App.GetField<int>(App.Window, "AAMenuIndex")];
+            string off = AntiAliasing.getAABySubIndex(1, 0).Label;
+            App.Invoke(() => aaMenu().MenuItems.Cast<MenuItem>().Single(m => m.Text == off).PerformClick());
+            Assert.Equal(0x10000000u, Reg("D3DOGL_70835937"));
+            AntiAliasing ms4x = AntiAliasing.getAABySubIndex(2, 2);
+            App.Invoke(() => aaMenu().MenuItems.Cast<MenuItem>().Single(m => m.Text == ms4x.CategoryName)
+                .MenuItems.Cast<MenuItem>().Single(m => m.Text == ms4x.Label).PerformClick());
+            Assert.Equal(0x10u, Reg("D3DOGL_70835937") & 0xC00000FF);
+            Assert.Same(ms4x, ((AAMode)App.Main.BaseSettings[SettingType.AntiAliasing]).SelAAMode);
+            Assert.False(App.Main.GlobalSettingsActive);
+            Assert.Null(RegBytes("_doom3.exe:D3DOGL_70835937"));
+            App.Stop();
+        }
+
+        // J18: advanced mode shows the aniso-filter optimisation group and moves the groups below it; off moves them back
+        [Fact]
+        public void AdvancedModeShowsAnisoFilterGroup()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            GroupBox filter = Ctl<GroupBox>("GrpAnisoFilterOpt");
+            GroupBox sample = Ctl<GroupBox>("GrpAnisoSampleOpt");
+            GroupBox power = Ctl<GroupBox>("GrpPowerMode");
+            MenuItem advanced = Ctl<MenuItem>("menuOptAdvancedMode");
+            TabControl tabs = Ctl<TabControl>("TabCtrlSettings");
+            App.Invoke(() => tabs.SelectedTab = (TabPage)filter.Parent);
+            Assert.False(App.Invoke(() => filter.Visible));
+            Assert.Equal(filter.Top, sample.Top);
+            int powerTop = power.Top;
+
+            App.Invoke(() => advanced.PerformClick());
+            Assert.True(advanced.Checked && App.Main.Options.AdvancedMode);
+            Assert.True(App.Invoke(() => filter.Visible));
+            int delta = sample.Top - filter.Top;
+            Assert.True(delta > 0);
+            Assert.Equal(powerTop + delta, power.Top);
+            Check("rdButtonsAnisoFilter", 1);
+            Assert.Equal(1u, Reg("D3D_40792312"));
+            Assert.Equal(1u, Reg("Ogl_01887890"));
+
+            App.Invoke(() => advanced.PerformClick());
+            Assert.False(App.Invoke(() => filter.Visible));
+            Assert.Equal(filter.Top, sample.Top);
+            Assert.Equal(powerTop, power.Top);
             App.Stop();
         }
     }
