@@ -418,6 +418,7 @@ namespace nHancer.AppData
 			else if (property.Equals("aa_selector")) 
 			{
 				this.aaEnhanceMode = (AAEnhanceModeType)(value & 0x30000000);
+				this.selAAMode = AntiAliasing.getAAByCode(this.selAAMode.HexCode | (value & 0x30000000));
 				index = 3;
 			}
 			else if (property.Equals("aa_behavior_flags")) 
