@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+using nHancer;
+using nHancer.AppData;
+using nHancer.XML;
+using Xunit;
+
+namespace nHancerTests
+{
+    // The rules the settings jobs rest on, through the AppData and XML classes (nvapps.xml PROPERTY entries,
+    // registry values, the Base Profile merge, AA modes), and the registry rules of a profile through RegistryStorage.
+    public class SettingRulesTests
+    {
+        private static readonly string Dir = Path.Combine(Path.GetTempPath(), "nhancer-rules-" + Environment.UserName);
+
+        private static string Write(ArrayList apps, bool extended, string name)
+        {
+            Directory.CreateDirectory(Dir);
+            string file = Path.Combine(Dir, name);
+            XMLStorage storage = new XMLStorage(file, false, extended);
+            storage.SetAppSettings(apps);
+            storage.WriteStorage(!extended);
+            return file;
+        }
+
+        private static AppDefinition Read(string file, bool extended)
+        {
+            XMLStorage storage = new XMLStorage(file, false, extended);
+            Assert.True(storage.ReadStorage(true));
+            return (AppDefinition)storage.GetAppSettings()[0];
+        }
+
+        private static AppDefinition Profile(params Action<Settings>[] set)
+        {
+            AppDefinition app = new AppDefinition("Foo", false);
+            app.AddExecutable(new AppDefinition.ExecDefinition(app, "foo.exe", null));
+            foreach (Action<Settings> action in set)
+                action(app.Settings);
+            return app;
+        }
+
+        // NVIDIA's values (no Itemtype in nvapps.xml) are predefined, Itemtype="" marks the user's; both, an unknown
+        // property and the decimal ogl_version survive nvapps.xml and the extended scheme
+        [Fact]
+        public void NVAppsPropertiesRoundTrip()
+        {
+            Directory.CreateDirectory(Dir);
+            string source = Path.Combine(Dir, "source.xml");
+            File.WriteAllText(source, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<FILE><INFO Number=\"00001036\"/><PROFILESET>"
+                + "<PROFILE Label=\"Foo\"><APPLICATION Label=\"foo.exe\"/>"
+                + "<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"/><PROPERTY Label=\"triple_buffering\" Value=\"0x00000001\"/>"
+                + "<PROPERTY Label=\"aa_default\" Value=\"0x00000010\" Itemtype=\"\"/>"
+                + "<PROPERTY Label=\"ogl_version\" Value=\"3223090\" Itemtype=\"\"/>"
+                + "<PROPERTY Label=\"unknown_label\" Value=\"0x00000005\"/></PROFILE></PROFILESET></FILE>");
+            AppDefinition foo = Read(source, false);
+            VSyncMode vsync = (VSyncMode)foo.Settings[SettingType.VSync];
+            AAMode aa = (AAMode)foo.Settings[SettingType.AntiAliasing];
+            Assert.True(vsync.Overridden && vsync.IsPredefined);
+            Assert.Equal(2, vsync.RadioButtonIndex);
+            Assert.Equal(OnOffType.On, vsync.TripleBuffer);
+            Assert.True(aa.Overridden && !aa.IsPredefined);
+            Assert.Same(AntiAliasing.getAABySubIndex(2, 2), aa.SelAAMode);
+            Assert.Equal("2.1", ((OGLVersionMode)foo.Settings[SettingType.OGLVersion]).VersionString);
+
+            string nvapps = File.ReadAllText(Write(new ArrayList { foo }, false, "nvapps.xml"));
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\" />", nvapps);
+            Assert.Contains("<PROPERTY Label=\"aa_default\" Value=\"0x00000010\" Itemtype=\"\"", nvapps);
+            Assert.Contains("<PROPERTY Label=\"ogl_version\" Value=\"3223090\" Itemtype=\"\"", nvapps);
+            Assert.Contains("<PROPERTY Label=\"unknown_label\" Value=\"0x00000005\" />", nvapps);
+            string extended = File.ReadAllText(Write(new ArrayList { foo }, true, "extended.xml"));
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\" Itemtype=\"PreDef\"", extended);
+
+            foreach (AppDefinition back in new[] { Read(Path.Combine(Dir, "nvapps.xml"), false), Read(Path.Combine(Dir, "extended.xml"), true) })
+            {
+                Assert.True(back.Settings.Equals(foo.Settings, false));
+                Assert.True(back.Settings[SettingType.VSync].IsPredefined);
+                Assert.False(back.Settings[SettingType.AntiAliasing].IsPredefined);
+            }
+        }
+
+        // every AA category (with gamma and transparency flags) comes back from nvapps.xml and from the registry value;
+        // "off" and "application-controlled" share mode bits 0 and differ by the selector only
+        [Fact]
+        public void AAModesRoundTrip()
+        {
+            for (int type = 0; type < 6; type++)
+            {
+                AntiAliasing mode = AntiAliasing.getAABySubIndex(type, 0);
+                AppDefinition foo = Profile(s =>
+                {
+                    AAMode set = (AAMode)s[SettingType.AntiAliasing];
+                    set.Overridden = true;
+                    set.RadioButtonIndex = mode.Type;
+                    if (mode.Type > 1)
+                    {
+                        set.AAGammaMode = true;
+                        set.AATransMode = 1;
+                    }
+                });
+                AAMode aa = (AAMode)foo.Settings[SettingType.AntiAliasing];
+                AppDefinition back = Read(Write(new ArrayList { foo }, false, "aa.xml"), false);
+                AAMode aaBack = (AAMode)back.Settings[SettingType.AntiAliasing];
+                Assert.True(mode == aaBack.SelAAMode, mode.Label + " read back from nvapps.xml as " + aaBack.SelAAMode.Label);
+                Assert.Equal(aa.D3DHexValue, aaBack.D3DHexValue);
+                Assert.Equal(aa.AAGammaMode, aaBack.AAGammaMode);
+                Assert.Equal(aa.AATransMode, aaBack.AATransMode);
+
+                AAMode fromRegistry = (AAMode)new Settings(null)[SettingType.AntiAliasing];
+                fromRegistry.SetRegValue("D3DOGL_70835937", aa.RegValues[0]);
+                Assert.True(mode == fromRegistry.SelAAMode, mode.Label + " read back from the registry as " + fromRegistry.SelAAMode.Label);
+            }
+        }
+
+        // the Base Profile merge: only the changed global values are copied, as the user's, and the profile then equals
+        // the global settings in those; Equals of profiles also weighs the override and predefined flags
+        [Fact]
+        public void BaseProfileMergeCopiesChangedGlobalValues()
+        {
+            Settings global = new Settings(null);
+            AppDefinition baseProfile = new AppDefinition(AppDefinition.BaseProfileName, false);
+            VSyncMode predefined = (VSyncMode)baseProfile.Settings[SettingType.VSync];
+            predefined.SetXMLProperty("vsync_default", "0x08416747", null, null, Setting.ItemTypePreDef);
+            global.ResetChanged();
+            global[SettingType.VSync].RadioButtonIndex = 2;
+            ((VSyncMode)global[SettingType.VSync]).TripleBuffer = OnOffType.On;
+            global[SettingType.LODBIAS].D3DHexValue = 4;
+
+            baseProfile.Settings.CopyFrom(global, false, true, true, true);
+            Assert.True(predefined.Overridden && !predefined.IsPredefined);
+            Assert.Equal(2, predefined.RadioButtonIndex);
+            Assert.Equal(OnOffType.On, predefined.TripleBuffer);
+            Assert.Equal(4u, baseProfile.Settings[SettingType.LODBIAS].D3DHexValue);
+            Assert.False(baseProfile.Settings[SettingType.SysPerformance].Overridden);
+            Assert.True(baseProfile.Settings.Changed);
+
+            AppDefinition other = Profile(s => s.CopyFrom(baseProfile.Settings, true, true, true, false));
+            Assert.True(other.Settings.Equals(baseProfile.Settings, false));
+            other.Settings[SettingType.VSync].IsPredefined = true;
+            Assert.False(other.Settings.Equals(baseProfile.Settings, false));
+            Assert.True(other.Settings.Equals(baseProfile.Settings, true));
+            other.Settings[SettingType.HDR].Overridden = true;
+            Assert.False(other.Settings.Equals(baseProfile.Settings, true));
+            Assert.True(global.Equals(baseProfile.Settings, false));
+            global[SettingType.HDR].D3DHexValue = 0;
+            Assert.False(global.Equals(baseProfile.Settings, false));
+        }
+
+        // a profile's registry values: "_<exe>:" for each exe ("Bar.EXE" gets no second set), old values of the exe
+        // deleted whatever their case, values of other exes untouched
+        [Fact]
+        public void ProfileRegistryValuesFollowTheExecutables()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
+            {
+                video.SetValue("_BAR.exe:Old", new byte[] { 1, 0, 0, 0 }, RegistryValueKind.Binary);
+                video.SetValue("_bar.exe2:D3D_60461791", new byte[] { 1, 0, 0, 0 }, RegistryValueKind.Binary);
+            }
+            AppDefinition bar = new AppDefinition("Bar", false);
+            bar.AddExecutable(new AppDefinition.ExecDefinition(bar, "Bar.EXE", null));
+            bar.Settings[SettingType.VSync].Overridden = true;
+            bar.Settings[SettingType.VSync].RadioButtonIndex = 1;
+            bar.Settings[SettingType.HDR].D3DHexValue = 0;
+            App.Invoke(() => App.Main.RegStorage.SaveApplicationSettings(bar, true));
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
+            {
+                string[] names = video.GetValueNames();
+                Assert.Equal(new byte[] { 0x47, 0x67, 0x41, 0x08 }, video.GetValue("_Bar.EXE:D3D_60461791"));
+                Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }, video.GetValue("_Bar.EXE:Ogl_DefaultSwapInterval"));
+                Assert.DoesNotContain("_BAR.exe:Old", names);
+                Assert.DoesNotContain("_Bar.EXE:D3D_95739038", names);
+                Assert.Empty(names.Where(n => n.StartsWith("_Bar.EXE.exe")));
+                Assert.Contains("_bar.exe2:D3D_60461791", names);
+            }
+            App.Stop();
+        }
+    }
+}
