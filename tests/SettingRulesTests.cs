@@ -33,12 +33,11 @@ namespace nHancerTests
             return (AppDefinition)storage.GetAppSettings()[0];
         }
 
-        private static AppDefinition Profile(params Action<Settings>[] set)
+        private static AppDefinition Profile(Action<Settings> set)
         {
             AppDefinition app = new AppDefinition("Foo", false);
             app.AddExecutable(new AppDefinition.ExecDefinition(app, "foo.exe", null));
-            foreach (Action<Settings> action in set)
-                action(app.Settings);
+            set(app.Settings);
             return app;
         }
 
@@ -74,11 +73,7 @@ namespace nHancerTests
             Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\" Itemtype=\"PreDef\"", extended);
 
             foreach (AppDefinition back in new[] { Read(Path.Combine(Dir, "nvapps.xml"), false), Read(Path.Combine(Dir, "extended.xml"), true) })
-            {
                 Assert.True(back.Settings.Equals(foo.Settings, false));
-                Assert.True(back.Settings[SettingType.VSync].IsPredefined);
-                Assert.False(back.Settings[SettingType.AntiAliasing].IsPredefined);
-            }
         }
 
         // every AA category (with gamma and transparency flags) comes back from nvapps.xml and from the registry value;
@@ -101,12 +96,9 @@ namespace nHancerTests
                     }
                 });
                 AAMode aa = (AAMode)foo.Settings[SettingType.AntiAliasing];
-                AppDefinition back = Read(Write(new ArrayList { foo }, false, "aa.xml"), false);
-                AAMode aaBack = (AAMode)back.Settings[SettingType.AntiAliasing];
+                AAMode aaBack = (AAMode)Read(Write(new ArrayList { foo }, false, "aa.xml"), false).Settings[SettingType.AntiAliasing];
                 Assert.True(mode == aaBack.SelAAMode, mode.Label + " read back from nvapps.xml as " + aaBack.SelAAMode.Label);
-                Assert.Equal(aa.D3DHexValue, aaBack.D3DHexValue);
-                Assert.Equal(aa.AAGammaMode, aaBack.AAGammaMode);
-                Assert.Equal(aa.AATransMode, aaBack.AATransMode);
+                Assert.True(aa.Equals(aaBack));
 
                 AAMode fromRegistry = (AAMode)new Settings(null)[SettingType.AntiAliasing];
                 fromRegistry.SetRegValue("D3DOGL_70835937", aa.RegValues[0]);

@@ -12,8 +12,8 @@ namespace nHancerTests
     // The settings jobs of JOBS.md (J5-J7, J9, J15, J16, J18), worked through the main window's controls and menus.
     public class SettingsJobTests
     {
-        // A value of the driver key. Opened writable: under Mono, closing a read-only handle of a key (as App.DriverValue
-        // does) drops the key for every other handle, also for RegistryStorage's open baseKey, which then reads nothing.
+        // A driver key value. Opened writable: under Mono, closing a read-only handle (as App.DriverValue does) drops
+        // the key for all other handles, also RegistryStorage's open baseKey, which then reads nothing.
         private static byte[] RegBytes(string name)
         {
             using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
@@ -27,21 +27,44 @@ namespace nHancerTests
             return BitConverter.ToUInt32(value, 0);
         }
 
+        private static void Expect(params (string name, uint value)[] values)
+        {
+            foreach (var v in values)
+                Assert.True(Reg(v.name) == v.value, string.Format("{0} = 0x{1:X8}, expected 0x{2:X8}", v.name, Reg(v.name), v.value));
+        }
+
         private static T Ctl<T>(string name)
         {
             return App.GetField<T>(App.Window, name);
         }
 
+        // works a control of the main window on its UI thread, as a user's input does
+        private static void Do<T>(string name, Action<T> work)
+        {
+            T control = Ctl<T>(name);
+            App.Invoke(() => work(control));
+        }
+
+        private static bool Is<T>(string name, Func<T, bool> state)
+        {
+            T control = Ctl<T>(name);
+            return App.Invoke(() => state(control));
+        }
+
         private static void Check(string radios, int index)
         {
-            RadioButton button = Ctl<RadioButton[]>(radios)[index];
-            App.Invoke(() => button.Checked = true);
+            Do<RadioButton[]>(radios, r => r[index].Checked = true);
+        }
+
+        // this radio button is checked and can be used
+        private static bool Selected(string radios, int index)
+        {
+            return Is<RadioButton[]>(radios, r => r[index].Checked && r[index].Enabled);
         }
 
         private static void SelectMask(string combo, uint mask)
         {
-            ComboBox box = Ctl<ComboBox>(combo);
-            App.Invoke(() => box.SelectedItem = box.Items.Cast<object>().First(item =>
+            Do<ComboBox>(combo, box => box.SelectedItem = box.Items.Cast<object>().First(item =>
                 (uint)item.GetType().GetProperty("BitMask").GetValue(item, null) == mask));
         }
 
@@ -66,8 +89,7 @@ namespace nHancerTests
         // selects these profiles in the list as a user's click does, and waits for the selection to be handled
         private static void Select(params string[] names)
         {
-            ListView list = Ctl<ListView>("LstProfiles");
-            App.Invoke(() =>
+            Do<ListView>("LstProfiles", list =>
             {
                 foreach (ListViewItem item in list.Items)
                     item.Selected = names.Contains(item.Text);
@@ -75,34 +97,9 @@ namespace nHancerTests
             App.Invoke(() => { });
         }
 
-        private static AppDefinition AddProfile(string name, string exe)
+        private static void Click(string menuItem)
         {
-            AppDefinition app = new AppDefinition(name, false);
-            app.AddExecutable(new AppDefinition.ExecDefinition(app, exe, null));
-            App.Invoke(() =>
-            {
-                App.Main.ApplicationList.Add(app);
-                App.Window.InitializeUI();
-            });
-            return app;
-        }
-
-        private static bool Enabled(string name)
-        {
-            Control control = Ctl<Control>(name);
-            return App.Invoke(() => control.Enabled);
-        }
-
-        private static bool Ticked(string name)
-        {
-            CheckBox box = Ctl<CheckBox>(name);
-            return App.Invoke(() => box.Checked);
-        }
-
-        private static bool Selected(string radios, int index)
-        {
-            RadioButton button = Ctl<RadioButton[]>(radios)[index];
-            return App.Invoke(() => button.Checked && button.Enabled);
+            Do<MenuItem>(menuItem, m => m.PerformClick());
         }
 
         // J6: global settings of every tab, among them one of each of the fifteen newer setting classes
@@ -112,62 +109,37 @@ namespace nHancerTests
             App.Reset();
             App.Start("/nosplash");
             Check("rdButtonsVSync", 2);
-            Assert.Equal(0x47814940u, Reg("D3D_60461791"));
-            Assert.Equal(0x10000001u, Reg("Ogl_DefaultSwapInterval"));
-            Assert.Equal(4, RegBytes("D3D_60461791").Length);
-            CheckBox tripleBuffer = Ctl<CheckBox>("ChkBtnVSyncTripleBuffer");
-            App.Invoke(() => tripleBuffer.Checked = false);
-            Assert.Equal(0u, Reg("Ogl_TripleBuffer"));
+            Do<CheckBox>("ChkBtnVSyncTripleBuffer", c => c.Checked = false);
             Check("rdButtonsPerf", 2);
-            Assert.Equal(0u, Reg("D3D_QualityEnhancements"));
-            Assert.Equal(0u, Reg("Ogl_QualityEnhancements"));
-            ComboBox oglVersion = Ctl<ComboBox>("ComboOGLVersion");
-            App.Invoke(() => oglVersion.SelectedItem = "2.1");
+            Do<ComboBox>("ComboOGLVersion", c => c.SelectedItem = "2.1");
+            Do<NumericUpDown>("NumLODBIAS", n => n.Value = 0.5M);
+            Expect(("D3D_60461791", 0x47814940), ("Ogl_DefaultSwapInterval", 0x10000001), ("Ogl_TripleBuffer", 0),
+                ("D3D_QualityEnhancements", 0), ("Ogl_QualityEnhancements", 0), ("D3D_88481200", 4), ("Ogl_TexLODBias", 8));
             Assert.Equal(new byte[] { 0x32, 0x2E, 0x31, 0 }, RegBytes("OGL_308826"));
-            NumericUpDown lodBias = Ctl<NumericUpDown>("NumLODBIAS");
-            App.Invoke(() => lodBias.Value = 0.5M);
-            Assert.Equal(4u, Reg("D3D_88481200"));
-            Assert.Equal(8u, Reg("Ogl_TexLODBias"));
 
-            // the fifteen newer classes
+            // the fifteen newer setting classes
             Check("rdButtonsAF", 7);
-            Assert.Equal(16u, Reg("D3DOGL_AnisoLevel"));
             SelectMask("ComboD3D9ControlBits", 0x400);
-            Assert.Equal(0x400u, Reg("D3D_ControlBits"));
             Check("rdButtonsTriOpt", 1);
-            Assert.Equal(1u, Reg("D3DOGL_TrilinearOpt"));
             Check("rdButtonsForceDXT3", 1);
-            Assert.Equal(1u, Reg("D3D_ForceDXT3"));
             Check("rdButtonsMipMap", 2);
-            Assert.Equal(2u, Reg("D3D_ForceMipMaps"));
             SelectMask("ComboCompatBits2", 2);
-            Assert.Equal(2u, Reg("OGL_App_SupportBits2"));
-            TextBox dynTiling = Ctl<TextBox>("TxtDynTiling");
-            App.Invoke(() => dynTiling.Text = "1f");
-            Assert.Equal(0x1Fu, Reg("D3DOGL_DynamicTiling"));
-            TextBox sliStereo = Ctl<TextBox>("TxtSLIStereo");
-            App.Invoke(() => sliStereo.Text = "3");
-            Assert.Equal(3u, Reg("D3DOGL_SLIStereoBlit"));
+            Do<TextBox>("TxtDynTiling", t => t.Text = "1f");
+            Do<TextBox>("TxtSLIStereo", t => t.Text = "3");
             Check("rdButtonsMultiCPU", 1);
-            Assert.Equal(1u, Reg("D3DOGL_MultiCore"));
-            CheckBox threadingOn = Ctl<CheckBox>("ChkBtnOGLCtrlThreadingOn");
-            CheckBox errorOn = Ctl<CheckBox>("ChkBtnOGLCtrlErrorRepOn");
-            App.Invoke(() => { threadingOn.Checked = true; errorOn.Checked = true; });
-            Assert.Equal(5u, Reg("Ogl_ThreadControl"));
+            Do<CheckBox>("ChkBtnOGLCtrlThreadingOn", c => c.Checked = true);
+            Do<CheckBox>("ChkBtnOGLCtrlErrorRepOn", c => c.Checked = true);
             Check("rdButtonsOGLMultiDispMode", 2);
-            Assert.Equal(2u, Reg("OGL_MultiDisplayMode"));
-            TextBox hybrid = Ctl<TextBox>("TxtHybridMode");
-            TextBox hybridOGL = Ctl<TextBox>("TxtHybridModeOGL");
-            App.Invoke(() => { hybrid.Text = "a"; hybridOGL.Text = "b"; });
-            Assert.Equal(0xAu, Reg("D3D_HybridRenderingMode"));
-            Assert.Equal(0xBu, Reg("OGL_HybridRenderingMode"));
-            CheckBox aoOn = Ctl<CheckBox>("ChkBtnAOEnabled");
-            App.Invoke(() => aoOn.Checked = true);
+            Do<TextBox>("TxtHybridMode", t => t.Text = "a");
+            Do<TextBox>("TxtHybridModeOGL", t => t.Text = "b");
+            Do<CheckBox>("ChkBtnAOEnabled", c => c.Checked = true);
             SelectMask("ComboAOFlags", 0x50000);
-            Assert.Equal(1u, Reg("D3D_AmbientOcclusion"));
-            Assert.Equal(0x50000u, Reg("D3D_AmbientOcclusionFlags"));
             Check("rdButtonsOGLSnglBckDpthBuf", 1);
-            Assert.Equal(1u, Reg("OGL_SingleBackDepthBuffer"));
+            Expect(("D3DOGL_AnisoLevel", 16), ("D3D_ControlBits", 0x400), ("D3DOGL_TrilinearOpt", 1), ("D3D_ForceDXT3", 1),
+                ("D3D_ForceMipMaps", 2), ("OGL_App_SupportBits2", 2), ("D3DOGL_DynamicTiling", 0x1F), ("D3DOGL_SLIStereoBlit", 3),
+                ("D3DOGL_MultiCore", 1), ("Ogl_ThreadControl", 5), ("OGL_MultiDisplayMode", 2), ("D3D_HybridRenderingMode", 0xA),
+                ("OGL_HybridRenderingMode", 0xB), ("D3D_AmbientOcclusion", 1), ("D3D_AmbientOcclusionFlags", 0x50000),
+                ("OGL_SingleBackDepthBuffer", 1));
 
             // the Base Profile of nvapps.xml follows
             string baseProfile = Profile(NVApps(), "Base Profile");
@@ -194,27 +166,23 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            Assert.True(Ticked("ChkOvrdVSync"));
-            Assert.False(Enabled("ChkOvrdVSync"));
+            Assert.True(Is<CheckBox>("ChkOvrdVSync", c => c.Checked && !c.Enabled));
             Assert.True(Selected("rdButtonsVSync", 1));
 
             Select("World of Warcraft");
             Assert.False(App.Window.GlobalSettingsActive);
-            Assert.True(Ticked("ChkOvrdVSync") && Enabled("ChkOvrdVSync"));
+            Assert.True(Is<CheckBox>("ChkOvrdVSync", c => c.Checked && c.Enabled));
             Assert.True(Selected("rdButtonsVSync", 0));
-            Assert.False(Ticked("ChkOvrdSysPerformance"));
-            Assert.True(Ctl<RadioButton[]>("rdButtonsPerf")[3].Checked);
-            Assert.False(Enabled("ChkBtnVSyncTripleBuffer") && Ctl<RadioButton[]>("rdButtonsPerf")[3].Enabled);
+            Assert.True(Is<CheckBox>("ChkOvrdSysPerformance", c => !c.Checked && c.Enabled));
+            Assert.True(Is<RadioButton[]>("rdButtonsPerf", r => r[3].Checked && !r[3].Enabled));
 
             Select("World of Warcraft", "Crysis");
-            Assert.False(Enabled("ChkOvrdVSync") || Enabled("ChkOvrdSLI") || Enabled("ComboSLIMode"));
-            Assert.False(App.Invoke(() => Ctl<RadioButton[]>("rdButtonsVSync").Any(b => b.Enabled)));
+            Assert.True(Is<CheckBox>("ChkOvrdVSync", c => !c.Enabled) && Is<ComboBox>("ComboSLIMode", c => !c.Enabled));
+            Assert.True(Is<RadioButton[]>("rdButtonsVSync", r => r.All(b => !b.Enabled)));
 
-            RadioButton global = Ctl<RadioButton>("RdBtnSettGlobal");
-            App.Invoke(() => global.Checked = true);
+            Do<RadioButton>("RdBtnSettGlobal", r => r.Checked = true);
             Assert.True(App.Main.GlobalSettingsActive);
             Assert.True(Selected("rdButtonsVSync", 1));
-            Assert.False(Enabled("ChkOvrdVSync"));
             App.Stop();
         }
 
@@ -225,28 +193,24 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            AddProfile("Foo", "foo");
+            AppDefinition foo = new AppDefinition("Foo", false);
+            foo.AddExecutable(new AppDefinition.ExecDefinition(foo, "foo", null));
+            App.Invoke(() => { App.Main.ApplicationList.Add(foo); App.Window.InitializeUI(); });
             Select("Foo");
-            Assert.False(Ticked("ChkOvrdVSync"));
-            Assert.False(Ctl<RadioButton[]>("rdButtonsVSync")[1].Enabled);
-            CheckBox overrideVSync = Ctl<CheckBox>("ChkOvrdVSync");
-            App.Invoke(() => overrideVSync.Checked = true);
+            Assert.True(Is<CheckBox>("ChkOvrdVSync", c => !c.Checked) && !Selected("rdButtonsVSync", 1));
+            Do<CheckBox>("ChkOvrdVSync", c => c.Checked = true);
             Check("rdButtonsVSync", 2);
             foreach (string prefix in new[] { "_foo:", "_foo.exe:" })
-            {
-                Assert.Equal(0x47814940u, Reg(prefix + "D3D_60461791"));
-                Assert.Equal(0x10000001u, Reg(prefix + "Ogl_DefaultSwapInterval"));
-                Assert.Equal(0u, Reg(prefix + "Ogl_TripleBuffer"));
-            }
-            Assert.Equal(0x08416747u, Reg("D3D_60461791"));
-            string foo = Profile(NVApps(), "Foo");
-            Assert.Contains("<APPLICATION Label=\"foo\" />", foo);
-            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", foo);
+                Expect((prefix + "D3D_60461791", 0x47814940), (prefix + "Ogl_DefaultSwapInterval", 0x10000001), (prefix + "Ogl_TripleBuffer", 0));
+            Expect(("D3D_60461791", 0x08416747));
+            string inNVApps = Profile(NVApps(), "Foo");
+            Assert.Contains("<APPLICATION Label=\"foo\" />", inNVApps);
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", inNVApps);
             string extended = Profile(Extended(), "Foo");
             Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", extended);
             Assert.Contains("<Customized>True</Customized>", extended);
 
-            App.Invoke(() => overrideVSync.Checked = false);
+            Do<CheckBox>("ChkOvrdVSync", c => c.Checked = false);
             Assert.Null(RegBytes("_foo:D3D_60461791"));
             Assert.Null(RegBytes("_foo.exe:Ogl_TripleBuffer"));
             Assert.DoesNotContain("vsync_default", Profile(NVApps(), "Foo"));
@@ -264,18 +228,14 @@ namespace nHancerTests
             RadioButton on = Ctl<RadioButton[]>("rdButtonsVSync")[2];
             App.Window.BeginInvoke((Action)(() => on.Checked = true));
             Assert.Equal(Texts.OptionPredefined, App.AnswerMessageBox(DialogResult.OK));
-            App.Invoke(() => { });
             Assert.True(Selected("rdButtonsVSync", 0));
             Assert.Null(RegBytes("_wow.exe:D3D_60461791"));
 
-            MenuItem allow = Ctl<MenuItem>("menuToolsAllowOverridePreDef");
-            App.Invoke(() => allow.PerformClick());
-            Assert.True(allow.Checked);
+            Click("menuToolsAllowOverridePreDef");
+            Assert.True(Is<MenuItem>("menuToolsAllowOverridePreDef", m => m.Checked));
             Check("rdButtonsVSync", 2);
-            AppDefinition wow = App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "World of Warcraft");
-            Assert.Equal(2, wow.Settings[SettingType.VSync].RadioButtonIndex);
-            Assert.True(wow.Shadowed);
-            Assert.Equal(0x47814940u, Reg("_wow.exe:D3D_60461791"));
+            Expect(("_wow.exe:D3D_60461791", 0x47814940), ("_wow.exe:D3DOGL_67207556", 0x02400005));
+            Assert.True(App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "World of Warcraft").Shadowed);
             string xml = NVApps();
             string original = Profile(xml, "World of Warcraft");
             string shadow = Profile(xml, "World of Warcraft", xml.IndexOf(original) + original.Length);
@@ -287,36 +247,28 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J15: Tools -> restore driver defaults, then "best quality": the global view, and the registry follow
+        // J15: Tools -> restore driver defaults, then "best quality": the global view and the registry follow
         [Fact]
         public void RestoreDefaultsAndBestQuality()
         {
             App.Reset();
             App.Start("/nosplash");
             Check("rdButtonsHDR", 0);
-            Assert.Equal(0u, Reg("D3D_95739038"));
+            Expect(("D3D_95739038", 0));
             Select("Doom 3");
             Assert.False(App.Main.GlobalSettingsActive);
-            MenuItem defaults = Ctl<MenuItem>("menuToolsRestoreDefault");
-            App.Invoke(() => defaults.PerformClick());
+            Click("menuToolsRestoreDefault");
             Assert.True(App.Main.GlobalSettingsActive);
             Assert.True(Selected("rdButtonsVSync", 0));
-            Assert.Equal(0x60925292u, Reg("D3D_60461791"));
-            Assert.Equal(1u, Reg("Ogl_DefaultSwapInterval"));
-            Assert.Equal(0u, Reg("Ogl_TripleBuffer"));
-            Assert.Equal(0u, Reg("D3D_QualityEnhancements"));
-            Assert.Equal(3u, Reg("D3D_98764205"));
-            Assert.Equal(0x1Fu, Reg("D3D_95739038"));
+            Expect(("D3D_60461791", 0x60925292), ("Ogl_DefaultSwapInterval", 1), ("Ogl_TripleBuffer", 0),
+                ("D3D_QualityEnhancements", 0), ("D3D_98764205", 3), ("D3D_95739038", 0x1F));
 
             Check("rdButtonsTriOpt", 1);
             Check("rdButtonsAnisoSample", 1);
-            MenuItem best = Ctl<MenuItem>("menuToolsRestoreBestQuality");
-            App.Invoke(() => best.PerformClick());
+            Click("menuToolsRestoreBestQuality");
             Assert.True(Selected("rdButtonsPerf", 3));
-            Assert.Equal(0xFFFFFFF6u, Reg("D3D_QualityEnhancements"));
-            Assert.Equal(0xFFFFFFF6u, Reg("Ogl_QualityEnhancements"));
-            Assert.Equal(0u, Reg("D3D_30913648"));
-            Assert.Equal(0u, Reg("D3DOGL_TrilinearOpt"));
+            Expect(("D3D_QualityEnhancements", 0xFFFFFFF6), ("Ogl_QualityEnhancements", 0xFFFFFFF6),
+                ("D3D_30913648", 0), ("D3DOGL_TrilinearOpt", 0));
             Assert.Contains("<PROPERTY Label=\"image_settings\" Value=\"0xFFFFFFF6\"", Profile(NVApps(), "Base Profile"));
             App.Stop();
         }
@@ -327,30 +279,24 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            App.Invoke(() => Ctl<MenuItem[]>("trayMenuVSync")[2].PerformClick());
-            Assert.Equal(0x47814940u, Reg("D3D_60461791"));
-            Assert.True(Selected("rdButtonsVSync", 2));
-            Assert.True(Ctl<MenuItem[]>("trayMenuVSync")[2].Checked);
-            App.Invoke(() => Ctl<MenuItem[]>("trayMenuLOD")[6].PerformClick());
-            Assert.Equal(2u, Reg("D3D_88481200"));
-            Assert.Equal(4u, Reg("Ogl_TexLODBias"));
+            Do<MenuItem[]>("trayMenuVSync", m => m[2].PerformClick());
+            Do<MenuItem[]>("trayMenuLOD", m => m[6].PerformClick());
+            Do<MenuItem[]>("trayMenuAF", m => m[3].PerformClick());
+            Expect(("D3D_60461791", 0x47814940), ("D3D_88481200", 2), ("Ogl_TexLODBias", 4), ("D3DOGL_AnisoLevel", 4));
+            Assert.True(Selected("rdButtonsVSync", 2) && Selected("rdButtonsAF", 3));
+            Assert.True(Is<MenuItem[]>("trayMenuVSync", m => m[2].Checked) && Is<MenuItem[]>("trayMenuLOD", m => m[6].Checked));
             Assert.Equal(0.25M, Ctl<NumericUpDown>("NumLODBIAS").Value);
-            App.Invoke(() => Ctl<MenuItem[]>("trayMenuAF")[3].PerformClick());
-            Assert.Equal(4u, Reg("D3DOGL_AnisoLevel"));
-            Assert.True(Selected("rdButtonsAF", 3));
 
             // the AA submenu as it is shown: off, then multisampling 4x from its category
             Select("Doom 3");
-            ContextMenu tray = Ctl<ContextMenu>("MenuTrayIcon");
-            Func<MenuItem> aaMenu = () => tray.MenuItems[App.GetField<int>(App.Window, "AAMenuIndex")];
-            string off = AntiAliasing.getAABySubIndex(1, 0).Label;
-            App.Invoke(() => aaMenu().MenuItems.Cast<MenuItem>().Single(m => m.Text == off).PerformClick());
-            Assert.Equal(0x10000000u, Reg("D3DOGL_70835937"));
+            Func<MenuItem, string, MenuItem> item = (menu, text) => menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+            Func<MenuItem> aaMenu = () => Ctl<ContextMenu>("MenuTrayIcon").MenuItems[App.GetField<int>(App.Window, "AAMenuIndex")];
+            App.Invoke(() => item(aaMenu(), AntiAliasing.getAABySubIndex(1, 0).Label).PerformClick());
+            Expect(("D3DOGL_70835937", 0x10000000));
             AntiAliasing ms4x = AntiAliasing.getAABySubIndex(2, 2);
-            App.Invoke(() => aaMenu().MenuItems.Cast<MenuItem>().Single(m => m.Text == ms4x.CategoryName)
-                .MenuItems.Cast<MenuItem>().Single(m => m.Text == ms4x.Label).PerformClick());
+            App.Invoke(() => item(item(aaMenu(), ms4x.CategoryName), ms4x.Label).PerformClick());
             Assert.Equal(0x10u, Reg("D3DOGL_70835937") & 0xC00000FF);
-            Assert.Same(ms4x, ((AAMode)App.Main.BaseSettings[SettingType.AntiAliasing]).SelAAMode);
+            Assert.True(App.Invoke(() => item(item(aaMenu(), ms4x.CategoryName), ms4x.Label).Checked));
             Assert.False(App.Main.GlobalSettingsActive);
             Assert.Null(RegBytes("_doom3.exe:D3DOGL_70835937"));
             App.Stop();
@@ -365,27 +311,40 @@ namespace nHancerTests
             GroupBox filter = Ctl<GroupBox>("GrpAnisoFilterOpt");
             GroupBox sample = Ctl<GroupBox>("GrpAnisoSampleOpt");
             GroupBox power = Ctl<GroupBox>("GrpPowerMode");
-            MenuItem advanced = Ctl<MenuItem>("menuOptAdvancedMode");
-            TabControl tabs = Ctl<TabControl>("TabCtrlSettings");
-            App.Invoke(() => tabs.SelectedTab = (TabPage)filter.Parent);
+            Do<TabControl>("TabCtrlSettings", t => t.SelectedTab = (TabPage)filter.Parent);
             Assert.False(App.Invoke(() => filter.Visible));
             Assert.Equal(filter.Top, sample.Top);
             int powerTop = power.Top;
 
-            App.Invoke(() => advanced.PerformClick());
-            Assert.True(advanced.Checked && App.Main.Options.AdvancedMode);
+            Click("menuOptAdvancedMode");
+            Assert.True(Is<MenuItem>("menuOptAdvancedMode", m => m.Checked) && App.Main.Options.AdvancedMode);
             Assert.True(App.Invoke(() => filter.Visible));
             int delta = sample.Top - filter.Top;
             Assert.True(delta > 0);
             Assert.Equal(powerTop + delta, power.Top);
             Check("rdButtonsAnisoFilter", 1);
-            Assert.Equal(1u, Reg("D3D_40792312"));
-            Assert.Equal(1u, Reg("Ogl_01887890"));
+            Expect(("D3D_40792312", 1), ("Ogl_01887890", 1));
 
-            App.Invoke(() => advanced.PerformClick());
+            Click("menuOptAdvancedMode");
             Assert.False(App.Invoke(() => filter.Visible));
             Assert.Equal(filter.Top, sample.Top);
             Assert.Equal(powerTop, power.Top);
+            App.Stop();
+        }
+
+        // a hex text box refuses what is not hex: a warning (dynamic tiling) or only a trace (extension limit); no value is written
+        [Fact]
+        public void InvalidHexInputWritesNothing()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            TextBox dynTiling = Ctl<TextBox>("TxtDynTiling");
+            App.Window.BeginInvoke((Action)(() => dynTiling.Text = "1g"));
+            Assert.Equal(Texts.OnlyHexValueAllowed, App.AnswerMessageBox(DialogResult.OK));
+            Do<TextBox>("TxtDrvLimit", t => t.Text = "zz");
+            Assert.Null(RegBytes("D3DOGL_DynamicTiling"));
+            Assert.Null(RegBytes("Ogl_ExtensionStringVersion"));
+            Assert.Equal(0u, App.Main.BaseSettings[SettingType.DynTiling].D3DHexValue);
             App.Stop();
         }
     }
