@@ -210,6 +210,14 @@ namespace nHancerTests
             Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", extended);
             Assert.Contains("<Customized>True</Customized>", extended);
 
+            // the profile-only colour scheme: a string value
+            Do<CheckBox>("ChkOvrdColorScheme", c => c.Checked = true);
+            ComboBox schemes = Ctl<ComboBox>("ComboColScheme");
+            App.Invoke(() => schemes.SelectedItem = "Gaming");
+            App.Click("ComboColScheme_SelectionChangeCommitted", schemes);
+            Assert.Equal(System.Text.Encoding.Unicode.GetBytes("Gaming\0"), RegBytes("_foo.exe:Color_Profile"));
+            Assert.Contains("<PROPERTY Label=\"color_profile\" Value=\"Gaming\"", Profile(NVApps(), "Foo"));
+
             Do<CheckBox>("ChkOvrdVSync", c => c.Checked = false);
             Assert.Null(RegBytes("_foo:D3D_60461791"));
             Assert.Null(RegBytes("_foo.exe:Ogl_TripleBuffer"));
@@ -218,16 +226,28 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J9: a predefined NVIDIA value is refused until "allow override"; then the profile is shadowed and written twice
+        // clicks a radio button of a profile that a message box answers
+        private static string CheckAnswered(string radios, int index, DialogResult answer)
+        {
+            RadioButton button = Ctl<RadioButton[]>(radios)[index];
+            App.Window.BeginInvoke((Action)(() => button.Checked = true));
+            return App.AnswerMessageBox(answer);
+        }
+
+        // J9: predefined and prevented NVIDIA values are refused until "allow override" (a prevented one then after a
+        // question); the profile is then shadowed: written twice in nvapps.xml
         [Fact]
         public void PredefinedValuesAreProtectedUntilOverrideIsAllowed()
         {
             App.Reset();
             App.Start("/nosplash");
+            AppDefinition hl2 = App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "Half-Life 2");
+            App.Invoke(() => hl2.Settings.InterpreteXMLProperty(new nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILEPROPERTY
+                { Label = "hdr_lighting", Value = "0x0000001F", Itemtype = Setting.ItemTypePrevented }, true, true));
+            Select("Half-Life 2");
+            Assert.Equal(Texts.OptionPrevented, CheckAnswered("rdButtonsHDR", 0, DialogResult.OK));
             Select("World of Warcraft");
-            RadioButton on = Ctl<RadioButton[]>("rdButtonsVSync")[2];
-            App.Window.BeginInvoke((Action)(() => on.Checked = true));
-            Assert.Equal(Texts.OptionPredefined, App.AnswerMessageBox(DialogResult.OK));
+            Assert.Equal(Texts.OptionPredefined, CheckAnswered("rdButtonsVSync", 2, DialogResult.OK));
             Assert.True(Selected("rdButtonsVSync", 0));
             Assert.Null(RegBytes("_wow.exe:D3D_60461791"));
 
@@ -244,6 +264,11 @@ namespace nHancerTests
             Assert.Contains("<APPLICATION Label=\"wow.exe\" />", shadow);
             Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", shadow);
             Assert.Contains("<PROPERTY Label=\"multichip_rendering_mode\" Value=\"0x02400005\"", shadow);
+
+            Select("Half-Life 2");
+            Assert.Equal(Texts.ConfirmOptionPreventedReset, CheckAnswered("rdButtonsHDR", 0, DialogResult.Yes));
+            Expect(("_hl2.exe:D3D_95739038", 0));
+            Assert.True(hl2.Shadowed);
             App.Stop();
         }
 
@@ -297,6 +322,10 @@ namespace nHancerTests
             App.Invoke(() => item(item(aaMenu(), ms4x.CategoryName), ms4x.Label).PerformClick());
             Assert.Equal(0x10u, Reg("D3DOGL_70835937") & 0xC00000FF);
             Assert.True(App.Invoke(() => item(item(aaMenu(), ms4x.CategoryName), ms4x.Label).Checked));
+            string gamma = Ctl<MenuItem[]>("trayMenuAAFlagsOrig")[1].Text;
+            App.Invoke(() => item(aaMenu(), gamma).PerformClick());
+            Assert.Equal(0x00020010u, Reg("D3DOGL_70835937") & 0xC00200FF);
+            Assert.True(App.Invoke(() => item(aaMenu(), gamma).Checked));
             Assert.False(App.Main.GlobalSettingsActive);
             Assert.Null(RegBytes("_doom3.exe:D3DOGL_70835937"));
             App.Stop();
