@@ -20,9 +20,13 @@ namespace nHancerTests
                 return video.GetValue(name) as byte[];
         }
 
+        // waits a little for a value: the stand-in RegistryMonitor re-loads the shared key every 250 ms, and while it
+        // loads, every handle of the process sees the key without values
         private static uint Reg(string name)
         {
-            byte[] value = RegBytes(name);
+            byte[] value = null;
+            for (int i = 0; i < 20 && (value = RegBytes(name)) == null; i++)
+                System.Threading.Thread.Sleep(50);
             Assert.True(value != null, name + " is missing");
             return BitConverter.ToUInt32(value, 0);
         }
@@ -115,7 +119,7 @@ namespace nHancerTests
             Do<NumericUpDown>("NumLODBIAS", n => n.Value = 0.5M);
             Expect(("D3D_60461791", 0x47814940), ("Ogl_DefaultSwapInterval", 0x10000001), ("Ogl_TripleBuffer", 0),
                 ("D3D_QualityEnhancements", 0), ("Ogl_QualityEnhancements", 0), ("D3D_88481200", 4), ("Ogl_TexLODBias", 8));
-            Assert.Equal(new byte[] { 0x32, 0x2E, 0x31, 0 }, RegBytes("OGL_308826"));
+            Assert.Equal(0x00312E32u, Reg("OGL_308826"));
 
             // the fifteen newer setting classes
             Check("rdButtonsAF", 7);
@@ -215,6 +219,7 @@ namespace nHancerTests
             ComboBox schemes = Ctl<ComboBox>("ComboColScheme");
             App.Invoke(() => schemes.SelectedItem = "Gaming");
             App.Click("ComboColScheme_SelectionChangeCommitted", schemes);
+            Reg("_foo.exe:Color_Profile");
             Assert.Equal(System.Text.Encoding.Unicode.GetBytes("Gaming\0"), RegBytes("_foo.exe:Color_Profile"));
             Assert.Contains("<PROPERTY Label=\"color_profile\" Value=\"Gaming\"", Profile(NVApps(), "Foo"));
 
