@@ -1,8 +1,9 @@
 // STAND-IN for RegistryMonitor, the public helper that waits in advapi32 RegNotifyChangeKeyValue (missing under Mono).
 // It re-reads the watched key on a timer and raises RegChanged when its values differ.
 // Mono's registry keeps one in-memory copy of a key per process, shared by all its open handles, read from disk only
-// when the first handle opens it, and dropped for all of them when any one is closed. So the key is kept open here
-// and re-read from disk (Flush, then Mono's KeyHandler.Load), which also shows outside changes to the other handles.
+// when the first handle opens it. So the key is kept open here and, when another process has rewritten its file and
+// this process has nothing unsaved in it, re-read from disk (Mono's KeyHandler.Load), which also shows the outside
+// change to the other handles.
 using System;
 using System.Reflection;
 using System.Text;
@@ -20,6 +21,7 @@ namespace nHancer
         private RegistryKey key;
         private Timer timer;
         private string lastValues;
+        private DateTime lastWritten;
 
         public event EventHandler RegChanged;
 
@@ -59,6 +61,11 @@ namespace nHancer
             return key == null ? null : keyHandler.GetMethod("Lookup").Invoke(null, new object[] { key, false });
         }
 
+        private static object Field(string name, object handler)
+        {
+            return keyHandler.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(handler);
+        }
+
         private string ReadValues()
         {
             object handler = Handler();
@@ -69,8 +76,15 @@ namespace nHancer
                 if (handler == null)
                     return null;
             }
-            key.Flush();
-            keyHandler.GetMethod("Load").Invoke(handler, null);
+            lock (keyHandler)
+            {
+                DateTime written = System.IO.File.GetLastWriteTimeUtc((string)Field("file", handler));
+                if (written != lastWritten && !(bool)Field("dirty", handler))
+                {
+                    lastWritten = written;
+                    keyHandler.GetMethod("Load").Invoke(handler, null);
+                }
+            }
 
             StringBuilder values = new StringBuilder();
             foreach (string name in key.GetValueNames())
