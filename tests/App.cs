@@ -220,10 +220,11 @@ namespace nHancerTests
             WaitFor(() => !form.Visible, "the file dialog to close");
         }
 
-        // A registry value of the driver key, as nHancer reads it.
+        // A registry value of the driver key, as nHancer reads it. Opened writable: Mono drops its in-memory copy of a
+        // key for all open handles when a read-only handle is closed, which would break nHancer's own handle.
         public static byte[] DriverValue(string name)
         {
-            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(VideoKey))
+            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(VideoKey, true))
                 return video.GetValue(name) as byte[];
         }
 
