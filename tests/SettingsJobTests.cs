@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using nHancer;
 using nHancer.AppData;
 using Xunit;
@@ -12,20 +11,12 @@ namespace nHancerTests
     // The settings jobs of JOBS.md (J5-J7, J9, J15, J16, J18), worked through the main window's controls and menus.
     public class SettingsJobTests
     {
-        // A driver key value. Opened writable: under Mono, closing a read-only handle (as App.DriverValue does) drops
-        // the key for all other handles, also RegistryStorage's open baseKey, which then reads nothing.
-        private static byte[] RegBytes(string name)
-        {
-            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
-                return video.GetValue(name) as byte[];
-        }
-
-        // waits a little for a value: the stand-in RegistryMonitor re-loads the shared key every 250 ms, and while it
-        // loads, every handle of the process sees the key without values
+        // waits a little for a value: the stand-in RegistryMonitor re-loads the key after a save, and while it loads,
+        // every handle of the process sees the key without values
         private static uint Reg(string name)
         {
             byte[] value = null;
-            for (int i = 0; i < 20 && (value = RegBytes(name)) == null; i++)
+            for (int i = 0; i < 20 && (value = App.DriverValue(name)) == null; i++)
                 System.Threading.Thread.Sleep(50);
             Assert.True(value != null, name + " is missing");
             return BitConverter.ToUInt32(value, 0);
@@ -220,12 +211,12 @@ namespace nHancerTests
             App.Invoke(() => schemes.SelectedItem = "Gaming");
             App.Click("ComboColScheme_SelectionChangeCommitted", schemes);
             Reg("_foo.exe:Color_Profile");
-            Assert.Equal(System.Text.Encoding.Unicode.GetBytes("Gaming\0"), RegBytes("_foo.exe:Color_Profile"));
+            Assert.Equal(System.Text.Encoding.Unicode.GetBytes("Gaming\0"), App.DriverValue("_foo.exe:Color_Profile"));
             Assert.Contains("<PROPERTY Label=\"color_profile\" Value=\"Gaming\"", Profile(NVApps(), "Foo"));
 
             Do<CheckBox>("ChkOvrdVSync", c => c.Checked = false);
-            Assert.Null(RegBytes("_foo:D3D_60461791"));
-            Assert.Null(RegBytes("_foo.exe:Ogl_TripleBuffer"));
+            Assert.Null(App.DriverValue("_foo:D3D_60461791"));
+            Assert.Null(App.DriverValue("_foo.exe:Ogl_TripleBuffer"));
             Assert.DoesNotContain("vsync_default", Profile(NVApps(), "Foo"));
             Assert.DoesNotContain("vsync_default", Profile(Extended(), "Foo"));
             App.Stop();
@@ -254,7 +245,7 @@ namespace nHancerTests
             Select("World of Warcraft");
             Assert.Equal(Texts.OptionPredefined, CheckAnswered("rdButtonsVSync", 2, DialogResult.OK));
             Assert.True(Selected("rdButtonsVSync", 0));
-            Assert.Null(RegBytes("_wow.exe:D3D_60461791"));
+            Assert.Null(App.DriverValue("_wow.exe:D3D_60461791"));
 
             Click("menuToolsAllowOverridePreDef");
             Assert.True(Is<MenuItem>("menuToolsAllowOverridePreDef", m => m.Checked));
@@ -332,7 +323,7 @@ namespace nHancerTests
             Assert.Equal(0x00020010u, Reg("D3DOGL_70835937") & 0xC00200FF);
             Assert.True(App.Invoke(() => item(aaMenu(), gamma).Checked));
             Assert.False(App.Main.GlobalSettingsActive);
-            Assert.Null(RegBytes("_doom3.exe:D3DOGL_70835937"));
+            Assert.Null(App.DriverValue("_doom3.exe:D3DOGL_70835937"));
             App.Stop();
         }
 
@@ -376,8 +367,8 @@ namespace nHancerTests
             App.Window.BeginInvoke((Action)(() => dynTiling.Text = "1g"));
             Assert.Equal(Texts.OnlyHexValueAllowed, App.AnswerMessageBox(DialogResult.OK));
             Do<TextBox>("TxtDrvLimit", t => t.Text = "zz");
-            Assert.Null(RegBytes("D3DOGL_DynamicTiling"));
-            Assert.Null(RegBytes("Ogl_ExtensionStringVersion"));
+            Assert.Null(App.DriverValue("D3DOGL_DynamicTiling"));
+            Assert.Null(App.DriverValue("Ogl_ExtensionStringVersion"));
             Assert.Equal(0u, App.Main.BaseSettings[SettingType.DynTiling].D3DHexValue);
             App.Stop();
         }
