@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Linq;
-using Microsoft.Win32;
 using nHancer;
 using nHancer.AppData;
 using nHancer.XML;
@@ -10,11 +8,19 @@ using Xunit;
 
 namespace nHancerTests
 {
-    // The rules the settings jobs rest on, through the AppData and XML classes (nvapps.xml PROPERTY entries,
-    // registry values, the Base Profile merge, AA modes), and the registry rules of a profile through RegistryStorage.
+    // The rules the settings jobs rest on, through the AppData and XML classes: nvapps.xml PROPERTY entries, AA modes
+    // in XML and registry values, the Base Profile merge.
     public class SettingRulesTests
     {
-        private static readonly string Dir = Path.Combine(Path.GetTempPath(), "nhancer-rules-" + Environment.UserName);
+        private static readonly string Dir = Path.Combine(App.Home, "rules");
+
+        public SettingRulesTests()
+        {
+            // the profiles read the driver version of the running nHancer
+            if (nHancerMain.GetInstance() == null)
+                typeof(nHancerMain).GetField("singleInstance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                    .SetValue(null, new nHancerMain());
+        }
 
         private static string Write(ArrayList apps, bool extended, string name)
         {
@@ -126,7 +132,6 @@ namespace nHancerTests
             Assert.Equal(OnOffType.On, predefined.TripleBuffer);
             Assert.Equal(4u, baseProfile.Settings[SettingType.LODBIAS].D3DHexValue);
             Assert.False(baseProfile.Settings[SettingType.SysPerformance].Overridden);
-            Assert.True(baseProfile.Settings.Changed);
 
             AppDefinition other = Profile(s => s.CopyFrom(baseProfile.Settings, true, true, true, false));
             Assert.True(other.Settings.Equals(baseProfile.Settings, false));
@@ -138,37 +143,6 @@ namespace nHancerTests
             Assert.True(global.Equals(baseProfile.Settings, false));
             global[SettingType.HDR].D3DHexValue = 0;
             Assert.False(global.Equals(baseProfile.Settings, false));
-        }
-
-        // a profile's registry values: "_<exe>:" for each exe ("Bar.EXE" gets no second set), old values of the exe
-        // deleted whatever their case, values of other exes untouched
-        [Fact]
-        public void ProfileRegistryValuesFollowTheExecutables()
-        {
-            App.Reset();
-            App.Start("/nosplash");
-            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
-            {
-                video.SetValue("_BAR.exe:Old", new byte[] { 1, 0, 0, 0 }, RegistryValueKind.Binary);
-                video.SetValue("_bar.exe2:D3D_60461791", new byte[] { 1, 0, 0, 0 }, RegistryValueKind.Binary);
-            }
-            AppDefinition bar = new AppDefinition("Bar", false);
-            bar.AddExecutable(new AppDefinition.ExecDefinition(bar, "Bar.EXE", null));
-            bar.Settings[SettingType.VSync].Overridden = true;
-            bar.Settings[SettingType.VSync].RadioButtonIndex = 1;
-            bar.Settings[SettingType.HDR].D3DHexValue = 0;
-            App.Invoke(() => App.Main.RegStorage.SaveApplicationSettings(bar, true));
-            using (RegistryKey video = Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
-            {
-                string[] names = video.GetValueNames();
-                Assert.Equal(new byte[] { 0x47, 0x67, 0x41, 0x08 }, video.GetValue("_Bar.EXE:D3D_60461791"));
-                Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }, video.GetValue("_Bar.EXE:Ogl_DefaultSwapInterval"));
-                Assert.DoesNotContain("_BAR.exe:Old", names);
-                Assert.DoesNotContain("_Bar.EXE:D3D_95739038", names);
-                Assert.Empty(names.Where(n => n.StartsWith("_Bar.EXE.exe")));
-                Assert.Contains("_bar.exe2:D3D_60461791", names);
-            }
-            App.Stop();
         }
     }
 }

@@ -28,34 +28,17 @@ namespace nHancerTests
                 Assert.True(Reg(v.name) == v.value, string.Format("{0} = 0x{1:X8}, expected 0x{2:X8}", v.name, Reg(v.name), v.value));
         }
 
-        private static T Ctl<T>(string name)
-        {
-            return App.GetField<T>(App.Window, name);
-        }
+        private static T Ctl<T>(string name) => App.GetField<T>(App.Window, name);
 
         // works a control of the main window on its UI thread, as a user's input does
-        private static void Do<T>(string name, Action<T> work)
-        {
-            T control = Ctl<T>(name);
-            App.Invoke(() => work(control));
-        }
+        private static void Do<T>(string name, Action<T> work) => App.Invoke(() => work(Ctl<T>(name)));
 
-        private static bool Is<T>(string name, Func<T, bool> state)
-        {
-            T control = Ctl<T>(name);
-            return App.Invoke(() => state(control));
-        }
+        private static bool Is<T>(string name, Func<T, bool> state) => App.Invoke(() => state(Ctl<T>(name)));
 
-        private static void Check(string radios, int index)
-        {
-            Do<RadioButton[]>(radios, r => r[index].Checked = true);
-        }
+        private static void Check(string radios, int index) => Do<RadioButton[]>(radios, r => r[index].Checked = true);
 
         // this radio button is checked and can be used
-        private static bool Selected(string radios, int index)
-        {
-            return Is<RadioButton[]>(radios, r => r[index].Checked && r[index].Enabled);
-        }
+        private static bool Selected(string radios, int index) => Is<RadioButton[]>(radios, r => r[index].Checked && r[index].Enabled);
 
         private static void SelectMask(string combo, uint mask)
         {
@@ -63,15 +46,9 @@ namespace nHancerTests
                 (uint)item.GetType().GetProperty("BitMask").GetValue(item, null) == mask));
         }
 
-        private static string NVApps()
-        {
-            return File.ReadAllText(App.ProgramDataNVApps);
-        }
+        private static string NVApps() => File.ReadAllText(App.ProgramDataNVApps);
 
-        private static string Extended()
-        {
-            return File.ReadAllText(App.Storage + "\\ExtendedProfile.xml");
-        }
+        private static string Extended() => File.ReadAllText(App.Storage + "\\ExtendedProfile.xml");
 
         // the PROFILE element of this label in an XML text (the first one after `from`)
         private static string Profile(string xml, string label, int from = 0)
@@ -92,10 +69,7 @@ namespace nHancerTests
             App.Invoke(() => { });
         }
 
-        private static void Click(string menuItem)
-        {
-            Do<MenuItem>(menuItem, m => m.PerformClick());
-        }
+        private static void Click(string menuItem) => Do<MenuItem>(menuItem, m => m.PerformClick());
 
         // J6: global settings of every tab, among them one of each of the fifteen newer setting classes
         [Fact]
@@ -181,8 +155,8 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J7: a profile's setting: override box + control -> _exe: values (also _exe.exe: for an exe without ".exe"),
-        // nvapps.xml and ExtendedProfile.xml; untick -> all gone
+        // J7: a profile's setting: override box + control -> _exe: values (also _exe.exe: for an exe without ".exe"; old
+        // values of the exe deleted whatever their case), nvapps.xml and ExtendedProfile.xml; untick -> all gone
         [Fact]
         public void ProfileSettingIsWrittenAndRemoved()
         {
@@ -193,8 +167,11 @@ namespace nHancerTests
             App.Invoke(() => { App.Main.ApplicationList.Add(foo); App.Window.InitializeUI(); });
             Select("Foo");
             Assert.True(Is<CheckBox>("ChkOvrdVSync", c => !c.Checked) && !Selected("rdButtonsVSync", 1));
+            using (var video = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(App.VideoKey, true))
+                video.SetValue("_FOO.EXE:Old", new byte[4], Microsoft.Win32.RegistryValueKind.Binary);
             Do<CheckBox>("ChkOvrdVSync", c => c.Checked = true);
             Check("rdButtonsVSync", 2);
+            Assert.Null(App.DriverValue("_FOO.EXE:Old"));
             foreach (string prefix in new[] { "_foo:", "_foo.exe:" })
                 Expect((prefix + "D3D_60461791", 0x47814940), (prefix + "Ogl_DefaultSwapInterval", 0x10000001), (prefix + "Ogl_TripleBuffer", 0));
             Expect(("D3D_60461791", 0x08416747));
@@ -357,7 +334,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // a hex text box refuses what is not hex: a warning (dynamic tiling) or only a trace (extension limit); no value is written
+        // a hex text box refuses what is not hex: a warning (dynamic tiling) or a trace only (extension limit)
         [Fact]
         public void InvalidHexInputWritesNothing()
         {
