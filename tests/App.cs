@@ -71,7 +71,7 @@ namespace nHancerTests
             nHancerMain main = Main = new nHancerMain();
             typeof(nHancerMain).GetField("singleInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
             SetField(main, "nvAppsFilename_ProgramData", ProgramDataNVApps);
-            uiThread = new Thread(() => main.Run(args));
+            uiThread = new Thread(() => { NewInvokeControl(); main.Run(args); });
             uiThread.SetApartmentState(ApartmentState.STA);
             uiThread.Start();
             // the window has loaded when the scan that ends its Load handler is through
@@ -192,6 +192,32 @@ namespace nHancerTests
                     return field;
             }
             throw new MissingFieldException(name);
+        }
+
+        // Mono posts every WindowsFormsSynchronizationContext callback (e.g. BackgroundWorker completion) through one
+        // static control, made on the first UI thread: a later Start's UI thread needs a control of its own.
+        private static void NewInvokeControl()
+        {
+            FieldInfo field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+            if (field == null)
+                return;
+            Control control = new Control();
+            control.CreateControl();
+            field.SetValue(null, control);
+        }
+
+        // Waits for this file dialog of the main window (a field of MainWnd), types the file name and presses Open/Save.
+        public static void AnswerFileDialog(string dialogField, string fileName)
+        {
+            FileDialog dialog = GetField<FileDialog>(Window, dialogField);
+            Form form = null;
+            WaitFor(() => (form = GetField<Form>(dialog, "form")) != null && form.Visible, "the file dialog " + dialogField);
+            form.Invoke((Action)(() =>
+            {
+                GetField<ComboBox>(dialog, "fileNameComboBox").Text = fileName;
+                GetField<Button>(dialog, "openSaveButton").PerformClick();
+            }));
+            WaitFor(() => !form.Visible, "the file dialog to close");
         }
 
         // A registry value of the driver key, as nHancer reads it.
