@@ -1526,6 +1526,13 @@ namespace nHancer
 						System.Diagnostics.Process prs = new System.Diagnostics.Process();
 						prs.StartInfo.FileName = uri.ToString();
 						prs.StartInfo.UseShellExecute = true;
+						if (Environment.OSVersion.Platform == PlatformID.Unix)
+						{
+							// Mono's shell execute finds xdg-open but never starts it: start the browser through it directly
+							prs.StartInfo.FileName = "xdg-open";
+							prs.StartInfo.Arguments = "\"" + uri.AbsoluteUri + "\"";
+							prs.StartInfo.UseShellExecute = false;
+						}
 						prs.Start();
 					}
 				}
