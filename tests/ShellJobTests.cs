@@ -1,0 +1,271 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using nHancer;
+using nHancer.UI;
+using Xunit;
+
+namespace nHancerTests
+{
+    // J19-J25: scanner, help texts, splash, About, web links, GPU information, updater; and the texts they rest on.
+    public class ShellJobTests
+    {
+        private static readonly string BrowserLog = App.Home + "/xdg-open.log";
+        private static readonly string UpdaterLog = App.Home + "/updater.log";
+
+        // the browser stand-in first on PATH (read when Process.Start runs), and empty records
+        private static void UseStandIns()
+        {
+            string bin = App.Repo + "/stubs/bin";
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.StartsWith(bin + ":"))
+                Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            File.Delete(BrowserLog);
+            File.Delete(UpdaterLog);
+        }
+
+        private static string[] WaitForLines(string log, int count)
+        {
+            App.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length >= count, log, 15);
+            return File.ReadAllLines(log);
+        }
+
+        private static MenuItem Menu(string name)
+        {
+            return App.GetField<MenuItem>(App.Window, name);
+        }
+
+        // the text a RichTextBox shows for this RTF (made on nHancer's UI thread: the test thread pumps no messages)
+        private static string RtfText(string rtf)
+        {
+            return App.Invoke(() =>
+            {
+                using (RichTextBox box = new RichTextBox())
+                {
+                    IntPtr handle = box.Handle;
+                    box.Rtf = rtf;
+                    return box.Text;
+                }
+            });
+        }
+
+        // J19: a desktop shortcut leads the scanner to foo.exe: its profile is found, the others are not
+        [Fact]
+        public void ScanFindsGameBehindShortcut()
+        {
+            App.Reset();
+            string exe = App.Home + "/Games/Foo/bin/foo.exe";
+            Directory.CreateDirectory(Path.GetDirectoryName(exe));
+            File.WriteAllText(exe, "MZ");
+            string link = App.Home + "/Desktop/Foo.lnk";
+            Directory.CreateDirectory(Path.GetDirectoryName(link));
+            File.WriteAllBytes(link, ShellLink(exe));
+            foreach (string nvapps in new[] { App.System32NVApps, App.ProgramDataNVApps })
+                File.WriteAllText(nvapps, File.ReadAllText(nvapps).Replace("<PROFILE Label=\"Crysis\">",
+                    "<PROFILE Label=\"Foo\">\n\t\t\t<APPLICATION Label=\"foo.exe\"/>\n\t\t</PROFILE>\n\t\t<PROFILE Label=\"Crysis\">"));
+            try
+            {
+                App.Start("/nosplash");
+                string xml = File.ReadAllText(App.Storage + "\\ExtendedProfile.xml");
+                Assert.Matches("<PROFILE Label=\"Foo\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>True</FoundOnSystem>", xml);
+                Assert.Matches("<PROFILE Label=\"Crysis\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>False</FoundOnSystem>", xml);
+
+                // a rescan shows the progress bar while it runs and hides it at the end
+                ProgressBar progress = App.GetField<ProgressBar>(App.Window, "ProgressScan");
+                bool shown = false;
+                App.Invoke(() =>
+                {
+                    progress.VisibleChanged += (s, e) => shown |= progress.Visible;
+                    App.Window.AppScanner.rescanSystem();
+                });
+                App.WaitFor(() => shown && !App.Invoke(() => progress.Visible), "the scan to end");
+            }
+            finally
+            {
+                App.Stop();
+                File.Delete(link);
+            }
+        }
+
+        // a minimal MS-SHLLINK file: header with HasLinkInfo, LinkInfo with a VolumeID and the LocalBasePath
+        private static byte[] ShellLink(string target)
+        {
+            MemoryStream lnk = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(lnk);
+            w.Write(0x4C);
+            w.Write(new Guid("00021401-0000-0000-C000-000000000046").ToByteArray());
+            w.Write(0x2);       // LinkFlags: HasLinkInfo
+            w.Write(new byte[0x4C - 0x18]);
+            byte[] path = Encoding.Default.GetBytes(target + "\0");
+            int volumeID = 0x1C, localBasePath = volumeID + 0x11, suffix = localBasePath + path.Length;
+            w.Write(suffix + 1);    // LinkInfoSize
+            w.Write(0x1C);          // LinkInfoHeaderSize
+            w.Write(0x1);           // VolumeIDAndLocalBasePath
+            w.Write(volumeID);
+            w.Write(localBasePath);
+            w.Write(0);             // CommonNetworkRelativeLinkOffset
+            w.Write(suffix);        // CommonPathSuffixOffset
+            w.Write(0x11); w.Write(3); w.Write(0); w.Write(0x10); w.Write((byte)0);     // VolumeID: fixed drive, no label
+            w.Write(path);
+            w.Write((byte)0);
+            w.Flush();
+            return lnk.ToArray();
+        }
+
+        // J20: a click on an option shows its help; an AA mode radio its mode's help; a link goes to the browser
+        [Fact]
+        public void OptionClickShowsHelpAndLinksOpenBrowser()
+        {
+            App.Reset();
+            UseStandIns();
+            App.Start("/nosplash");
+            RichTextBox description = App.GetField<RichTextBox>(App.Window, "RTxtDescription");
+            RadioButton vsyncOn = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync")[2];
+            App.Invoke(() => vsyncOn.PerformClick());
+            Assert.Equal(RtfText(nHancerMain.HelpRM.GetString("VSync_On")), App.Invoke(() => description.Text));
+
+            RadioButton[] aaModes = App.GetField<RadioButton[]>(App.Window, "rdButtonsAAModes");
+            string aaHelp = App.Invoke(() =>
+            {
+                App.GetField<RadioButton[]>(App.Window, "rdButtonsAA")[1].PerformClick();
+                aaModes[0].PerformClick();
+                return ((nHancer.AppData.AAMode)App.Main.CurrentSettings[nHancer.AppData.SettingType.AntiAliasing]).GetAAModeHelpCode(0);
+            });
+            Assert.StartsWith("AA_", aaHelp);
+            Assert.Equal(RtfText(nHancerMain.HelpRM.GetString(aaHelp)), App.Invoke(() => description.Text));
+
+            App.Invoke(() => App.Call(App.Window, "RTxtDescription_LinkClicked", description, new LinkClickedEventArgs("http://www.3dcenter.org/")));
+            Assert.Equal(new[] { "http://www.3dcenter.org/" }, WaitForLines(BrowserLog, 1));
+            App.Stop();
+        }
+
+        // J21: without /nosplash a borderless topmost splash with the version shows and closes itself; with it none
+        [Fact]
+        public void SplashShowsVersionAndClosesItself()
+        {
+            App.Reset();
+            App.Start();
+            SplashWindow splash = (SplashWindow)App.WaitForForm(f => f is SplashWindow);
+            DateTime seen = DateTime.Now;
+            Assert.Equal(FormBorderStyle.None, splash.FormBorderStyle);
+            Assert.True(splash.TopMost);
+            Assert.Equal("2.5.9", App.GetField<Label>(splash, "labVersion").Text);
+            App.WaitFor(() => !splash.Visible, "the splash to close", 10);
+            Assert.InRange((DateTime.Now - seen).TotalSeconds, 2, 8);
+
+            App.Start("/nosplash");
+            System.Threading.Thread.Sleep(1000);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>().ToArray(), f => f is SplashWindow && f.Visible);
+            App.Stop();
+        }
+
+        // J22: About shows its texts over the logo; its links go to the browser; a key closes both windows
+        [Fact]
+        public void AboutShowsCreditsLinksAndClosesOnKey()
+        {
+            App.Reset();
+            UseStandIns();
+            App.Start("/nosplash");
+            App.Window.BeginInvoke((Action)(() => Menu("menuHelpAbout").PerformClick()));
+            // work it once its Load has faded it in and its modal loop idles (an Invoke may run nested in Load's Refresh)
+            Form shown = App.WaitForForm(f => f is About);
+            bool idle = false;
+            EventHandler onIdle = null;
+            onIdle = (s, e) => { Application.Idle -= onIdle; idle = true; };
+            shown.BeginInvoke((Action)(() => Application.Idle += onIdle));
+            App.WaitFor(() => idle && shown.Opacity >= 1.0, "the About box to load");
+            SplashWindow logo = null;
+            App.Dialog<About>(about =>
+            {
+                var resources = new System.ComponentModel.ComponentResourceManager(typeof(About));
+                Assert.Equal(resources.GetString("labSubTitle.Text"), App.GetField<Label>(about, "labSubTitle").Text);
+                Assert.Equal(resources.GetString("labCredName.Text"), App.GetField<Label>(about, "labCredName").Text);
+                Assert.NotNull(about.BackgroundImage);
+                logo = App.GetField<SplashWindow>(about, "LogoForm");
+                Assert.True(logo.Visible);
+                Assert.Equal("2.5.9", App.GetField<Label>(logo, "labVersion").Text);
+                foreach (string name in new[] { "labWebsiteLink", "lab3DCenterLink" })
+                {
+                    LinkLabel label = App.GetField<LinkLabel>(about, name);
+                    App.Call(label, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(label.Links[0]));
+                }
+                App.Call(about, "OnKeyPress", new KeyPressEventArgs(' '));
+            });
+            Assert.False(logo.Visible);
+            Assert.Equal(new[] { "http://www.3dcenter.org/", "http://www.driverprofiles.example/" }, WaitForLines(BrowserLog, 2).OrderBy(l => l));
+            App.Stop();
+        }
+
+        // J23: the Help menu's links go to the browser; https is not accepted
+        [Fact]
+        public void HelpMenuOpensWebLinks()
+        {
+            App.Reset();
+            UseStandIns();
+            App.Start("/nosplash");
+            App.Invoke(() =>
+            {
+                nHancerMain.OpenWebLink("https://x");
+                Menu("menuHelpHelp").PerformClick();
+                Menu("menuHelp3DCenter").PerformClick();
+            });
+            Assert.Equal(new[] { "http://www.3dcenter.org/3dtools/nhancer", "http://www.tool-home.example/?dat=d_start" }, WaitForLines(BrowserLog, 2).OrderBy(l => l));
+            App.Stop();
+        }
+
+        // J24: Tools > GPU information shows the stand-in GPU and saves the text to a file
+        [Fact]
+        public void GPUInfoShowsStandInGPUAndSaves()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            string file = App.Home + "/gpuinfo-" + Guid.NewGuid().ToString("N") + ".txt";
+            string shown = null;
+            App.Window.BeginInvoke((Action)(() => Menu("menuToolsGPUInfo").PerformClick()));
+            GPUInfoDlg dlg = (GPUInfoDlg)App.WaitForForm(f => f is GPUInfoDlg);
+            dlg.Invoke((Action)(() =>
+            {
+                shown = App.GetField<TextBox>(dlg, "txtInfo").Text;
+                dlg.BeginInvoke((Action)(() => App.GetField<Button>(dlg, "BtnSave").PerformClick()));
+            }));
+            SaveFileDialog save = App.GetField<SaveFileDialog>(dlg, "saveFileDlg");
+            Form saveForm = null;
+            App.WaitFor(() => (saveForm = App.GetField<Form>(save, "form")) != null && saveForm.Visible, "the Save dialog");
+            saveForm.Invoke((Action)(() =>
+            {
+                App.GetField<ComboBox>(save, "fileNameComboBox").Text = file;
+                App.GetField<Button>(save, "openSaveButton").PerformClick();
+            }));
+            App.WaitFor(() => File.Exists(file), "the saved GPU information");
+            dlg.Invoke((Action)(() => App.GetField<Button>(dlg, "BtnClose").PerformClick()));
+            App.WaitFor(() => !dlg.Visible, "the dialog to close");
+
+            Assert.Contains("GeForce 8800 GTX", shown);
+            Assert.Contains("Driver version: 186.18", shown);
+            Assert.Contains("VBIOS version: ", shown);
+            Assert.Contains("Ext. device ID: 0x0191", shown);
+            Assert.Equal(shown.Replace("\r\n", "\n").TrimEnd('\n'), File.ReadAllText(file).Replace("\r\n", "\n").TrimEnd('\n'));
+            App.Stop();
+        }
+
+        // J25: Help > check for updates / configure start the updater with /checknow and /configure <window handle>
+        [Fact]
+        public void UpdateMenusStartUpdater()
+        {
+            App.Reset();
+            UseStandIns();
+            App.Start("/nosplash");
+            // the updater is looked for beside the program (the test host's folder is not nHancer's)
+            App.SetField(App.Window, "updaterModulePath", Path.GetDirectoryName(typeof(nHancerMain).Assembly.Location) + "/updater.exe");
+            long handle = App.Invoke(() => App.Window.Handle.ToInt64());
+            App.Invoke(() => Menu("menuHelpCheckUpdate").PerformClick());
+            WaitForLines(UpdaterLog, 1);
+            App.Invoke(() => Menu("menuHelpConfigAutoUpdate").PerformClick());
+            Assert.Equal(new[] { "/checknow", "/configure " + handle }, WaitForLines(UpdaterLog, 2));
+            App.Stop();
+        }
+    }
+}
