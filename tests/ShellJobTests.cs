@@ -169,7 +169,8 @@ namespace nHancerTests
             App.Reset();
             UseStandIns();
             App.Start("/nosplash");
-            App.Window.BeginInvoke((Action)(() => Menu("menuHelpAbout").PerformClick()));
+            bool ended = false;
+            App.Window.BeginInvoke((Action)(() => { Menu("menuHelpAbout").PerformClick(); ended = true; }));
             // work it once its Load has faded it in and its modal loop idles (an Invoke may run nested in Load's Refresh)
             Form shown = App.WaitForForm(f => f is About);
             bool idle = false;
@@ -194,6 +195,7 @@ namespace nHancerTests
                 }
                 App.Call(about, "OnKeyPress", new KeyPressEventArgs(' '));
             });
+            App.WaitFor(() => ended, "About's ShowDialog to return");
             Assert.False(logo.Visible);
             Assert.Equal(new[] { "http://www.3dcenter.org/", "http://www.driverprofiles.example/" }, WaitForLines(BrowserLog, 2).OrderBy(l => l));
             App.Stop();
@@ -224,7 +226,8 @@ namespace nHancerTests
             App.Start("/nosplash");
             string file = App.Home + "/gpuinfo-" + Guid.NewGuid().ToString("N") + ".txt";
             string shown = null;
-            App.Window.BeginInvoke((Action)(() => Menu("menuToolsGPUInfo").PerformClick()));
+            bool ended = false;
+            App.Window.BeginInvoke((Action)(() => { Menu("menuToolsGPUInfo").PerformClick(); ended = true; }));
             GPUInfoDlg dlg = (GPUInfoDlg)App.WaitForForm(f => f is GPUInfoDlg);
             dlg.Invoke((Action)(() =>
             {
@@ -241,7 +244,7 @@ namespace nHancerTests
             }));
             App.WaitFor(() => File.Exists(file), "the saved GPU information");
             dlg.Invoke((Action)(() => App.GetField<Button>(dlg, "BtnClose").PerformClick()));
-            App.WaitFor(() => !dlg.Visible, "the dialog to close");
+            App.WaitFor(() => ended, "the dialog to close");
 
             Assert.Contains("GeForce 8800 GTX", shown);
             Assert.Contains("Driver version: 186.18", shown);
@@ -265,6 +268,63 @@ namespace nHancerTests
             WaitForLines(UpdaterLog, 1);
             App.Invoke(() => Menu("menuHelpConfigAutoUpdate").PerformClick());
             Assert.Equal(new[] { "/checknow", "/configure " + handle }, WaitForLines(UpdaterLog, 2));
+            App.Stop();
+        }
+        // Help/Texts rules: every Help text is RTF a RichTextBox renders, every help key the window's controls and the
+        // AA modes name exists; the Texts the code passes to string.Format take its arguments; the XML error dialog has texts
+        [Fact]
+        public void HelpAndFormatTextsFitTheirCallers()
+        {
+            App.Reset();
+            App.Start("/nosplash");
+            Type help = typeof(nHancerMain).Assembly.GetType("nHancer.Help");
+            string[] helpKeys = help.GetProperties(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .Where(p => p.PropertyType == typeof(string)).Select(p => p.Name).ToArray();
+            Assert.NotEmpty(helpKeys);
+            foreach (string key in helpKeys)
+            {
+                string rtf = nHancerMain.HelpRM.GetString(key);
+                Assert.True(rtf != null && rtf.StartsWith("{\\rtf"), key);
+                string text = RtfText(rtf);
+                Assert.True(text.Trim().Length > 0 && !text.Contains("\\") && !text.Contains("{"), key + ": " + text);
+            }
+
+            var used = new System.Collections.Generic.List<string>();
+            Action<Control> collect = null;
+            collect = c => { if (c.Tag is string) used.Add((string)c.Tag); foreach (Control child in c.Controls) collect(child); };
+            App.Invoke(() => collect(App.Window));
+            for (int type = 0; type < 16; type++)
+                foreach (nHancer.AppData.AntiAliasing mode in nHancer.AppData.AntiAliasing.getModesForType(type))
+                    used.AddRange(new[] { "AA_" + mode.ResourceID, "AA_" + mode.CategoryResourceID });
+            Assert.Contains("VSync_On", used);
+            Assert.Empty(used.Distinct().Where(key => nHancerMain.HelpRM.GetString(key) == null));
+
+            // key (of Texts, '+' joins keys the caller concatenates) -> the number of arguments its caller passes
+            var calls = new System.Collections.Generic.Dictionary<string, int> {
+                { "RegPathNotFound", 2 }, { "WritingAppRegistryError+GenericExceptionAdvice", 1 }, { "ReadingGlobalRegistryError+GenericExceptionAdvice", 1 },
+                { "WritingGlobalRegistryError+GenericExceptionAdvice", 1 }, { "ReadingRegistryKey+GenericExceptionAdvice", 3 },
+                { "WritingRegistryKey+GenericExceptionAdvice", 3 }, { "SettingNotInProfiles", 2 }, { "DescriptionHeaderShadowed", 1 },
+                { "DescriptionHeaderCustom", 1 }, { "DescriptionHeaderPreDef", 1 }, { "DuplicateApplication", 1 }, { "ConflictingProfileNameWarning", 1 },
+                { "DelAppNotPossiblePreDef163", 1 }, { "DelAppConfirmation", 1 }, { "DelMultipleAppConfirmation", 1 }, { "ResetPreDefProfile163", 1 },
+                { "MultipleResetPreDefProfile163", 1 }, { "ConflictingProfileWarning", 1 }, { "DelExeConfirmation", 1 }, { "MultipleProfilesSameExe", 1 },
+                { "ProfilesDiffName", 1 }, { "XMLReadError", 2 }, { "NVAPIInitFailed", 1 }, { "RegStorageInitFailed", 1 }, { "WrongDriverVersion", 2 },
+                { "BackupNVAppsFailed", 2 }, { "ExecutionError+GenericExceptionAdvice", 3 }, { "ErrorWritingBaseReg", 1 }, { "ErrorWritingAppReg", 1 },
+                { "ErrorWritingAppXML", 1 }, { "ErrorWritingExtProfileXML", 1 }, { "ErrorWritingGPUInfo", 1 }, { "ErrorResettingProfiles", 1 },
+                { "NoDifferingImportProfiles", 0 }, { "ErrorImporting", 1 }, { "OriginalDisabledProfile", 1 }, { "ServiceWrongVersion", 2 },
+                { "ScanStatusDirectory", 1 } };
+            Type texts = typeof(nHancerMain).Assembly.GetType("nHancer.Texts");
+            foreach (var call in calls)
+            {
+                string format = string.Concat(call.Key.Split('+').Select(key =>
+                    (string)texts.GetProperty(key, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)));
+                object[] args = Enumerable.Range(0, call.Value).Select(i => (object)("<arg" + i + ">")).ToArray();
+                string result = string.Format(format, args);
+                Assert.True(call.Value == 0 || result.Contains("<arg0>"), call.Key + ": " + result);
+            }
+
+            var warning = new System.ComponentModel.ComponentResourceManager(typeof(XMLErrorWarning));
+            foreach (string name in new[] { "$this.Text", "lblInfo.Text", "ChkIgnore.Text", "BtnContinue.Text", "BtnCancel.Text" })
+                Assert.False(string.IsNullOrEmpty(warning.GetString(name)), name);
             App.Stop();
         }
     }
