@@ -137,7 +137,7 @@ namespace nHancerTests
             Assert.StartsWith("AA_", aaHelp);
             Assert.Equal(RtfText(nHancerMain.HelpRM.GetString(aaHelp)), App.Invoke(() => description.Text));
 
-            App.Invoke(() => App.Call(App.Window, "RTxtDescription_LinkClicked", description, new LinkClickedEventArgs("http://www.3dcenter.org/")));
+            App.Invoke(() => App.Call(description, "OnLinkClicked", new LinkClickedEventArgs("http://www.3dcenter.org/")));
             Assert.Equal(new[] { "http://www.3dcenter.org/" }, WaitForLines(BrowserLog, 1));
             App.Stop();
         }
