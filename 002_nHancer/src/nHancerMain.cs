@@ -307,10 +307,18 @@ namespace nHancer
 				if (!suppressSplash  &&  this.Options.SplashScreen)
 				{
 					trace ("Showing splash window");
-					// libgdiplus (Mono) crashes when two threads load the fonts at once: load them before the splash thread
-					TextRenderer.MeasureText ("nHancer", SystemFonts.DefaultFont);
-					Thread thread = new System.Threading.Thread(new ThreadStart(SplashThread));
-					thread.Start ();
+					// libgdiplus (Mono) crashes when two threads use fonts at once: there the splash shares the main window's thread
+					if (Type.GetType ("Mono.Runtime") != null)
+					{
+						SplashWindow splashWnd = new SplashWindow (5000);
+						splashWnd.VisibleChanged += delegate { if (!splashWnd.Visible) splashWnd.Close (); };
+						splashWnd.Show ();
+					}
+					else
+					{
+						Thread thread = new System.Threading.Thread(new ThreadStart(SplashThread));
+						thread.Start ();
+					}
 				}
 
 				if (nHancer.Properties.Settings.Default.ForceHardwareID.Length == 0)
