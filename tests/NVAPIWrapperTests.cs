@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Reflection;
 using System.Text;
+using nHancer.NVAPI;
 using nHancerNVAPIWrapper;
 using Xunit;
 
@@ -44,12 +46,24 @@ namespace nHancerTests
             Assert.Equal(NVAPIStatus.NVAPI_END_ENUMERATION, wrapper.EnumNvidiaUnAttachedDisplayHandle(0, new NVAPIUnAttachedDisplayHandle()));
         }
 
+        // nHancer's nvAPI over the wrapper: what the start reads, and a failing status as NVAPIException
         [Fact]
-        public void UnknownHandleIsRefused()
+        public void NvAPIEnumeratesTheGPUAndReportsFailures()
         {
-            wrapper.Initialize();
-            Assert.Equal(NVAPIStatus.NVAPI_INVALID_HANDLE, wrapper.GPU_GetFullName(new NVAPIPhysicalGPUHandle(), new StringBuilder()));
-            Assert.Equal(NVAPIStatus.NVAPI_INVALID_HANDLE, wrapper.GetAssociatedNvidiaDisplayName(new NVAPIDisplayHandle(), new StringBuilder()));
+            nvAPI api = new nvAPI();
+            api.EnumDisplays();
+            NVAPIDisplay display = Assert.Single(api.DisplayList);
+            Assert.Equal(@"\\.\DISPLAY1", display.DisplayName);
+            Assert.Equal(18618u, display.DriverVersion);
+            NVAPIPhysicalGPU gpu = Assert.Single(display.LogicalGPU.PhysGPUList);
+            Assert.Equal("GeForce 8800 GTX", gpu.FullName);
+            Assert.Equal(NVAPIGPUType.NVAPI_GPU_TYPE_DISCRETE, gpu.GPUType);
+            Assert.Empty(api.UnAttachedDisplayList);
+
+            TargetInvocationException e = Assert.Throws<TargetInvocationException>(() => typeof(nvAPI)
+                .GetMethod("queryPhysicalGPU", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(api, new object[] { new NVAPIPhysicalGPUHandle() }));
+            Assert.Equal(NVAPIStatus.NVAPI_INVALID_HANDLE, Assert.IsType<NVAPIException>(e.InnerException).Status);
+            Assert.Equal("invalid handle", e.InnerException.Message);
         }
     }
 }
