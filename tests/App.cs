@@ -220,6 +220,18 @@ namespace nHancerTests
             WaitFor(() => !form.Visible, "the file dialog to close");
         }
 
+        // A control (or control array) of the main window, by its field name.
+        public static T Control<T>(string name)
+        {
+            return GetField<T>(Window, name);
+        }
+
+        // Clicks a menu item of the main window as a user does.
+        public static void PerformClick(string menuItem)
+        {
+            Invoke(() => Control<MenuItem>(menuItem).PerformClick());
+        }
+
         // A registry value of the driver key, as nHancer reads it. Opened writable: Mono drops its in-memory copy of a
         // key for all open handles when a read-only handle is closed, which would break nHancer's own handle.
         public static byte[] DriverValue(string name)

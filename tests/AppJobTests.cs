@@ -39,16 +39,6 @@ namespace nHancerTests
             Overrides["ForceDriverVersion"] = 0u;
         }
 
-        private static T Field<T>(string name)
-        {
-            return App.GetField<T>(App.Window, name);
-        }
-
-        private static void Menu(string name)
-        {
-            App.Invoke(() => Field<MenuItem>(name).PerformClick());
-        }
-
         private static object UserValue(string key, string name)
         {
             using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key))
@@ -115,22 +105,22 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            Menu("menuToolsAutoStart");
+            App.PerformClick("menuToolsAutoStart");
             Assert.Equal("\"" + Exe + "\" /tray", UserValue(RunKey, "nHancer"));
-            Assert.True(App.Invoke(() => Field<MenuItem>("menuToolsTrayMode").Checked && Field<MenuItem>("menuTrayAutoStart").Checked
-                && Field<NotifyIcon>("SysTrayIconMain").Visible));
-            Menu("menuToolsSplashScreen");
+            Assert.True(App.Invoke(() => App.Control<MenuItem>("menuToolsTrayMode").Checked && App.Control<MenuItem>("menuTrayAutoStart").Checked
+                && App.Control<NotifyIcon>("SysTrayIconMain").Visible));
+            App.PerformClick("menuToolsSplashScreen");
             Assert.Equal(0, UserValue(@"Software\nHancer", "SplashScreen"));
             App.Stop();
 
             App.Start("/tray");
             App.WaitFor(() => !App.Invoke(() => App.Window.Visible), "the window to hide in the tray");
-            Assert.True(App.Invoke(() => Field<NotifyIcon>("SysTrayIconMain").Visible && Field<MenuItem>("menuToolsAutoStart").Checked
-                && !Field<MenuItem>("menuToolsSplashScreen").Checked));
-            Menu("menuToolsTrayMode");
+            Assert.True(App.Invoke(() => App.Control<NotifyIcon>("SysTrayIconMain").Visible && App.Control<MenuItem>("menuToolsAutoStart").Checked
+                && !App.Control<MenuItem>("menuToolsSplashScreen").Checked));
+            App.PerformClick("menuToolsTrayMode");
             Assert.Null(UserValue(RunKey, "nHancer"));
-            Assert.False(App.Invoke(() => Field<MenuItem>("menuToolsAutoStart").Checked || Field<MenuItem>("menuToolsTrayMode").Checked
-                || Field<NotifyIcon>("SysTrayIconMain").Visible));
+            Assert.False(App.Invoke(() => App.Control<MenuItem>("menuToolsAutoStart").Checked || App.Control<MenuItem>("menuToolsTrayMode").Checked
+                || App.Control<NotifyIcon>("SysTrayIconMain").Visible));
             Assert.Equal(0, UserValue(@"Software\nHancer", "AutoStart"));
             App.Stop();
         }
@@ -144,15 +134,15 @@ namespace nHancerTests
             Assert.Equal(new Size(780, 670), App.Invoke(() => App.Window.Size));
             Rectangle bounds = new Rectangle(40, 30, 820, 700);
             App.Invoke(() => App.Window.Bounds = bounds);
-            Menu("menuOptAdvancedMode");
-            Menu("menuToolsTrayMode");
-            Menu("menuItemQuit");
+            App.PerformClick("menuOptAdvancedMode");
+            App.PerformClick("menuToolsTrayMode");
+            App.PerformClick("menuItemQuit");
             App.WaitFor(() => !App.Running, "nHancer to quit");
 
             nHancerMain main = App.Start("/nosplash");
             Assert.Equal(bounds, App.Invoke(() => App.Window.Bounds));
             Assert.True(main.Options.AdvancedMode && main.Options.TrayMode);
-            Assert.True(App.Invoke(() => Field<MenuItem>("menuOptAdvancedMode").Checked && Field<MenuItem>("menuToolsTrayMode").Checked));
+            Assert.True(App.Invoke(() => App.Control<MenuItem>("menuOptAdvancedMode").Checked && App.Control<MenuItem>("menuToolsTrayMode").Checked));
             App.Stop();
         }
 
@@ -175,8 +165,8 @@ namespace nHancerTests
                 Assert.Equal(18618u, main.GeForceDriverVersion);
                 Assert.Equal(0x400u, main.HardwareID);
                 Assert.True(main.SLIEnabled && main.SLICapable);
-                Assert.Equal(nHancerMain.TextRM.GetString("SLIEnabled"), App.Invoke(() => Field<Label>("labSLIDetect2").Text));
-                Assert.True(App.Invoke(() => Field<MenuItem>("menuTraySLIGraph").Enabled));
+                Assert.Equal(nHancerMain.TextRM.GetString("SLIEnabled"), App.Invoke(() => App.Control<Label>("labSLIDetect2").Text));
+                Assert.True(App.Invoke(() => App.Control<MenuItem>("menuTraySLIGraph").Enabled));
                 App.Stop();
                 Assert.Contains("nHancer.exe.settings: forceSLI: True  forceDX10SLI: False  ForceSingle: False  DisableNVDetection: True"
                     + "  ForceHardwareID: 0400  ForceDriverVersion: 18618", File.ReadAllText(LogFile, Encoding.Unicode));
@@ -194,7 +184,7 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            RadioButton[] vsync = Field<RadioButton[]>("rdButtonsVSync");
+            RadioButton[] vsync = App.Control<RadioButton[]>("rdButtonsVSync");
             Assert.True(App.Invoke(() => vsync[1].Checked));
             string values = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", App.VideoKey.Replace('\\', '/').ToLowerInvariant(), "values.xml");
             string on = Convert.ToBase64String(BitConverter.GetBytes(0x47814940u));
@@ -206,7 +196,7 @@ namespace nHancerTests
             Thread.Sleep(1100);
             File.WriteAllText(App.ProgramDataNVApps, File.ReadAllText(App.System32NVApps).Replace("</PROFILESET>",
                 "<PROFILE Label=\"Zed\"><APPLICATION Label=\"zed.exe\"/></PROFILE></PROFILESET>"));
-            App.WaitFor(() => App.Invoke(() => Field<ListView>("LstProfiles").Items.Cast<ListViewItem>().Any(i => i.Text == "Zed")), "Zed in the list", 5);
+            App.WaitFor(() => App.Invoke(() => App.Control<ListView>("LstProfiles").Items.Cast<ListViewItem>().Any(i => i.Text == "Zed")), "Zed in the list", 5);
             Assert.Contains(App.Main.ApplicationList.Cast<AppDefinition>(), app => app.AppName == "Zed");
             Assert.True(File.GetLastWriteTimeUtc(extended) > written, "ExtendedProfile.xml rewritten");
             App.Stop();
@@ -218,7 +208,7 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash", "/log");
-            App.Invoke(() => Field<RadioButton[]>("rdButtonsVSync")[2].PerformClick());
+            App.Invoke(() => App.Control<RadioButton[]>("rdButtonsVSync")[2].PerformClick());
             App.WaitFor(() => File.ReadAllText(LogFile, Encoding.Unicode).Contains("Timer reenabled!!!"), "the watcher's re-enable line", 5);
             App.Stop();
             byte[] bytes = File.ReadAllBytes(LogFile);
@@ -252,7 +242,7 @@ namespace nHancerTests
             App.WaitFor(() => !Application.OpenForms.Cast<Form>().Any(f => f is nHancer.UI.SplashWindow && f.Visible), "the splash to close", 15);
             Rectangle bounds = App.Invoke(() => App.Window.Bounds);
             nHancerMain first = App.Main;
-            Menu("menuToolsLangDE");
+            App.PerformClick("menuToolsLangDE");
             App.WaitFor(() => !App.Running, "the first run to end");
             Assert.Equal("de", UserValue(@"Software\nHancer", "Language"));
             Assert.True((bool)typeof(nHancerMain).GetField("restart", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
@@ -264,7 +254,7 @@ namespace nHancerTests
             Assert.False(Application.OpenForms.Cast<Form>().Any(f => f is nHancer.UI.SplashWindow), "no splash on a restart");
             using (ExecutionContext.SuppressFlow()) // Mono's Invoke would run it in the caller's culture
                 Assert.Equal("de", App.Invoke(() => Thread.CurrentThread.CurrentUICulture.Name));
-            Assert.True(App.Invoke(() => Field<MenuItem>("menuToolsLangDE").Checked && !Field<MenuItem>("menuToolsLangAuto").Checked));
+            Assert.True(App.Invoke(() => App.Control<MenuItem>("menuToolsLangDE").Checked && !App.Control<MenuItem>("menuToolsLangAuto").Checked));
             Assert.Equal(bounds, App.Invoke(() => App.Window.Bounds));
             App.Stop();
         }
@@ -295,16 +285,16 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            Menu("menuToolsTrayMode");
+            App.PerformClick("menuToolsTrayMode");
             App.Invoke(() => App.Window.Close());
             Assert.False(App.Invoke(() => App.Window.Visible));
             Assert.True(App.Running);
-            Menu("menuTrayShowWin");
+            App.PerformClick("menuTrayShowWin");
             Assert.True(App.Invoke(() => App.Window.Visible));
             App.Invoke(() => App.Window.WindowState = FormWindowState.Minimized);
-            Menu("menuTrayShowWin");
+            App.PerformClick("menuTrayShowWin");
             Assert.Equal(FormWindowState.Normal, App.Invoke(() => App.Window.WindowState));
-            Menu("menuTrayQuit");
+            App.PerformClick("menuTrayQuit");
             App.WaitFor(() => !App.Running, "Quit to end nHancer");
         }
 

@@ -20,7 +20,7 @@ namespace nHancerTests
 
         internal static string Temp(string name) => Path.Combine(Path.GetDirectoryName(App.Home), name);
 
-        static ListView Profiles { get { return App.GetField<ListView>(App.Window, "LstProfiles"); } }
+        static ListView Profiles { get { return App.Control<ListView>("LstProfiles"); } }
 
         internal static void SelectProfile(string name)
         {
@@ -35,13 +35,13 @@ namespace nHancerTests
         // ticks the VSync override box of the selected profile and chooses "On"
         static void SetVSyncOn()
         {
-            CheckBox overrideBox = App.GetField<CheckBox[]>(App.Window, "overrideCheckBoxes")[(int)SettingType.VSync];
-            RadioButton on = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync")[2];
+            CheckBox overrideBox = App.Control<CheckBox[]>("overrideCheckBoxes")[(int)SettingType.VSync];
+            RadioButton on = App.Control<RadioButton[]>("rdButtonsVSync")[2];
             App.Invoke(() => overrideBox.Checked = true);
             App.Invoke(() => on.Checked = true);
         }
 
-        static void ClickMenu(string menuItem) => App.Window.BeginInvoke((Action)App.GetField<MenuItem>(App.Window, menuItem).PerformClick);
+        static void ClickMenu(string menuItem) => App.Window.BeginInvoke((Action)App.Control<MenuItem>(menuItem).PerformClick);
 
         static void PressOk(ProfileSelect dialog) => App.GetField<Button>(dialog, "BtnOk").PerformClick();
 
@@ -240,7 +240,7 @@ namespace nHancerTests
             AddExe("crysis.exe");
             Assert.Contains("crysis.exe", App.AnswerMessageBox(DialogResult.OK));
             Assert.Equal(System.Drawing.Color.Red, App.Invoke(() => Profiles.Items.Cast<ListViewItem>().Single(i => i.Text == "Crysis").ForeColor));
-            ListBox exes = App.GetField<ListBox>(App.Window, "LstExecutables");
+            ListBox exes = App.Control<ListBox>("LstExecutables");
             App.Invoke(() => exes.SelectedItem = "bar2");
             App.ClickLater("BtnRemoveExe_Click");
             Assert.Contains("bar2", App.AnswerMessageBox(DialogResult.Yes));
@@ -315,7 +315,7 @@ namespace nHancerTests
             App.Start("/nosplash");
             SelectProfile("Half-Life 2");
             SetVSyncOn();
-            TextBox description = App.GetField<TextBox>(App.Window, "TxtProfileDescr");
+            TextBox description = App.Control<TextBox>("TxtProfileDescr");
             App.Invoke(() => description.Text = "d");
             App.Click("TxtProfileDescr_Leave");
             ClickMenu("menuProfileExport");
@@ -383,7 +383,7 @@ namespace nHancerTests
             Assert.Equal(nHancer.Texts.ConfirmDeleteCustomProfiles, App.AnswerMessageBox(DialogResult.Yes));
             App.Invoke(() => { });
             // the rescan that ends the job rewrites ExtendedProfile.xml when it is through
-            App.WaitFor(() => App.Invoke(() => !App.GetField<System.ComponentModel.BackgroundWorker>(App.Window, "BackWorkerScan").IsBusy), "the scan");
+            App.WaitFor(() => App.Invoke(() => !App.Control<System.ComponentModel.BackgroundWorker>("BackWorkerScan").IsBusy), "the scan");
             Assert.Equal(File.ReadAllBytes(App.System32NVApps), File.ReadAllBytes(App.ProgramDataNVApps));
             Assert.DoesNotContain(ValueNames(), n => n.StartsWith("_foo.exe:"));
             Assert.DoesNotContain("_hl2.exe:D3D_60461791", ValueNames());

@@ -28,12 +28,10 @@ namespace nHancerTests
                 Assert.True(Reg(v.name) == v.value, string.Format("{0} = 0x{1:X8}, expected 0x{2:X8}", v.name, Reg(v.name), v.value));
         }
 
-        private static T Ctl<T>(string name) => App.GetField<T>(App.Window, name);
-
         // works a control of the main window on its UI thread, as a user's input does
-        private static void Do<T>(string name, Action<T> work) => App.Invoke(() => work(Ctl<T>(name)));
+        private static void Do<T>(string name, Action<T> work) => App.Invoke(() => work(App.Control<T>(name)));
 
-        private static bool Is<T>(string name, Func<T, bool> state) => App.Invoke(() => state(Ctl<T>(name)));
+        private static bool Is<T>(string name, Func<T, bool> state) => App.Invoke(() => state(App.Control<T>(name)));
 
         private static void Check(string radios, int index) => Do<RadioButton[]>(radios, r => r[index].Checked = true);
 
@@ -69,7 +67,6 @@ namespace nHancerTests
             App.Invoke(() => { });
         }
 
-        private static void Click(string menuItem) => Do<MenuItem>(menuItem, m => m.PerformClick());
 
         // J6: global settings of every tab, among them one of each of the fifteen newer setting classes
         [Fact]
@@ -184,7 +181,7 @@ namespace nHancerTests
 
             // the profile-only colour scheme: a string value
             Do<CheckBox>("ChkOvrdColorScheme", c => c.Checked = true);
-            ComboBox schemes = Ctl<ComboBox>("ComboColScheme");
+            ComboBox schemes = App.Control<ComboBox>("ComboColScheme");
             App.Invoke(() => schemes.SelectedItem = "Gaming");
             App.Click("ComboColScheme_SelectionChangeCommitted", schemes);
             Reg("_foo.exe:Color_Profile");
@@ -202,7 +199,7 @@ namespace nHancerTests
         // clicks a radio button of a profile that a message box answers
         private static string CheckAnswered(string radios, int index, DialogResult answer)
         {
-            RadioButton button = Ctl<RadioButton[]>(radios)[index];
+            RadioButton button = App.Control<RadioButton[]>(radios)[index];
             App.Window.BeginInvoke((Action)(() => button.Checked = true));
             return App.AnswerMessageBox(answer);
         }
@@ -224,7 +221,7 @@ namespace nHancerTests
             Assert.True(Selected("rdButtonsVSync", 0));
             Assert.Null(App.DriverValue("_wow.exe:D3D_60461791"));
 
-            Click("menuToolsAllowOverridePreDef");
+            App.PerformClick("menuToolsAllowOverridePreDef");
             Assert.True(Is<MenuItem>("menuToolsAllowOverridePreDef", m => m.Checked));
             Check("rdButtonsVSync", 2);
             Expect(("_wow.exe:D3D_60461791", 0x47814940), ("_wow.exe:D3DOGL_67207556", 0x02400005));
@@ -255,7 +252,7 @@ namespace nHancerTests
             Expect(("D3D_95739038", 0));
             Select("Doom 3");
             Assert.False(App.Main.GlobalSettingsActive);
-            Click("menuToolsRestoreDefault");
+            App.PerformClick("menuToolsRestoreDefault");
             Assert.True(App.Main.GlobalSettingsActive);
             Assert.True(Selected("rdButtonsVSync", 0));
             Expect(("D3D_60461791", 0x60925292), ("Ogl_DefaultSwapInterval", 1), ("Ogl_TripleBuffer", 0),
@@ -263,7 +260,7 @@ namespace nHancerTests
 
             Check("rdButtonsTriOpt", 1);
             Check("rdButtonsAnisoSample", 1);
-            Click("menuToolsRestoreBestQuality");
+            App.PerformClick("menuToolsRestoreBestQuality");
             Assert.True(Selected("rdButtonsPerf", 3));
             Expect(("D3D_QualityEnhancements", 0xFFFFFFF6), ("Ogl_QualityEnhancements", 0xFFFFFFF6),
                 ("D3D_30913648", 0), ("D3DOGL_TrilinearOpt", 0));
@@ -283,19 +280,19 @@ namespace nHancerTests
             Expect(("D3D_60461791", 0x47814940), ("D3D_88481200", 2), ("Ogl_TexLODBias", 4), ("D3DOGL_AnisoLevel", 4));
             Assert.True(Selected("rdButtonsVSync", 2) && Selected("rdButtonsAF", 3));
             Assert.True(Is<MenuItem[]>("trayMenuVSync", m => m[2].Checked) && Is<MenuItem[]>("trayMenuLOD", m => m[6].Checked));
-            Assert.Equal(0.25M, Ctl<NumericUpDown>("NumLODBIAS").Value);
+            Assert.Equal(0.25M, App.Control<NumericUpDown>("NumLODBIAS").Value);
 
             // the AA submenu as it is shown: off, then multisampling 4x from its category
             Select("Doom 3");
             Func<MenuItem, string, MenuItem> item = (menu, text) => menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
-            Func<MenuItem> aaMenu = () => Ctl<ContextMenu>("MenuTrayIcon").MenuItems[App.GetField<int>(App.Window, "AAMenuIndex")];
+            Func<MenuItem> aaMenu = () => App.Control<ContextMenu>("MenuTrayIcon").MenuItems[App.Control<int>("AAMenuIndex")];
             App.Invoke(() => item(aaMenu(), AntiAliasing.getAABySubIndex(1, 0).Label).PerformClick());
             Expect(("D3DOGL_70835937", 0x10000000));
             AntiAliasing ms4x = AntiAliasing.getAABySubIndex(2, 2);
             App.Invoke(() => item(item(aaMenu(), ms4x.CategoryName), ms4x.Label).PerformClick());
             Assert.Equal(0x10u, Reg("D3DOGL_70835937") & 0xC00000FF);
             Assert.True(App.Invoke(() => item(item(aaMenu(), ms4x.CategoryName), ms4x.Label).Checked));
-            string gamma = Ctl<MenuItem[]>("trayMenuAAFlagsOrig")[1].Text;
+            string gamma = App.Control<MenuItem[]>("trayMenuAAFlagsOrig")[1].Text;
             App.Invoke(() => item(aaMenu(), gamma).PerformClick());
             Assert.Equal(0x00020010u, Reg("D3DOGL_70835937") & 0xC00200FF);
             Assert.True(App.Invoke(() => item(aaMenu(), gamma).Checked));
@@ -310,15 +307,15 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            GroupBox filter = Ctl<GroupBox>("GrpAnisoFilterOpt");
-            GroupBox sample = Ctl<GroupBox>("GrpAnisoSampleOpt");
-            GroupBox power = Ctl<GroupBox>("GrpPowerMode");
+            GroupBox filter = App.Control<GroupBox>("GrpAnisoFilterOpt");
+            GroupBox sample = App.Control<GroupBox>("GrpAnisoSampleOpt");
+            GroupBox power = App.Control<GroupBox>("GrpPowerMode");
             Do<TabControl>("TabCtrlSettings", t => t.SelectedTab = (TabPage)filter.Parent);
             Assert.False(App.Invoke(() => filter.Visible));
             Assert.Equal(filter.Top, sample.Top);
             int powerTop = power.Top;
 
-            Click("menuOptAdvancedMode");
+            App.PerformClick("menuOptAdvancedMode");
             Assert.True(Is<MenuItem>("menuOptAdvancedMode", m => m.Checked) && App.Main.Options.AdvancedMode);
             Assert.True(App.Invoke(() => filter.Visible));
             int delta = sample.Top - filter.Top;
@@ -327,7 +324,7 @@ namespace nHancerTests
             Check("rdButtonsAnisoFilter", 1);
             Expect(("D3D_40792312", 1), ("Ogl_01887890", 1));
 
-            Click("menuOptAdvancedMode");
+            App.PerformClick("menuOptAdvancedMode");
             Assert.False(App.Invoke(() => filter.Visible));
             Assert.Equal(filter.Top, sample.Top);
             Assert.Equal(powerTop, power.Top);
@@ -340,7 +337,7 @@ namespace nHancerTests
         {
             App.Reset();
             App.Start("/nosplash");
-            TextBox dynTiling = Ctl<TextBox>("TxtDynTiling");
+            TextBox dynTiling = App.Control<TextBox>("TxtDynTiling");
             App.Window.BeginInvoke((Action)(() => dynTiling.Text = "1g"));
             Assert.Equal(Texts.OnlyHexValueAllowed, App.AnswerMessageBox(DialogResult.OK));
             Do<TextBox>("TxtDrvLimit", t => t.Text = "zz");

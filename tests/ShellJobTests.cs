@@ -35,7 +35,7 @@ namespace nHancerTests
 
         private static MenuItem Menu(string name)
         {
-            return App.GetField<MenuItem>(App.Window, name);
+            return App.Control<MenuItem>(name);
         }
 
         // the text a RichTextBox shows for this RTF (made on nHancer's UI thread: the test thread pumps no messages)
@@ -74,7 +74,7 @@ namespace nHancerTests
                 Assert.Matches("<PROFILE Label=\"Crysis\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>False</FoundOnSystem>", xml);
 
                 // a rescan shows the progress bar while it runs and hides it at the end
-                ProgressBar progress = App.GetField<ProgressBar>(App.Window, "ProgressScan");
+                ProgressBar progress = App.Control<ProgressBar>("ProgressScan");
                 bool shown = false;
                 App.Invoke(() =>
                 {
@@ -122,15 +122,15 @@ namespace nHancerTests
             App.Reset();
             UseStandIns();
             App.Start("/nosplash");
-            RichTextBox description = App.GetField<RichTextBox>(App.Window, "RTxtDescription");
-            RadioButton vsyncOn = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync")[2];
+            RichTextBox description = App.Control<RichTextBox>("RTxtDescription");
+            RadioButton vsyncOn = App.Control<RadioButton[]>("rdButtonsVSync")[2];
             App.Invoke(() => vsyncOn.PerformClick());
             Assert.Equal(RtfText(nHancerMain.HelpRM.GetString("VSync_On")), App.Invoke(() => description.Text));
 
-            RadioButton[] aaModes = App.GetField<RadioButton[]>(App.Window, "rdButtonsAAModes");
+            RadioButton[] aaModes = App.Control<RadioButton[]>("rdButtonsAAModes");
             string aaHelp = App.Invoke(() =>
             {
-                App.GetField<RadioButton[]>(App.Window, "rdButtonsAA")[1].PerformClick();
+                App.Control<RadioButton[]>("rdButtonsAA")[1].PerformClick();
                 aaModes[0].PerformClick();
                 return ((nHancer.AppData.AAMode)App.Main.CurrentSettings[nHancer.AppData.SettingType.AntiAliasing]).GetAAModeHelpCode(0);
             });

@@ -18,7 +18,7 @@ namespace nHancerTests
             Assert.Equal(0x0191u, main.HardwareID);
             Assert.Contains(main.ApplicationList.Cast<AppDefinition>(), app => app.AppName == "Crysis");
             Assert.NotNull(main.BaseProfile);
-            RadioButton[] vsync = App.GetField<RadioButton[]>(App.Window, "rdButtonsVSync");
+            RadioButton[] vsync = App.Control<RadioButton[]>("rdButtonsVSync");
             Assert.True(App.Invoke(() => vsync[1].Checked));
             App.Stop();
         }
