@@ -281,6 +281,9 @@ namespace nHancerTests
             Assert.True(Selected("rdButtonsVSync", 2) && Selected("rdButtonsAF", 3));
             Assert.True(Is<MenuItem[]>("trayMenuVSync", m => m[2].Checked) && Is<MenuItem[]>("trayMenuLOD", m => m[6].Checked));
             Assert.Equal(0.25M, App.Control<NumericUpDown>("NumLODBIAS").Value);
+            App.PerformClick("menuTrayOptAnisoSample");
+            Expect(("D3D_30913648", 1), ("Ogl_1190801a", 0xA95300C4));
+            Assert.True(Is<MenuItem>("menuTrayOptAnisoSample", m => m.Visible && m.Checked) && Selected("rdButtonsAnisoSample", 1));
 
             // the AA submenu as it is shown: off, then multisampling 4x from its category
             Select("Doom 3");
@@ -314,6 +317,8 @@ namespace nHancerTests
             Assert.False(App.Invoke(() => filter.Visible));
             Assert.Equal(filter.Top, sample.Top);
             int powerTop = power.Top;
+            Func<string, bool> trayItem = name => Is<MenuItem>(name, m => m.Visible);
+            Assert.True(trayItem("menuTrayOptAnisoSample") && !trayItem("menuTrayOptAnisoFilter"));
 
             App.PerformClick("menuOptAdvancedMode");
             Assert.True(Is<MenuItem>("menuOptAdvancedMode", m => m.Checked) && App.Main.Options.AdvancedMode);
@@ -321,6 +326,7 @@ namespace nHancerTests
             int delta = sample.Top - filter.Top;
             Assert.True(delta > 0);
             Assert.Equal(powerTop + delta, power.Top);
+            Assert.True(trayItem("menuTrayOptAnisoSample") && trayItem("menuTrayOptAnisoFilter"));
             Check("rdButtonsAnisoFilter", 1);
             Expect(("D3D_40792312", 1), ("Ogl_01887890", 1));
 

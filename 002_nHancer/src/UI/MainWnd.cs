@@ -486,7 +486,7 @@ public partial class MainWnd : System.Windows.Forms.Form
   {
     // show/hide checkboxes, adjust group positions
     GrpAnisoFilterOpt.Visible = show;
-    menuTrayOptAnisoSample.Visible = show;
+    menuTrayOptAnisoFilter.Visible = show;
     int delta = 0;
     if (show == true)
     {
