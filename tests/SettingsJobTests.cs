@@ -249,6 +249,7 @@ namespace nHancerTests
             App.Reset();
             App.Start("/nosplash");
             Check("rdButtonsHDR", 0);
+            SetAA();
             Expect(("D3D_95739038", 0));
             Select("Doom 3");
             Assert.False(App.Main.GlobalSettingsActive);
@@ -257,15 +258,36 @@ namespace nHancerTests
             Assert.True(Selected("rdButtonsVSync", 0));
             Expect(("D3D_60461791", 0x60925292), ("Ogl_DefaultSwapInterval", 1), ("Ogl_TripleBuffer", 0),
                 ("D3D_QualityEnhancements", 0), ("D3D_98764205", 3), ("D3D_95739038", 0x1F));
+            ExpectAADefault();
 
             Check("rdButtonsTriOpt", 1);
             Check("rdButtonsAnisoSample", 1);
+            SetAA();
             App.PerformClick("menuToolsRestoreBestQuality");
             Assert.True(Selected("rdButtonsPerf", 3));
             Expect(("D3D_QualityEnhancements", 0xFFFFFFF6), ("Ogl_QualityEnhancements", 0xFFFFFFF6),
                 ("D3D_30913648", 0), ("D3DOGL_TrilinearOpt", 0));
             Assert.Contains("<PROPERTY Label=\"image_settings\" Value=\"0xFFFFFFF6\"", Profile(NVApps(), "Base Profile"));
+            ExpectAADefault();
             App.Stop();
+        }
+
+        // global AA in the window: multisampling 4x with gamma correction
+        private static void SetAA()
+        {
+            Check("rdButtonsAA", 2);
+            Check("rdButtonsAAModes", 2);
+            Do<CheckBox>("ChkBtnAAGamma", c => c.Checked = true);
+            Expect(("D3DOGL_70835937", 0x10020010));
+        }
+
+        // AA as the window shows it after a reset (application-controlled), in the registry and both Base Profiles
+        private static void ExpectAADefault()
+        {
+            Assert.True(Selected("rdButtonsAA", 0));
+            Expect(("D3DOGL_70835937", 0x00020000));
+            foreach (string xml in new[] { NVApps(), Extended() })
+                Assert.Contains("<PROPERTY Label=\"aa_default\" Value=\"0x00000000\"", Profile(xml, "Base Profile"));
         }
 
         // J16: the tray menu's quick settings are global, whatever the window shows, and the window follows

@@ -714,13 +714,22 @@ namespace nHancer.AppData
 		public void SetToDefault()
 		{
 			foreach (Setting s in settings)
-				s.SetToDefault();
+				markIfChanged(s, s.SetToDefault);
 		}
 
 		public void SetToBestQuality()
 		{
 			foreach (Setting s in settings)
-				s.SetToBestQuality();
+				markIfChanged(s, s.SetToBestQuality);
+		}
+
+		// some settings (AAMode) reset their fields directly: a value that changes is to be written all the same
+		private static void markIfChanged(Setting s, Action reset)
+		{
+			uint old = s.D3DHexValue;
+			reset();
+			if (s.D3DHexValue != old)
+				s.Changed = true;
 		}
 
 		#endregion
