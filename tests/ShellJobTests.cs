@@ -52,25 +52,29 @@ namespace nHancerTests
             });
         }
 
-        // J19: a desktop shortcut leads the scanner to foo.exe: its profile is found, the others are not
+        // J19: desktop shortcuts lead the scanner to foo.exe and to foo2.exe in a sibling folder that begins with the
+        // first one's name: both profiles are found, the others are not
         [Fact]
         public void ScanFindsGameBehindShortcut()
         {
             App.Reset();
-            string exe = App.Home + "/Games/Foo/bin/foo.exe";
-            Directory.CreateDirectory(Path.GetDirectoryName(exe));
-            File.WriteAllText(exe, "MZ");
-            string link = App.Home + "/Desktop/Foo.lnk";
-            Directory.CreateDirectory(Path.GetDirectoryName(link));
-            File.WriteAllBytes(link, ShellLink(exe));
-            foreach (string nvapps in new[] { App.System32NVApps, App.ProgramDataNVApps })
-                File.WriteAllText(nvapps, File.ReadAllText(nvapps).Replace("<PROFILE Label=\"Crysis\">",
-                    "<PROFILE Label=\"Foo\">\n\t\t\t<APPLICATION Label=\"foo.exe\"/>\n\t\t</PROFILE>\n\t\t<PROFILE Label=\"Crysis\">"));
+            foreach (string game in new[] { "Foo", "Foo 2" })
+            {
+                string exe = App.Home + "/Games/" + game + "/" + game.Replace(" ", "").ToLower() + ".exe";
+                Directory.CreateDirectory(Path.GetDirectoryName(exe));
+                File.WriteAllText(exe, "MZ");
+                Directory.CreateDirectory(App.Home + "/Desktop");
+                File.WriteAllBytes(App.Home + "/Desktop/" + game + ".lnk", ShellLink(exe));
+                foreach (string nvapps in new[] { App.System32NVApps, App.ProgramDataNVApps })
+                    File.WriteAllText(nvapps, File.ReadAllText(nvapps).Replace("<PROFILE Label=\"Crysis\">", "<PROFILE Label=\"" + game
+                        + "\">\n\t\t\t<APPLICATION Label=\"" + Path.GetFileName(exe) + "\"/>\n\t\t</PROFILE>\n\t\t<PROFILE Label=\"Crysis\">"));
+            }
             try
             {
                 App.Start("/nosplash");
                 string xml = File.ReadAllText(App.Storage + "\\ExtendedProfile.xml");
                 Assert.Matches("<PROFILE Label=\"Foo\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>True</FoundOnSystem>", xml);
+                Assert.Matches("<PROFILE Label=\"Foo 2\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>True</FoundOnSystem>", xml);
                 Assert.Matches("<PROFILE Label=\"Crysis\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>False</FoundOnSystem>", xml);
 
                 // a rescan shows the progress bar while it runs and hides it at the end
@@ -86,7 +90,8 @@ namespace nHancerTests
             finally
             {
                 App.Stop();
-                File.Delete(link);
+                foreach (string link in Directory.GetFiles(App.Home + "/Desktop", "*.lnk"))
+                    File.Delete(link);
             }
         }
 

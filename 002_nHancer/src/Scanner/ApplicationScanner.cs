@@ -218,10 +218,10 @@ namespace nHancer.Scanner {
                 foreach (string priorPath in scanDirectories.Keys) {
                     if (recurse) {
                         // if current path is in the scan path, we are done
-                        if (path.StartsWith(priorPath, StringComparison.InvariantCultureIgnoreCase))
+                        if ((path + Path.DirectorySeparatorChar).StartsWith(priorPath + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase))
                             return;
                         // if current path is a superior of a scan path, that scan path needs to be removed
-                        if (priorPath.StartsWith(path, StringComparison.InvariantCultureIgnoreCase)) {
+                        if ((priorPath + Path.DirectorySeparatorChar).StartsWith(path + Path.DirectorySeparatorChar, StringComparison.InvariantCultureIgnoreCase)) {
                             scanDirectories.Remove(priorPath);
                             // schedule restart of loop, because we modified the list
                             removedOne = true;
