@@ -23,7 +23,7 @@ namespace nHancerTests
         public static readonly string Home = Environment.GetEnvironmentVariable("HOME");
         public static readonly string System32NVApps = Home + "/.windows/system32/\\nvapps.xml";
         public static readonly string ProgramDataNVApps = Environment.GetEnvironmentVariable("COMMON_APPDATA") + "\\NVIDIA\\nvapps.xml";
-        public static readonly string Storage = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/nHancer";
+        public static readonly string Storage = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/nHancer/";
         public const string VideoKey = @"System\CurrentControlSet\Control\Video\{D0A2F3C1-7E45-4B8A-9F21-3C6E8B1D0A57}\0000";
         public static readonly string Repo = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(App).Assembly.Location), "../../../.."));
 
@@ -45,7 +45,7 @@ namespace nHancerTests
             }
             foreach (string file in new[] { System32NVApps, ProgramDataNVApps })
                 File.Delete(file);
-            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(Storage), "nHancer*"))
+            foreach (string file in Directory.GetFiles(Storage))
                 File.Delete(file);
             Process setup = Process.Start(new ProcessStartInfo("sh", Repo + "/stubs/setup-driver.sh") { UseShellExecute = false });
             setup.WaitForExit();
@@ -206,15 +206,19 @@ namespace nHancerTests
             field.SetValue(null, control);
         }
 
-        // Waits for this file dialog of the main window (a field of MainWnd), types the file name and presses Open/Save.
-        public static void AnswerFileDialog(string dialogField, string fileName)
+        // Waits for this file dialog of the main window (a field of MainWnd), types the file name (listed: clicks the file
+        // of that name in the dialog's list, as it opened) and presses Open/Save.
+        public static void AnswerFileDialog(string dialogField, string fileName, bool listed = false)
         {
             FileDialog dialog = GetField<FileDialog>(Window, dialogField);
             Form form = null;
             WaitFor(() => (form = GetField<Form>(dialog, "form")) != null && form.Visible, "the file dialog " + dialogField);
             form.Invoke((Action)(() =>
             {
-                GetField<ComboBox>(dialog, "fileNameComboBox").Text = fileName;
+                if (listed)
+                    GetField<ListView>(dialog, "mwfFileView").Items.Cast<ListViewItem>().Single(item => item.Text == fileName).Selected = true;
+                else
+                    GetField<ComboBox>(dialog, "fileNameComboBox").Text = fileName;
                 GetField<Button>(dialog, "openSaveButton").PerformClick();
             }));
             WaitFor(() => !form.Visible, "the file dialog to close");

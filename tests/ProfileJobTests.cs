@@ -347,7 +347,8 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J12: restoring the driver-change backup offers the profile that differs from it, with "overwrite predefined"
+        // J12: restoring the driver-change backup, chosen from the list of the dialog as it opens (FileStoragePath, backups),
+        // offers the profile that differs from it, with "overwrite predefined"
         [Fact]
         public void RestoreFromBackupRevertsChangedProfile()
         {
@@ -356,7 +357,7 @@ namespace nHancerTests
             SelectProfile("Half-Life 2");
             SetVSyncOn();
             ClickMenu("menuProfileRestore");
-            App.AnswerFileDialog("RestoreFileDlg", App.Storage + "\\nvapps_backup_18618.xml");
+            App.AnswerFileDialog("RestoreFileDlg", "\\nvapps_backup_18618.xml", true);
             App.Dialog<ProfileSelect>(d =>
             {
                 Assert.Equal(new[] { "Half-Life 2" }, Listed(d, false));

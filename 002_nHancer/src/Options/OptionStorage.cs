@@ -43,7 +43,9 @@ namespace nHancer.Options
 			{
 				string path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), "nHancer");
 				Directory.CreateDirectory (path);
-				return path;
+				// the callers join "\\<file>": after the separator that is a file of this folder also under Mono,
+				// where the backslash is part of the name (Windows reads the doubled separator as one)
+				return path + Path.DirectorySeparatorChar;
 			}
 		}
 
