@@ -70,13 +70,13 @@ namespace nHancerTests
         public void SecondStartWakesTheRunningInstance()
         {
             App.Reset();
-            Process first = StartExe("/nosplash", "/tray"), second = null;
+            Process first = StartExe(null, "/nosplash", "/tray"), second = null;
             try
             {
                 App.WaitFor(() => X11.NHancerWindow() != null, "the first nHancer's window");
                 Thread.Sleep(2000);
                 Assert.False(X11.NHancerWindow(), "tray start: the window is hidden");
-                second = StartExe("/nosplash");
+                second = StartExe(null, "/nosplash");
                 Assert.True(second.WaitForExit(20000), "the second nHancer ends by itself");
                 Assert.Equal(0, second.ExitCode);
                 App.WaitFor(() => X11.NHancerWindow() == true, "the first window to show", 10);
@@ -89,13 +89,24 @@ namespace nHancerTests
             }
         }
 
-        private static Process StartExe(params string[] args)
+        // nHancer.exe in a process of its own; with ipc, as the user nobody (no administrator rights) with the support
+        // service's TMPDIR, a HOME of its own there and a copy of the X display's cookie
+        private static Process StartExe(string ipc, params string[] args)
         {
-            return Process.Start(new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
             {
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(App.System32NVApps),
-            });
+            };
+            if (ipc != null)
+            {
+                start.Arguments = "--reuid=65534 --regid=65534 --clear-groups mono " + start.Arguments;
+                start.FileName = "setpriv";
+                start.EnvironmentVariables["TMPDIR"] = ipc;
+                start.EnvironmentVariables["HOME"] = ipc + "/home";
+                start.EnvironmentVariables["XAUTHORITY"] = ipc + "/Xauthority";
+            }
+            return Process.Start(start);
         }
 
         // J17: autostart writes the Run value and turns tray mode on; a /tray start (log-on) stays in the tray;
@@ -298,50 +309,35 @@ namespace nHancerTests
             App.WaitFor(() => !App.Running, "Quit to end nHancer");
         }
 
-        // Issue #6: the support service serves the four types over IPC; a client registered as InitRemoting does
-        // (insecure channel) gets version 2503 and writes a value of the driver key through RegistrySvc
+        // Issues #6/#19: nHancer run without administrator rights (as nobody) uses the support service over IPC: its log
+        // says so, and a second start wakes the first, hidden one through the service's Wakeup
         [Fact]
         public void SupportServiceAnswersOverIpc()
         {
             App.Reset();
             string tmp = Path.GetDirectoryName(App.Home) + "/ipc";
             Directory.CreateDirectory(tmp);
-            string dir = Path.GetDirectoryName(typeof(AppJobTests).Assembly.Location);
-            string client = tmp + "/client.csx";
-            File.WriteAllText(client, @"
-using System.Runtime.Remoting; using System.Runtime.Remoting.Channels; using System.Runtime.Remoting.Channels.Ipc;
-ChannelServices.RegisterChannel(new IpcChannel(), false);
-foreach (var t in new[] { new[] { ""ServiceInfo"", ""ServiceInfo"" }, new[] { ""RegistrySvc"", ""Registry"" }, new[] { ""FileSvc"", ""File"" }, new[] { ""Wakeup"", ""Wakeup"" } })
-    RemotingConfiguration.RegisterWellKnownClientType(new WellKnownClientTypeEntry(typeof(nHancerServiceRemoting.ServiceInfo).Assembly.GetType(""nHancerServiceRemoting."" + t[0]), ""ipc://nHancerPipe/"" + t[1] + "".rem""));
-System.Console.WriteLine(""version "" + new nHancerServiceRemoting.ServiceInfo().getServiceVersion());
-var reg = new nHancerServiceRemoting.RegistrySvc();
-System.Console.WriteLine(""remote "" + RemotingServices.IsTransparentProxy(reg));
-reg.Initialize(new[] { @""" + App.VideoKey + @""" });
-reg.SetValue(""ServiceTest"", new byte[] { 1, 2, 3, 4 });
-System.Console.WriteLine(""written "" + System.Convert.ToBase64String((byte[])Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@""" + App.VideoKey + @""").GetValue(""ServiceTest"")));
-");
-            ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + dir + "/nHancerService.exe\"") { UseShellExecute = false };
+            File.Copy(Environment.GetEnvironmentVariable("XAUTHORITY"), tmp + "/Xauthority", true);
+            Process.Start("chmod", "-R a+rwX " + tmp).WaitForExit();
+            ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + Path.GetDirectoryName(Exe) + "/nHancerService.exe\"") { UseShellExecute = false };
             service.EnvironmentVariables["TMPDIR"] = tmp;
-            Process svc = Process.Start(service);
+            Process svc = Process.Start(service), first = null, second = null;
             try
             {
                 App.WaitFor(() => File.Exists(tmp + "/nHancerPipe"), "the service's pipe", 15);
-                ProcessStartInfo run = new ProcessStartInfo("csharp", "-r:System.Runtime.Remoting \"-r:" + dir + "/nHancerServiceRemoting.dll\" \"" + client + "\"")
-                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-                run.EnvironmentVariables["TMPDIR"] = tmp;
-                Process p = Process.Start(run);
-                Task<string> error = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd() + error.Result;
-                Assert.True(p.WaitForExit(30000), "the client ends");
-                Assert.True(p.ExitCode == 0, output);
-                Assert.Contains("version 2503", output);
-                Assert.Contains("remote True", output);
-                Assert.Contains("written AQIDBA==", output); // read back from the registry files by the client's process
+                first = StartExe(tmp, "/nosplash", "/tray", "/log");
+                string log = tmp + "/home/.config/nHancer/\\nHancer.log.txt";
+                App.WaitFor(() => File.Exists(log) && File.ReadAllText(log, Encoding.Unicode).Contains("Service initialized and using!"), "nHancer to use the service");
+                App.WaitFor(() => X11.NHancerWindow() != null, "the first nHancer's window");
+                Thread.Sleep(2000);
+                second = StartExe(tmp, "/nosplash");
+                Assert.True(second.WaitForExit(20000), "the second nHancer ends by itself");
+                App.WaitFor(() => X11.NHancerWindow() == true, "the first window to show", 10);
             }
             finally
             {
-                svc.Kill();
-                svc.WaitForExit();
+                foreach (Process p in new[] { svc, first, second }.Where(p => p != null && !p.HasExited))
+                    p.Kill();
             }
         }
     }

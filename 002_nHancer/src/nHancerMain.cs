@@ -1579,7 +1579,8 @@ namespace nHancer
 			}
 
 			this.trace ("Contacting nHancer Support service...");
-			ChannelServices.RegisterChannel(new IpcChannel(), true);
+			// Mono's IpcChannel cannot be registered as secure (ensureSecurity): there it is registered without
+			ChannelServices.RegisterChannel(new IpcChannel(), Type.GetType ("Mono.Runtime") == null);
 
 			WellKnownClientTypeEntry remoteServiceEntry = new WellKnownClientTypeEntry (	typeof (nHancerServiceRemoting.ServiceInfo),
 																							"ipc://nHancerPipe/ServiceInfo.rem");
