@@ -78,7 +78,8 @@ namespace nHancerTests
             return listed;
         }
 
-        // types this name into the profile list's open label editor and ends the edit as Enter does (not waiting)
+        // types this name into the profile list's open label editor and ends the edit as Enter does, or with null as Esc
+        // does (not waiting)
         static void EndLabelEdit(string name)
         {
             object itemControl = App.GetField<object>(Profiles, "item_control");
@@ -86,8 +87,22 @@ namespace nHancerTests
             App.Window.BeginInvoke((Action)(() =>
             {
                 App.GetField<Control>(itemControl, "edit_text_box").Text = name;
-                App.Call(itemControl, "EndEdit", App.GetField<ListViewItem>(itemControl, "edit_item"));
+                App.Call(itemControl, name == null ? "CancelEdit" : "EndEdit", App.GetField<ListViewItem>(itemControl, "edit_item"));
             }));
+        }
+
+        // this command of the profile list's context menu, opened by a right-click on the empty area below the profiles
+        // as Mono handles it: the list's mouse down, the context menu (its command), then the list's mouse up
+        static void RightClickEmptyArea(string menuItem)
+        {
+            object itemControl = App.GetField<object>(Profiles, "item_control");
+            App.Invoke(() =>
+            {
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, 10, Profiles.ClientSize.Height - 5, 0);
+                App.Call(itemControl, "ItemsMouseDown", itemControl, click);
+                App.Control<MenuItem>(menuItem).PerformClick();
+                App.Call(itemControl, "ItemsMouseUp", itemControl, click);
+            });
         }
 
         static void AddExe(string exe)
@@ -210,7 +225,7 @@ namespace nHancerTests
     
 
         // J8: new profile, renamed "Bar", exes bar.exe and bar2, VSync on; bad names refused; another profile's exe
-        // warned about and both shown red; exes removed; deleted
+        // warned about and both shown red; exes removed; deleted; a new profile from the empty area keeps the selection
         [Fact]
         public void ProfileCommandsNewRenameExesDelete()
         {
@@ -260,6 +275,13 @@ namespace nHancerTests
             Assert.Empty(ProfilesIn(App.ProgramDataNVApps, "Bar"));
             Assert.Empty(ProfilesIn(ExtendedProfile, "Bar"));
             Assert.DoesNotContain(App.Main.ApplicationList.Cast<AppDefinition>(), a => a.AppName == "Bar");
+
+            // New from the context menu on the empty area, the name edit ended with Esc: the new profile gets the exe
+            RightClickEmptyArea("menuProfileNew");
+            EndLabelEdit(null);
+            AddExe("baz.exe");
+            Assert.Equal("New profile", App.Invoke(() => App.Main.CurrentApplication.AppName));
+            Assert.Equal(new[] { "baz.exe" }, Assert.Single(ProfilesIn(App.ProgramDataNVApps, "New profile")).Elements("APPLICATION").Select(a => (string)a.Attribute("Label")));
             App.Stop();
         }
     

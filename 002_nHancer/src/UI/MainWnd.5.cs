@@ -150,6 +150,9 @@ namespace nHancer.UI {
 				item.Selected = item.Tag == stateInfo;
 				if (item.Selected)
 				{
+					// checkProfileSelection falls back on the focused item when a click clears the selection (Mono: the
+					// mouse-up of a right-click on the empty area comes after the context menu's command)
+					item.Focused = true;
 					item.EnsureVisible();
 				}
 			}
