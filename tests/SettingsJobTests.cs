@@ -205,11 +205,14 @@ namespace nHancerTests
         }
 
         // J9: predefined and prevented NVIDIA values are refused until "allow override" (a prevented one then after a
-        // question); the profile is then shadowed: written twice in nvapps.xml
+        // question); the profile is then shadowed: written twice in nvapps.xml, and so read back at the next start
         [Fact]
         public void PredefinedValuesAreProtectedUntilOverrideIsAllowed()
         {
             App.Reset();
+            foreach (string nvapps in new[] { App.System32NVApps, App.ProgramDataNVApps }) // WoW: a property no setting knows
+                File.WriteAllText(nvapps, File.ReadAllText(nvapps).Replace("<APPLICATION Label=\"wow.exe\"/>",
+                    "<APPLICATION Label=\"wow.exe\"/><PROPERTY Label=\"unknown_option\" Value=\"0x00000001\"/>"));
             App.Start("/nosplash");
             AppDefinition hl2 = App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "Half-Life 2");
             App.Invoke(() => hl2.Settings.InterpreteXMLProperty(new nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILEPROPERTY
@@ -234,11 +237,21 @@ namespace nHancerTests
             Assert.Contains("<APPLICATION Label=\"wow.exe\" />", shadow);
             Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", shadow);
             Assert.Contains("<PROPERTY Label=\"multichip_rendering_mode\" Value=\"0x02400005\"", shadow);
+            Assert.Contains("<PROPERTY Label=\"unknown_option\" Value=\"0x00000001\"", shadow);
 
             Select("Half-Life 2");
             Assert.Equal(Texts.ConfirmOptionPreventedReset, CheckAnswered("rdButtonsHDR", 0, DialogResult.Yes));
             Expect(("_hl2.exe:D3D_95739038", 0));
             Assert.True(hl2.Shadowed);
+            App.Stop();
+
+            // the same driver: the next start takes the shadowed profiles back as they are, with no Adapt dialog
+            App.Start("/nosplash");
+            Assert.True(App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "World of Warcraft").Shadowed);
+            Expect(("_wow.exe:D3D_60461791", 0x47814940), ("_hl2.exe:D3D_95739038", 0));
+            xml = NVApps();
+            Assert.Contains("<PROPERTY Label=\"vsync_default\" Value=\"0x47814940\"", Profile(xml, "World of Warcraft", xml.IndexOf(original) + original.Length));
+            Assert.Contains("<Shadowed>True</Shadowed>", Profile(Extended(), "World of Warcraft"));
             App.Stop();
         }
 

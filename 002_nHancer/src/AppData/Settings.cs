@@ -221,7 +221,7 @@ namespace nHancer.AppData
 		/// includePredefAsExtra: NVIDIA's values are written as they were read (the kept properties).
 		/// includePredefAsStandard: NVIDIA's values are written from the settings (with the current values).
 		/// onlyPredefsAsExtra: only the kept properties, all of them (the original entry of a shadowed profile).
-		/// suppressPreDefFlag: no PreDef/Prevent Itemtype is written.
+		/// suppressPreDefFlag: every value is written as the user's (Itemtype ""), so that it is not read back as NVIDIA's.
 		/// Properties a setting does not write and no setting knows are always kept.
 		/// </summary>
 		public FILEPROFILESETPROFILEPROPERTY[] CreateXMLProperties(bool extendedScheme, bool includePredefAsExtra,
@@ -290,8 +290,8 @@ namespace nHancer.AppData
 		private static FILEPROFILESETPROFILEPROPERTY keptProperty(FILEPROFILESETPROFILEPROPERTY p, bool suppressPreDefFlag)
 		{
 			FILEPROFILESETPROFILEPROPERTY c = cloneProperty(p);
-			if (suppressPreDefFlag && Setting.IsPredefinedItemType(c.Itemtype))
-				c.Itemtype = null;
+			if (suppressPreDefFlag)
+				c.Itemtype = "";
 			return c;
 		}
 
@@ -330,7 +330,7 @@ namespace nHancer.AppData
 				if (s.IsPredefined)
 				{
 					if (suppressPreDefFlag)
-						it = Setting.IsPredefinedItemType(it) ? null : it;
+						it = "";
 					else if (!Setting.IsPredefinedItemType(it))
 						it = s.IsPrevented && s.ModificationPrevented ? Setting.ItemTypePrevented : Setting.ItemTypePreDef;
 				}
@@ -559,13 +559,14 @@ namespace nHancer.AppData
 			}
 		}
 
-		/// <summary>The profile holds NVIDIA values (predefined settings or kept NVIDIA properties).</summary>
+		/// <summary>The profile holds NVIDIA values (predefined settings or kept NVIDIA properties, not the user's: Itemtype "").</summary>
 		public bool IncludesPredefinedSettings
 		{
 			get
 			{
-				if (predefProperties.Count > 0)
-					return true;
+				foreach (FILEPROFILESETPROFILEPROPERTY p in predefProperties)
+					if (p.Itemtype != "")
+						return true;
 				foreach (Setting s in settings)
 					if ((s.IsPredefined && s.Overridden) || s.IsPrevented)
 						return true;
