@@ -63,6 +63,13 @@ namespace nHancerTests
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Run", false);
         }
 
+        // Edits the driver's two nvapps.xml copies (after Reset), as a driver with other profiles has them.
+        public static void EditDriverNVApps(string find, string replacement)
+        {
+            foreach (string file in new[] { System32NVApps, ProgramDataNVApps })
+                File.WriteAllText(file, File.ReadAllText(file).Replace(find, replacement));
+        }
+
         // Starts nHancer with these switches and waits until its window has loaded the profiles (or nHancer ended).
         public static nHancerMain Start(params string[] args)
         {

@@ -210,9 +210,8 @@ namespace nHancerTests
         public void PredefinedValuesAreProtectedUntilOverrideIsAllowed()
         {
             App.Reset();
-            foreach (string nvapps in new[] { App.System32NVApps, App.ProgramDataNVApps }) // WoW: a property no setting knows
-                File.WriteAllText(nvapps, File.ReadAllText(nvapps).Replace("<APPLICATION Label=\"wow.exe\"/>",
-                    "<APPLICATION Label=\"wow.exe\"/><PROPERTY Label=\"unknown_option\" Value=\"0x00000001\"/>"));
+            App.EditDriverNVApps("<APPLICATION Label=\"wow.exe\"/>", // WoW: a property no setting knows
+                "<APPLICATION Label=\"wow.exe\"/><PROPERTY Label=\"unknown_option\" Value=\"0x00000001\"/>");
             App.Start("/nosplash");
             AppDefinition hl2 = App.Main.ApplicationList.Cast<AppDefinition>().Single(a => a.AppName == "Half-Life 2");
             App.Invoke(() => hl2.Settings.InterpreteXMLProperty(new nHancer.XML.NVAppsSchema.FILEPROFILESETPROFILEPROPERTY

@@ -58,16 +58,15 @@ namespace nHancerTests
         public void ScanFindsGameBehindShortcut()
         {
             App.Reset();
+            Directory.CreateDirectory(App.Home + "/Desktop");
             foreach (string game in new[] { "Foo", "Foo 2" })
             {
                 string exe = App.Home + "/Games/" + game + "/" + game.Replace(" ", "").ToLower() + ".exe";
                 Directory.CreateDirectory(Path.GetDirectoryName(exe));
                 File.WriteAllText(exe, "MZ");
-                Directory.CreateDirectory(App.Home + "/Desktop");
                 File.WriteAllBytes(App.Home + "/Desktop/" + game + ".lnk", ShellLink(exe));
-                foreach (string nvapps in new[] { App.System32NVApps, App.ProgramDataNVApps })
-                    File.WriteAllText(nvapps, File.ReadAllText(nvapps).Replace("<PROFILE Label=\"Crysis\">", "<PROFILE Label=\"" + game
-                        + "\">\n\t\t\t<APPLICATION Label=\"" + Path.GetFileName(exe) + "\"/>\n\t\t</PROFILE>\n\t\t<PROFILE Label=\"Crysis\">"));
+                App.EditDriverNVApps("<PROFILE Label=\"Crysis\">", "<PROFILE Label=\"" + game
+                    + "\">\n\t\t\t<APPLICATION Label=\"" + Path.GetFileName(exe) + "\"/>\n\t\t</PROFILE>\n\t\t<PROFILE Label=\"Crysis\">");
             }
             try
             {
