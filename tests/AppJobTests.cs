@@ -90,10 +90,10 @@ namespace nHancerTests
         }
 
         // nHancer.exe in a process of its own; with ipc, as the user nobody (no administrator rights) with the support
-        // service's TMPDIR, a HOME of its own there and a copy of the X display's cookie
+        // service's TMPDIR, a HOME of its own there, a copy of the X display's cookie and of the program folder (ipc/bin)
         private static Process StartExe(string ipc, params string[] args)
         {
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + (ipc == null ? Exe : ipc + "/bin/nHancer.exe") + "\" " + string.Join(" ", args))
             {
                 UseShellExecute = false,
                 WorkingDirectory = Path.GetDirectoryName(App.System32NVApps),
@@ -318,6 +318,7 @@ namespace nHancerTests
             string tmp = Path.GetDirectoryName(App.Home) + "/ipc";
             Directory.CreateDirectory(tmp);
             File.Copy(Environment.GetEnvironmentVariable("XAUTHORITY"), tmp + "/Xauthority", true);
+            Process.Start("cp", "-rT \"" + Path.GetDirectoryName(Exe) + "\" " + tmp + "/bin").WaitForExit(); // the checkout may lie where nobody cannot enter
             Process.Start("chmod", "-R a+rwX " + tmp).WaitForExit();
             ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + Path.GetDirectoryName(Exe) + "/nHancerService.exe\"") { UseShellExecute = false };
             service.EnvironmentVariables["TMPDIR"] = tmp;
