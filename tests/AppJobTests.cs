@@ -320,7 +320,7 @@ namespace nHancerTests
             File.Copy(Environment.GetEnvironmentVariable("XAUTHORITY"), tmp + "/Xauthority", true);
             Process.Start("cp", "-rT \"" + Path.GetDirectoryName(Exe) + "\" " + tmp + "/bin").WaitForExit(); // the checkout may lie where nobody cannot enter
             Process.Start("chmod", "-R a+rwX " + tmp).WaitForExit();
-            ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + Path.GetDirectoryName(Exe) + "/nHancerService.exe\"") { UseShellExecute = false };
+            ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + Path.GetDirectoryName(Exe) + "/nHancerService.exe\"") { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(App.System32NVApps) };
             service.EnvironmentVariables["TMPDIR"] = tmp;
             Process svc = Process.Start(service), first = null, second = null;
             try
