@@ -189,13 +189,20 @@ namespace nHancerTests
         }
 
         // J28: a global value written from outside (another process's write reaches the key's values.xml) shows in
-        // the window; a rewritten ProgramData nvapps.xml with a new profile shows in the list, ExtendedProfile.xml is rewritten
+        // the window, also after a profile's last exe was removed (its values deleted); a rewritten ProgramData nvapps.xml
+        // with a new profile shows in the list, ExtendedProfile.xml is rewritten
         [Fact]
         public void FollowsOutsideChanges()
         {
             App.Reset();
             App.Start("/nosplash");
+            ProfileJobTests.SelectProfile("Doom 3");
+            App.Invoke(() => App.Control<ListBox>("LstExecutables").SelectedItem = "doom3.exe");
+            App.ClickLater("BtnRemoveExe_Click");
+            App.AnswerMessageBox(DialogResult.Yes);
+            Thread.Sleep(1000);
             RadioButton[] vsync = App.Control<RadioButton[]>("rdButtonsVSync");
+            App.Invoke(() => App.Control<RadioButton>("RdBtnSettGlobal").Checked = true);
             Assert.True(App.Invoke(() => vsync[1].Checked));
             string values = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", App.VideoKey.Replace('\\', '/').ToLowerInvariant(), "values.xml");
             string on = Convert.ToBase64String(BitConverter.GetBytes(0x47814940u));
@@ -319,7 +326,14 @@ namespace nHancerTests
             Directory.CreateDirectory(tmp);
             File.Copy(Environment.GetEnvironmentVariable("XAUTHORITY"), tmp + "/Xauthority", true);
             Process.Start("cp", "-rT \"" + Path.GetDirectoryName(Exe) + "\" " + tmp + "/bin").WaitForExit(); // the checkout may lie where nobody cannot enter
+            // a desktop shortcut to crysis.exe, in a game folder with a sub folder nobody cannot read
+            string game = tmp + "/home/Games/Crysis";
+            Directory.CreateDirectory(game + "/locked");
+            File.WriteAllText(game + "/crysis.exe", "MZ");
+            Directory.CreateDirectory(tmp + "/home/Desktop");
+            File.WriteAllBytes(tmp + "/home/Desktop/Crysis.lnk", ShellJobTests.ShellLink(game + "/crysis.exe"));
             Process.Start("chmod", "-R a+rwX " + tmp).WaitForExit();
+            Process.Start("chmod", "700 \"" + game + "/locked\"").WaitForExit();
             ProcessStartInfo service = new ProcessStartInfo("mono", "\"" + Path.GetDirectoryName(Exe) + "/nHancerService.exe\"") { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(App.System32NVApps) };
             service.EnvironmentVariables["TMPDIR"] = tmp;
             Process svc = Process.Start(service), first = null, second = null;
@@ -329,6 +343,9 @@ namespace nHancerTests
                 first = StartExe(tmp, "/nosplash", "/tray", "/log");
                 string log = tmp + "/home/.config/nHancer/\\nHancer.log.txt";
                 App.WaitFor(() => File.Exists(log) && File.ReadAllText(log, Encoding.Unicode).Contains("Service initialized and using!"), "nHancer to use the service");
+                string extended = tmp + "/home/.config/nHancer/\\ExtendedProfile.xml";
+                App.WaitFor(() => File.Exists(extended) && Regex.IsMatch(File.ReadAllText(extended),
+                    "<PROFILE Label=\"Crysis\">(?:(?!</PROFILE>)[\\s\\S])*<FoundOnSystem>True</FoundOnSystem>"), "the scan to find crysis.exe");
                 App.WaitFor(() => X11.NHancerWindow() != null, "the first nHancer's window");
                 Thread.Sleep(2000);
                 second = StartExe(tmp, "/nosplash");

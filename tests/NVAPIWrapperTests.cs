@@ -46,12 +46,15 @@ namespace nHancerTests
             Assert.Equal(NVAPIStatus.NVAPI_END_ENUMERATION, wrapper.EnumNvidiaUnAttachedDisplayHandle(0, new NVAPIUnAttachedDisplayHandle()));
         }
 
-        // nHancer's nvAPI over the wrapper: what the start reads, and a failing status as NVAPIException
+        // nHancer's nvAPI over the wrapper: what the start reads (also when enumerated again: one card of its PCI id),
+        // and a failing status as NVAPIException
         [Fact]
         public void NvAPIEnumeratesTheGPUAndReportsFailures()
         {
             nvAPI api = new nvAPI();
             api.EnumDisplays();
+            api.EnumDisplays();
+            Assert.Equal(1, api.MaxNumOfCardsWithSamePCIId);
             NVAPIDisplay display = Assert.Single(api.DisplayList);
             Assert.Equal(@"\\.\DISPLAY1", display.DisplayName);
             Assert.Equal(18618u, display.DriverVersion);

@@ -58,7 +58,7 @@ namespace nHancerTests
         }
 
         // reading: a bare '&' and 'value=' are accepted, unknown attributes and elements go to ErrorList, profiles without
-        // a label are skipped, a broken file is not read; writing: "+" for "&" without BOM in NV format, "&amp;" with BOM
+        // a label are skipped, a broken file is not read; writing: a bare "&" without BOM in NV format, "&amp;" with BOM
         // in the extended scheme
         [Fact]
         public void XmlReadAndWriteRules()
@@ -83,7 +83,7 @@ namespace nHancerTests
             byte[] nv = File.ReadAllBytes(file);
             Assert.Equal((byte)'<', nv[0]);
             string text = File.ReadAllText(file);
-            Assert.Contains("Label=\"Tom + Jerry\"", text);
+            Assert.Contains("Label=\"Tom & Jerry\"", text);
             Assert.Contains("Number=\"00001036\"", text);
             Assert.Contains("Value=\"0x47814940\"", text);
 

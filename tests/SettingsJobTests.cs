@@ -81,6 +81,9 @@ namespace nHancerTests
             Do<NumericUpDown>("NumLODBIAS", n => n.Value = 0.5M);
             Expect(("D3D_60461791", 0x47814940), ("Ogl_DefaultSwapInterval", 0x10000001), ("Ogl_TripleBuffer", 0),
                 ("D3D_QualityEnhancements", 0), ("Ogl_QualityEnhancements", 0), ("D3D_88481200", 4), ("Ogl_TexLODBias", 8));
+            Do<NumericUpDown>("NumLODBIAS", n => n.Value = -0.5M);
+            Expect(("D3D_88481200", unchecked((uint)-4)), ("Ogl_TexLODBias", unchecked((uint)-8)));
+            Do<NumericUpDown>("NumLODBIAS", n => n.Value = 0.5M);
             Assert.Equal(0x00312E32u, Reg("OGL_308826"));
 
             // the fifteen newer setting classes

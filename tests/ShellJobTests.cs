@@ -95,7 +95,7 @@ namespace nHancerTests
         }
 
         // a minimal MS-SHLLINK file: header with HasLinkInfo, LinkInfo with a VolumeID and the LocalBasePath
-        private static byte[] ShellLink(string target)
+        internal static byte[] ShellLink(string target)
         {
             MemoryStream lnk = new MemoryStream();
             BinaryWriter w = new BinaryWriter(lnk);

@@ -1466,8 +1466,10 @@ namespace nHancer
 						switch(matchLevel)
 						{
 							case MatchLevelEnum.oneExe:
-							case MatchLevelEnum.allExes:
 								matchLevel = MatchLevelEnum.oneExeWithName;
+								break;
+							case MatchLevelEnum.allExes:
+								matchLevel = MatchLevelEnum.allExesWithName;
 								break;
 							case MatchLevelEnum.identicalExes:
 								matchLevel = MatchLevelEnum.identicalExesWithName;
@@ -1680,7 +1682,7 @@ namespace nHancer
 				{
 					return true;
 				}
-				return (this.NvAPI != null)  &&  (this.NvAPI.MaxNumOfCardsWithSamePCIId > 2);
+				return (this.NvAPI != null)  &&  (this.NvAPI.MaxNumOfCardsWithSamePCIId > 1);
 			}
 		}
 		public bool SLIEnabled

@@ -97,7 +97,7 @@ namespace nHancer.AppData {
         }
 
         public override string GetSummary(bool bAlways, Settings curSettings) {
-            if (Overridden && !bAlways)
+            if (Overridden || bAlways)
                 return Texts.SetDescrColScheme + ColorScheme;
             return "";
         }

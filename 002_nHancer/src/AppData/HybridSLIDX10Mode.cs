@@ -63,7 +63,7 @@ namespace nHancer.AppData
 		#region Public methods
 		public override string GetSummary(bool bAlways, Settings curSettings)
 		{
-			if( Overridden || (bAlways && D3DHexValue != 1))
+			if( Overridden || (bAlways && D3DHexValue != 0))
 				return Texts.SetDescrHybridSLIDX10 + D3DHexValue.ToString("x");
 			else
 				return "";

@@ -152,6 +152,10 @@ namespace nHancer.AppData
 						summary += Texts.SetDescrSLIAFR4Way; 
                         summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
 						break;
+					case 6: 
+						summary += Texts.SetDescrSLIAFR3Way; 
+                        summary += "[" + uintToXMLString(D3DHexValue) + "]"; 
+						break;
 					default: 
 						summary = summary + "[" + uintToXMLString(D3DHexValue) + "]";  
 						break;

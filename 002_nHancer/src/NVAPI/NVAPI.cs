@@ -12,6 +12,7 @@ namespace nHancer.NVAPI
         private List<NVAPIDisplay> displayList = new List<NVAPIDisplay>();
         private List<NVAPIUnAttachedDisplay> unAttachedDisplayList = new List<NVAPIUnAttachedDisplay>();
         private Dictionary<string, int> CardIDCount = new Dictionary<string,int>();
+        private HashSet<IntPtr> countedGPUs = new HashSet<IntPtr>();
         private int maxNumOfCardsWithSamePCIId;
 
         #region Constructor
@@ -57,7 +58,11 @@ namespace nHancer.NVAPI
 
             string sID = ids.extDeviceID.ToString("X");
             int cnt = CardIDCount.ContainsKey(sID) ? CardIDCount[sID] : 0;
-            cnt++;
+            IntPtr gpu;
+            unsafe { gpu = (IntPtr)physicalGPUHandle.getHandle(); }
+            // a GPU that drives several displays is met once for each of them: count it once
+            if (countedGPUs.Add(gpu))
+                cnt++;
             CardIDCount[sID] = cnt;
 
             StringBuilder fullName = new StringBuilder();
@@ -128,6 +133,8 @@ namespace nHancer.NVAPI
         {
             displayList.Clear();
             unAttachedDisplayList.Clear();
+            CardIDCount.Clear();
+            countedGPUs.Clear();
 
             int i = 0;
             NVAPIStatus ret;
@@ -182,6 +189,11 @@ namespace nHancer.NVAPI
                         name.ToString(), driverVers, logGPU));
                 }
             } while (ret == NVAPIStatus.NVAPI_OK);
+
+            if (ret != NVAPIStatus.NVAPI_END_ENUMERATION)
+            {
+                throw new NVAPIException(ret);
+            }
 
             i = 0;
             do

@@ -95,7 +95,7 @@ namespace nHancer.Registry
 
                 foreach (string name in valueNames)
                 {
-                    if (name[0] == '_')
+                    if (name.StartsWith("_"))
                         registryService.DeleteValue(name, false);
                 }
             }
@@ -130,6 +130,8 @@ namespace nHancer.Registry
             {
                 nHancerMain.Trace("deleteApplicationValues Exception: " + exeption.ToString());
             }
+
+            TemporaryActivateWatcher();
         }
 
         public string[] ColorSchemes
@@ -173,6 +175,7 @@ namespace nHancer.Registry
                                     }
                                 }
                             }
+                            devicesKey.Close();
                         }
                     }
                 }
@@ -277,6 +280,8 @@ namespace nHancer.Registry
                 return;
 
             registryChangedHandlerDeactivate = true;
+            // a reenable still pending from an earlier change must not clear the flag while we write
+            regReenableTimer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         /* deactivateWatcher is implemented to set a flag that prevents recursive registry unit refresh! */

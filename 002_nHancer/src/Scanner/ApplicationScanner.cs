@@ -95,7 +95,7 @@ namespace nHancer.Scanner {
             if (exeSet.TryGetValue(fileName, out exePaths)) {
                 foreach (string foundExe in exePaths) {
                     if (foundExe.EndsWith(exe) ||
-                       (launcher != null && launcher.Length > 0 && foundExe.EndsWith(launcher)))
+                       (launcher != null && launcher.Length > 0 && foundExe.EndsWith(launcher.ToUpperInvariant())))
                         return true;
                 }
             }
@@ -107,10 +107,11 @@ namespace nHancer.Scanner {
         /// </summary>
         private void scanGameExplorer() {
             try {
-                ManagementObjectSearcher searcher =
+                using (ManagementObjectSearcher searcher =
                     new ManagementObjectSearcher(@"ROOT\CIMV2\Applications\Games",
-                    "SELECT * FROM GAME");
-                foreach (ManagementObject game in searcher.Get()) {
+                    "SELECT * FROM GAME"))
+                using (ManagementObjectCollection games = searcher.Get())
+                foreach (ManagementObject game in games) using (game) {
                     if (backWorker.CancellationPending) return;
                     object gameInstallPath = game.GetPropertyValue("GameInstallPath");
                     if (gameInstallPath != null)
@@ -127,7 +128,7 @@ namespace nHancer.Scanner {
         /// <param name="path">the path to scan for lnk files</param>
         private void scanShortcutDir(string path) {
             try {
-                string[] links = Directory.GetFiles(path, "*.lnk", SearchOption.AllDirectories);
+                string[] links = getFiles(path, "*.lnk", true);
                 foreach (string link in links) {
                     if (backWorker.CancellationPending) return;
                     try {
@@ -156,15 +157,14 @@ namespace nHancer.Scanner {
         /// <param name="recurse">true, when sub directories should be scanned too</param>
         private void scanDirectoriesForExes(bool recurse) {
             int curDirIx = 0;
-            Regex driverExeEnd = new Regex(@"\.exe_\w+\.exe$");
+            Regex driverExeEnd = new Regex(@"\.exe_\w+\.exe$", RegexOptions.IgnoreCase);
             foreach (string path in scanDirectories.Keys) {
                 if (backWorker.CancellationPending) return;
                 curDirIx++;
                 string dirProgress = String.Format(Texts.ScanStatusDirectory, path);
                 backWorker.ReportProgress(5 + 95 * 1000 * curDirIx / scanDirectories.Count / 1000, dirProgress);
                 try {
-                    String[] exePaths = Directory.GetFiles(path, "*.exe",
-                        (recurse ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly));
+                    String[] exePaths = getFiles(path, "*.exe", recurse);
                     foreach (string exePath in exePaths) {
                         addExe(exePath);
                         // for each <name.exe>_<hash>.exe driver file we also add the target game exe name
@@ -178,6 +178,23 @@ namespace nHancer.Scanner {
                     // ignore non-existent path
                 }
             }
+        }
+
+        /// <summary>
+        /// lists the files of a directory (and of its sub directories) that match the pattern; a sub directory
+        /// that can't be read is left out, not the whole list
+        /// </summary>
+        private static string[] getFiles(string path, string pattern, bool recurse) {
+            List<string> files = new List<string>(Directory.GetFiles(path, pattern));
+            if (recurse) {
+                foreach (string dir in Directory.GetDirectories(path)) {
+                    try {
+                        files.AddRange(getFiles(dir, pattern, true));
+                    }
+                    catch (Exception) { }
+                }
+            }
+            return files.ToArray();
         }
 
         private void addExe(string path) {

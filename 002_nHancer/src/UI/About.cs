@@ -265,10 +265,11 @@ namespace nHancer.UI {
             Graphics g = this.CreateGraphics();
             double dpiScaleX = (double)g.DpiX / 96;
             double dpiScaleY = (double)g.DpiY / 96;
+            g.Dispose();
 
             GraphicsPath path = new GraphicsPath();
             offset = (int)((float)offset * dpiScaleY);
-            int left = (int)(3 * dpiScaleY);
+            int left = (int)(3 * dpiScaleX);
             int top = (int)(80 * dpiScaleY - offset);
             int right = (int)(476 * dpiScaleX);
             int bottom = (int)(491 * dpiScaleY);
@@ -279,6 +280,7 @@ namespace nHancer.UI {
             path.CloseAllFigures();  // Left
 
             this.Region = new Region(path);
+            path.Dispose();
             this.Location = new Point(baseLocation.X, baseLocation.Y + offset);
         }
         private void About_FormClosed(object sender, FormClosedEventArgs e) {

@@ -134,6 +134,7 @@ namespace nHancer.UI
                         bRebuildingUI = false;
                     }
                 }
+                return;
             }
             else
             {
@@ -143,6 +144,7 @@ namespace nHancer.UI
                     bRebuildingUI = true;
                     this.ChkBtnAAEnhance.Checked = aamode.AAEnhanceMode;
                     bRebuildingUI = false;
+                    return;
                 }
             }
 
@@ -165,6 +167,7 @@ namespace nHancer.UI
                 bRebuildingUI = true;
                 this.ChkBtnAAGamma.Checked = aamode.AAGammaMode;
                 bRebuildingUI = false;
+                return;
             }
             
             aamode.AAGammaMode = this.ChkBtnAAGamma.Checked;

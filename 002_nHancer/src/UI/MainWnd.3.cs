@@ -167,7 +167,7 @@ namespace nHancer.UI
 			}
 			if(!bComboBoxEntryFound)
 			{
-				ComboSLIDX10Mode.Text = val.ToString();
+				ComboSLIDX10Mode.Text = "0x" + val.ToString("x");
 			}
 		}
 
@@ -807,7 +807,7 @@ namespace nHancer.UI
 		private void NumLODBIAS_Changed()
 		{
 			Setting set = nHancerMainInst.CurrentSettings[SettingType.LODBIAS];
-			uint val = (uint)Math.Round(Decimal.ToDouble(this.NumLODBIAS.Value)*8);
+			uint val = (uint)(int)Math.Round(Decimal.ToDouble(this.NumLODBIAS.Value)*8);
 			if(val != set.D3DHexValue)
 			{
 				if(checkPredefinedState(set))

@@ -215,8 +215,19 @@ namespace nHancer.UI {
 				return;
 			}
 			AmbientOcclusionMode ambientOcclusionMode = this.nHancerMainInst.CurrentSettings[SettingType.AmbientOcclusionMode] as AmbientOcclusionMode;
+			if (ambientOcclusionMode == null)
+			{
+				return;
+			}
 			if (this.ChkBtnAOEnabled.Checked != (ambientOcclusionMode.D3DHexValue != 0u))
 			{
+				if (!this.checkPredefinedState(ambientOcclusionMode))
+				{
+					this.bRebuildingUI = true;
+					this.ChkBtnAOEnabled.Checked = (ambientOcclusionMode.D3DHexValue != 0u);
+					this.bRebuildingUI = false;
+					return;
+				}
 				ambientOcclusionMode.D3DHexValue = (this.ChkBtnAOEnabled.Checked ? 1u : 0u);
 				this.nHancerMainInst.SendActiveSettingChangedEvent();
 			}

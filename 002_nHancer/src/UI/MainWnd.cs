@@ -123,7 +123,7 @@ public partial class MainWnd : System.Windows.Forms.Form
     }
 
     // Transparency Supersampling
-    if (aaMode.Type == 1)
+    if (activeAAType == 1)
     {
       ChkBtnAAGamma.Checked = false;
       ComboTranspAA.SelectedIndex = 0;
@@ -136,10 +136,10 @@ public partial class MainWnd : System.Windows.Forms.Form
       enableAATrans = false;
     }
     // AA Command Enhancement Bits
-    ChkBtnAAEnhance.Checked = ((aaSetting.AAEnhanceMode && aaMode.Type != 0) || aaSetting.EnhanceOnly);  
+    ChkBtnAAEnhance.Checked = ((aaSetting.AAEnhanceMode && activeAAType != 0) || aaSetting.EnhanceOnly);  
 
     // Disable command enhancement bits for Custom AA mode
-    enableAAEnhance = (aaMode.Type == 0 && !aaSetting.EnhanceOnly == true);
+    enableAAEnhance = (activeAAType == 0 && !aaSetting.EnhanceOnly == true);
 
     // Enable AA-Controls and AA-Category Controls (if custom AA is selected)
     // But after the custom mode check to get the visual status of the enhandcement bits

@@ -149,6 +149,7 @@ namespace nHancer.UI
             Graphics graphics = CreateGraphics();
             double resX = graphics.DpiX / 96.0;
             double resY = graphics.DpiY / 96.0;
+            graphics.Dispose();
 
             var Path = new GraphicsPath();
 
@@ -182,7 +183,7 @@ namespace nHancer.UI
             Path.AddLine((int) (y1*resX), (int) (borderTop*resY), (int) (x1right*resX), (int) (borderTop*resY));
             Path.AddLine((int) (x1right*resX), (int) (borderTop*resY), (int) (y1right*resX),
                 (int) (borderBottom*resY));
-            Path.AddLine((int) (y1right*resX), (int) (borderBottom*resX), (int) ((borderXright - buttonWidth/2)*resX),
+            Path.AddLine((int) (y1right*resX), (int) (borderBottom*resY), (int) ((borderXright - buttonWidth/2)*resX),
                 (int) (borderBottom*resY));
 
             Path.AddArc((int) ((borderXright - buttonWidth)*resX), (int) ((borderBottom - 1)*resY),
@@ -198,6 +199,7 @@ namespace nHancer.UI
 
             Path.CloseAllFigures();
             Region = new Region(Path);
+            Path.Dispose();
 
             // Show the window with animation
             Opacity = 0.0;
@@ -283,7 +285,7 @@ namespace nHancer.UI
                 }
                 catch (Exception)
                 {
-                    DoClose();
+                    // the window is gone (its handle destroyed): there is nothing left to close
                 }
             }
 

@@ -105,17 +105,15 @@ namespace nHancer.XML
 			}
 			nHancerMain main = nHancerMain.GetInstance();
 			main.trace("Creating backup of original " + this.FileName + " to " + backupFileName + ".xml");
-			FileStream origStream = new FileStream(this.FileName, FileMode.Open, FileAccess.Read);
-			FileStream backupStream = new FileStream(backupFileName + ".xml", FileMode.CreateNew, FileAccess.Write);
-			
-			int length = (int)origStream.Length;
-			byte[] buffer = new byte[length];
-			
-			origStream.Read(buffer, 0, length);
-			backupStream.Write(buffer, 0, length);			
-			
-			backupStream.Close();
-			origStream.Close();
+			using (FileStream origStream = new FileStream(this.FileName, FileMode.Open, FileAccess.Read))
+			using (FileStream backupStream = new FileStream(backupFileName + ".xml", FileMode.CreateNew, FileAccess.Write))
+			{
+				int length = (int)origStream.Length;
+				byte[] buffer = new byte[length];
+				
+				origStream.Read(buffer, 0, length);
+				backupStream.Write(buffer, 0, length);
+			}
 		}
 
 		//---------
@@ -281,7 +279,7 @@ namespace nHancer.XML
 					StringBuilder sb = new StringBuilder(reader.ReadToEnd());
 					
 					//entferne die doppelte Codierung bei nVidia Profil-Anwendungen.
-					sb.Replace("&amp;", "+");
+					sb.Replace("&amp;", "&");
 
 					memStream.Close();
 					
