@@ -78,6 +78,8 @@ namespace nHancerTests
             nHancerMain main = Main = new nHancerMain();
             typeof(nHancerMain).GetField("singleInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
             SetField(main, "nvAppsFilename_ProgramData", ProgramDataNVApps);
+            // the service classes, in-process, serve the same ProgramData nvapps.xml
+            ((string[])typeof(nHancerServiceRemoting.FileSvc).GetField("nvAppsFiles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))[1] = ProgramDataNVApps;
             uiThread = new Thread(() => { NewInvokeControl(); main.Run(args); });
             uiThread.SetApartmentState(ApartmentState.STA);
             uiThread.Start();
