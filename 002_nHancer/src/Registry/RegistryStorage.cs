@@ -287,6 +287,9 @@ namespace nHancer.Registry
         /* deactivateWatcher is implemented to set a flag that prevents recursive registry unit refresh! */
         private void TemporaryActivateWatcher()
         {
+            if (baseKey == null)
+                return;
+
             // Enable after half a second
             // (Reenable the change handler)
             regReenableTimer.Change(500, Timeout.Infinite);
