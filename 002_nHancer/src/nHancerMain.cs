@@ -1747,7 +1747,8 @@ namespace nHancer
 		}
 		public bool Win7Found
 		{
-			get { return (Environment.OSVersion.Version.Major >= 6 &&
+			get { return (Environment.OSVersion.Version.Major > 6 ||
+							Environment.OSVersion.Version.Major == 6 &&
 							Environment.OSVersion.Version.Minor >= 1);
 			}
 		}

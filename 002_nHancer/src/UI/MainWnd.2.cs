@@ -806,6 +806,7 @@ namespace nHancer.UI
 
             string[] colschemes = this.nHancerMainInst.RegStorage.ColorSchemes;
 
+            string current = ComboColScheme.Text;
             ComboColScheme.Items.Clear();
             foreach (string cs in colschemes)
             {
@@ -814,7 +815,7 @@ namespace nHancer.UI
 
             if (colschemes.Length > 0)
             {
-                ComboColScheme.SelectedIndex = 0;
+                ComboColScheme.SelectedIndex = ComboColScheme.FindStringExact(current);
             }
             else
             {

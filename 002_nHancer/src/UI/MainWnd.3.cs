@@ -774,6 +774,9 @@ namespace nHancer.UI
 			}
 			catch(Exception)
 			{
+				// an emptied box is being edited: warn only of what is not hex
+				if(TxtDynTiling.Text.Length == 0)
+					return;
 				string str = Texts.OnlyHexValueAllowed;
 				MessageBox.Show(str, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}

@@ -366,7 +366,12 @@ namespace nHancer.UI {
 
         private void checkWakeup(object stateInfo) {
             if (this.InvokeRequired) {
-                this.Invoke(new checkWakeup_Delegate(this.checkWakeup), new object[] { stateInfo });
+                try {
+                    this.Invoke(new checkWakeup_Delegate(this.checkWakeup), new object[] { stateInfo });
+                }
+                catch (InvalidOperationException) {
+                    // the window was closed and disposed meanwhile
+                }
                 return;
             }
             if (Wakeup.GetInstance().GetWakeup()) {

@@ -144,7 +144,7 @@ namespace nHancer.XML
 				}
 				else
 				{
-					filestream = new FileStream(this.FileName, FileMode.Open);
+					filestream = new FileStream(this.FileName, FileMode.Open, FileAccess.Read);
 					byte[] buffer = new byte[filestream.Length];
 					filestream.Read(buffer, 0, (int)filestream.Length);
 					memStream = new MemoryStream(buffer);
