@@ -202,7 +202,6 @@ namespace nHancerTests
             App.AnswerMessageBox(DialogResult.Yes);
             Thread.Sleep(1000);
             RadioButton[] vsync = App.Control<RadioButton[]>("rdButtonsVSync");
-            App.Invoke(() => App.Control<RadioButton>("RdBtnSettGlobal").Checked = true);
             Assert.True(App.Invoke(() => vsync[1].Checked));
             string values = Path.Combine(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", App.VideoKey.Replace('\\', '/').ToLowerInvariant(), "values.xml");
             string on = Convert.ToBase64String(BitConverter.GetBytes(0x47814940u));
