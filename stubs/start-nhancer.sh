@@ -4,7 +4,7 @@
 # on PATH, on $DISPLAY or, when there is none, under xvfb-run -a. Arguments go to nHancer.exe.
 set -e
 stubs=$(cd "$(dirname "$0")" && pwd)
-exe="$stubs/../002_nHancer/bin/Debug/net48/nHancer.exe"
+exe="$stubs/../nHancer/bin/Debug/net48/nHancer.exe"
 "$stubs/setup-driver.sh"
 cd "$HOME/.windows/system32"
 export PATH="$stubs/bin:$PATH"

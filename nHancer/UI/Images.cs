@@ -4,7 +4,7 @@ using System.IO;
 namespace nHancer.UI
 {
     /// <summary>
-    ///     The program's images, embedded as nHancer.UI.Images.&lt;file&gt; (src/UI/Images).
+    ///     The program's images, embedded as nHancer.UI.Images.&lt;file&gt; (UI/Images).
     /// </summary>
     internal class Images
     {
