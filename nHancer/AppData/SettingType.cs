@@ -48,7 +48,7 @@ namespace nHancer.AppData
 		OGLMultiMonitorBuffer = 35,
 		PowerMode = 36,
 
-		// spellings of the event handlers (MainWnd.3.cs, MainWnd.4.cs)
+		// spellings of the event handlers (MainWnd.FilteringCompatibility.cs, MainWnd.OpenGLMenus.cs)
 		DriverLimits = DriverExtLimit,
 		DynamicTiling = DynTiling,
 		ForceRenderAhead = PrerenderLimit,
