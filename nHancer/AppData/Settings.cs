@@ -55,7 +55,7 @@ namespace nHancer.AppData
 				case SettingType.SysPerformance: return new SysPerfMode(this);
 				case SettingType.AnisoFilterOpt: return new AnisoFilterOptMode(this);
 				case SettingType.AnisoSampleOpt: return new AnisoSampleOptMode(this);
-				case SettingType.NegLODBIAS: return new NegLODBOASMode(this);
+				case SettingType.NegLODBIAS: return new NegLODBIASMode(this);
 				case SettingType.PrerenderLimit: return new PrerenderLimitMode(this);
 				case SettingType.ConfTextureClamp: return new ConfTextClampMode(this);
 				case SettingType.OGLSupportBits: return new OGLCompatBits(this);

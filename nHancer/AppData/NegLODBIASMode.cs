@@ -5,21 +5,21 @@ namespace nHancer.AppData
 	/// <summary>
 	/// Settings relating to the Negative LOD BIAS Override and Anisotropis Filtering Mode.
 	/// </summary>
-	public class NegLODBOASMode : Setting
+	public class NegLODBIASMode : Setting
 	{
 		
 		#region Setting overrides
 		
 		public override object Clone()
 		{
-			return new NegLODBOASMode(this);
+			return new NegLODBIASMode(this);
 		}
 		
-		public NegLODBOASMode(NegLODBOASMode src) : base(src)
+		public NegLODBIASMode(NegLODBIASMode src) : base(src)
 		{
 		}
 
-		public NegLODBOASMode(Settings settings) : base(SettingType.NegLODBIAS, settings)
+		public NegLODBIASMode(Settings settings) : base(SettingType.NegLODBIAS, settings)
 		{
 			this.D3DHexValue = 0;
 		}
