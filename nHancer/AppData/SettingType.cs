@@ -6,7 +6,6 @@ namespace nHancer.AppData
 	/// The 37 driver settings of a profile. The values 0-36 follow the order in which
 	/// MainWnd.updateSettingControls() uses them, which is also the order of the
 	/// override check boxes (overrideCheckBoxes[(int)type]); MainWnd loops over 0..36.
-	/// The seven names used by the older event handlers are aliases of the same values.
 	/// </summary>
 	public enum SettingType
 	{
@@ -46,16 +45,7 @@ namespace nHancer.AppData
 		AmbientOcclusionMode = 33,
 		OGLSingleBackDepthBuffer = 34,
 		OGLMultiMonitorBuffer = 35,
-		PowerMode = 36,
-
-		// spellings of the event handlers (MainWnd.FilteringCompatibility.cs, MainWnd.OpenGLMenus.cs)
-		DriverLimits = DriverExtLimit,
-		DynamicTiling = DynTiling,
-		ForceRenderAhead = PrerenderLimit,
-		ThreadedOpt = OGLThreading,
-		VertexPackingCategory_DirectX = HybridSLI,
-		VertexPackingCategory_DirectX10 = HybridSLIDX10,
-		VertexPackingCategory_OpenGL = HybridSLIOGL
+		PowerMode = 36
 	}
 
 	/// <summary>How serious the problems of a profile are (colour in the profile list).</summary>

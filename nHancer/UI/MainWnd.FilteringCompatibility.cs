@@ -468,7 +468,7 @@ namespace nHancer.UI
 
 		private void NumPrerender_Changed()
 		{
-			Setting set = nHancerMainInst.CurrentSettings[SettingType.ForceRenderAhead];
+			Setting set = nHancerMainInst.CurrentSettings[SettingType.PrerenderLimit];
 			uint val = (uint)this.NumPrerender.Value;
 			if(val != set.D3DHexValue)
 			{
@@ -709,7 +709,7 @@ namespace nHancer.UI
 		{
 			if((bRebuildingUI) || (nHancerMainInst.CurrentSettings == null))
 				return;
-			Setting set = nHancerMainInst.CurrentSettings[SettingType.DriverLimits];
+			Setting set = nHancerMainInst.CurrentSettings[SettingType.DriverExtLimit];
 			if(!checkPredefinedState(set))
 			{
 				bRebuildingUI = true;
@@ -757,7 +757,7 @@ namespace nHancer.UI
 		{
 			if((bRebuildingUI) || (nHancerMainInst.CurrentSettings == null))
 				return;
-			Setting set = nHancerMainInst.CurrentSettings[SettingType.DynamicTiling];
+			Setting set = nHancerMainInst.CurrentSettings[SettingType.DynTiling];
 			if(!checkPredefinedState(set))
 			{
 				bRebuildingUI = true;

@@ -49,7 +49,7 @@ namespace nHancer.UI {
 			if (this.bRebuildingUI || this.nHancerMainInst.CurrentSettings == null) {
 				return;
 			}
-			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.ThreadedOpt] as OGLThreadingMode;
+			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
 			CheckBox checkBox = sender as CheckBox;
 			if (!this.checkPredefinedState(oGLThreadingMode))
 			{
@@ -68,7 +68,7 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.ThreadedOpt] as OGLThreadingMode;
+			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
 			CheckBox checkBox = sender as CheckBox;
 			if (!this.checkPredefinedState(oGLThreadingMode))
 			{
@@ -87,7 +87,7 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.ThreadedOpt] as OGLThreadingMode;
+			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
 			CheckBox checkBox = sender as CheckBox;
 			if (!this.checkPredefinedState(oGLThreadingMode))
 			{
@@ -115,7 +115,7 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			Setting setting = this.nHancerMainInst.CurrentSettings[SettingType.VertexPackingCategory_DirectX];
+			Setting setting = this.nHancerMainInst.CurrentSettings[SettingType.HybridSLI];
 			if (!this.checkPredefinedState(setting))
 			{
 				this.bRebuildingUI = true;
@@ -142,7 +142,7 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			Setting setting = this.nHancerMainInst.CurrentSettings[SettingType.VertexPackingCategory_DirectX10];
+			Setting setting = this.nHancerMainInst.CurrentSettings[SettingType.HybridSLIDX10];
 			if (!this.checkPredefinedState(setting))
 			{
 				this.bRebuildingUI = true;
@@ -169,7 +169,7 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			Setting setting = this.nHancerMainInst.CurrentSettings[SettingType.VertexPackingCategory_OpenGL];
+			Setting setting = this.nHancerMainInst.CurrentSettings[SettingType.HybridSLIOGL];
 			if (!this.checkPredefinedState(setting))
 			{
 				this.bRebuildingUI = true;
