@@ -18,7 +18,7 @@ using Xunit;
 
 namespace nHancerTests
 {
-    // Start-up, options, outside changes, language, the support service (JOBS.md J1, J2, J17, J26-J30, issue #6).
+    // Start-up, options, outside changes, language, the support service.
     public class AppJobTests
     {
         private static readonly string Exe = typeof(nHancerMain).Assembly.Location;
@@ -45,7 +45,7 @@ namespace nHancerTests
                 return k == null ? null : k.GetValue(name);
         }
 
-        // J1: a driver below 182.00 stops the start with the WrongDriverVersion message: no window
+        // a driver below 182.00 stops the start with the WrongDriverVersion message: no window
         [Fact]
         public void OldDriverStopsTheStart()
         {
@@ -65,7 +65,7 @@ namespace nHancerTests
             }
         }
 
-        // J2: a second nHancer.exe finds the running one, wakes it and exits; the hidden (tray) window comes back
+        // a second nHancer.exe finds the running one, wakes it and exits; the hidden (tray) window comes back
         [Fact]
         public void SecondStartWakesTheRunningInstance()
         {
@@ -109,7 +109,7 @@ namespace nHancerTests
             return Process.Start(start);
         }
 
-        // J17: autostart writes the Run value and turns tray mode on; a /tray start (log-on) stays in the tray;
+        // autostart writes the Run value and turns tray mode on; a /tray start (log-on) stays in the tray;
         // tray mode off also ends autostart; the splash option is stored
         [Fact]
         public void AutoStartTrayModeAndSplashOptions()
@@ -136,7 +136,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J26: Quit stores the window bounds and the options; the next start uses them
+        // Quit stores the window bounds and the options; the next start uses them
         [Fact]
         public void QuitSavesWindowBoundsAndOptions()
         {
@@ -157,7 +157,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J27: ForceSLI, ForceHardwareID, and DisableNVDetection with ForceDriverVersion: a start without NVAPI
+        // ForceSLI, ForceHardwareID, and DisableNVDetection with ForceDriverVersion: a start without NVAPI
         [Fact]
         public void ConfigOverridesReplaceTheDetection()
         {
@@ -188,7 +188,7 @@ namespace nHancerTests
             }
         }
 
-        // J28: a global value written from outside (another process's write reaches the key's values.xml) shows in
+        // a global value written from outside (another process's write reaches the key's values.xml) shows in
         // the window, also after a profile's last exe was removed (its values deleted); a rewritten ProgramData nvapps.xml
         // with a new profile shows in the list, ExtendedProfile.xml is rewritten
         [Fact]
@@ -219,7 +219,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J29: /log writes the start-up lines in order (UTF-16), then a global change and the watcher's echo; no /log, no file
+        // /log writes the start-up lines in order (UTF-16), then a global change and the watcher's echo; no /log, no file
         [Fact]
         public void LogWritesStartUpLinesOnlyWithSwitch()
         {
@@ -249,7 +249,7 @@ namespace nHancerTests
             Assert.False(File.Exists(LogFile));
         }
 
-        // J30: Tools -> Language -> Deutsch stores the language and restarts nHancer in-process (Main's loop, the same
+        // Tools -> Language -> Deutsch stores the language and restarts nHancer in-process (Main's loop, the same
         // arguments): the new run takes the restart branch (no splash, /tray dropped) in the German UI culture, at the same place
         [Fact]
         public void LanguageSwitchRestartsInProcess()
@@ -315,7 +315,7 @@ namespace nHancerTests
             App.WaitFor(() => !App.Running, "Quit to end nHancer");
         }
 
-        // Issues #6/#19: nHancer run without administrator rights (as nobody) uses the support service over IPC: its log
+        // nHancer run without administrator rights (as nobody) uses the support service over IPC: its log
         // says so, and a second start wakes the first, hidden one through the service's Wakeup
         [Fact]
         public void SupportServiceAnswersOverIpc()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace nHancerTests
 {
-    // J1/J24: GPU detection through the wrapper, on the NVAPI stand-in
+    // GPU detection through the wrapper, on the NVAPI stand-in
     public class NVAPIWrapperTests
     {
         private readonly NVAPIWrapper wrapper = new NVAPIWrapper();

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace nHancerTests
 {
-    // The jobs on profiles and files (JOBS.md J3, J4, J8, J10-J14), worked through the main window's menus and dialogs.
+    // The jobs on profiles and files, worked through the main window's menus and dialogs.
     public class ProfileJobTests
     {
         static readonly string ExtendedProfile = App.Storage + "\\ExtendedProfile.xml";
@@ -113,7 +113,7 @@ namespace nHancerTests
             App.Invoke(() => { });
         }
 
-        // J3: a new driver version backs up the System32 nvapps.xml into FileStoragePath, once per driver
+        // a new driver version backs up the System32 nvapps.xml into FileStoragePath, once per driver
         [Fact]
         public void DriverChangeBacksUpSystem32NVApps()
         {
@@ -132,7 +132,7 @@ namespace nHancerTests
             Assert.Equal(File.ReadAllBytes(App.System32NVApps), File.ReadAllBytes(backup + "_1.xml"));
         }
 
-        // J4 (a): an unknown attribute in System32's nvapps.xml brings the warning; Cancel ends the load, "ignore" stops it
+        // an unknown attribute in System32's nvapps.xml brings the warning; Cancel ends the load, "ignore" stops it
         [Fact]
         public void XmlErrorWarningCancelsOrIsIgnoredForThisDriver()
         {
@@ -155,7 +155,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J4: the profiles come from ProgramData's nvapps.xml when it is newer, from System32's when ProgramData's holds
+        // the profiles come from ProgramData's nvapps.xml when it is newer, from System32's when ProgramData's holds
         // fewer than two profiles or is missing; with neither file nHancer ends
         [Fact]
         public void LoadsProfilesFromNewerOrFullerNVApps()
@@ -183,7 +183,7 @@ namespace nHancerTests
             }
         }
 
-        // J4 (b): a customised and a shadowed profile lost from nvapps.xml (a stock driver copy) are offered again by the
+        // a customised and a shadowed profile lost from nvapps.xml (a stock driver copy) are offered again by the
         // Adapt dialog
         [Fact]
         public void CustomisedProfileIsReappliedAfterDriverUpdate()
@@ -224,7 +224,7 @@ namespace nHancerTests
         }
     
 
-        // J8: new profile, renamed "Bar", exes bar.exe and bar2, VSync on; bad names refused; another profile's exe
+        // new profile, renamed "Bar", exes bar.exe and bar2, VSync on; bad names refused; another profile's exe
         // warned about and both shown red; exes removed; deleted; a new profile from the empty area keeps the selection
         [Fact]
         public void ProfileCommandsNewRenameExesDelete()
@@ -286,7 +286,7 @@ namespace nHancerTests
         }
     
 
-        // J10 (menu): a new profile is imported, one identical to an existing profile is not offered; a second import
+        // from the menu: a new profile is imported, one identical to an existing profile is not offered; a second import
         // finds nothing that differs
         [Fact]
         public void ImportByMenuAddsNewProfileOnce()
@@ -308,7 +308,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J10 (command line): /import with /overridepredef shows the import dialog with "overwrite predefined" ticked,
+        // from the command line: /import with /overridepredef shows the import dialog with "overwrite predefined" ticked,
         // without a splash; /quit ends nHancer after the import
         [Fact]
         public void ImportByCommandLineThenQuits()
@@ -329,7 +329,7 @@ namespace nHancerTests
             Assert.Single(ProfilesIn(App.ProgramDataNVApps, "Foo"));
         }
 
-        // J11: export of the selected customised profile: UTF-8 with BOM, extended scheme; importing it finds no difference
+        // export of the selected customised profile: UTF-8 with BOM, extended scheme; importing it finds no difference
         [Fact]
         public void ExportWritesExtendedSchemeWithBom()
         {
@@ -369,7 +369,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J12: restoring the driver-change backup, chosen from the list of the dialog as it opens (FileStoragePath, backups),
+        // restoring the driver-change backup, chosen from the list of the dialog as it opens (FileStoragePath, backups),
         // offers the profile that differs from it, with "overwrite predefined"
         [Fact]
         public void RestoreFromBackupRevertsChangedProfile()
@@ -393,7 +393,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J13: removing all custom profiles restores the driver's nvapps.xml and clears the custom registry values
+        // removing all custom profiles restores the driver's nvapps.xml and clears the custom registry values
         [Fact]
         public void RemoveAllCustomProfilesRestoresDriverProfiles()
         {
@@ -415,7 +415,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J14: Update registry writes a deleted profile value again and removes values of profiles that do not exist
+        // Update registry writes a deleted profile value again and removes values of profiles that do not exist
         [Fact]
         public void UpdateRegistryRewritesProfileValues()
         {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace nHancerTests
 {
-    // The settings jobs of JOBS.md (J5-J7, J9, J15, J16, J18), worked through the main window's controls and menus.
+    // The settings jobs, worked through the main window's controls and menus.
     public class SettingsJobTests
     {
         // waits a little for a value: the stand-in RegistryMonitor re-loads the key after a save, and while it loads,
@@ -68,7 +68,7 @@ namespace nHancerTests
         }
 
 
-        // J6: global settings of every tab, among them one of each of the fifteen newer setting classes
+        // global settings of every tab, among them one of each of the fifteen newer setting classes
         [Fact]
         public void GlobalSettingsReachRegistryAndBaseProfile()
         {
@@ -129,7 +129,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J5: Global or a profile; a profile shows its own values where overridden, the global ones greyed out elsewhere
+        // Global or a profile; a profile shows its own values where overridden, the global ones greyed out elsewhere
         [Fact]
         public void ChoosingGlobalOrProfilesSetsTheControls()
         {
@@ -155,7 +155,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J7: a profile's setting: override box + control -> _exe: values (also _exe.exe: for an exe without ".exe"; old
+        // a profile's setting: override box + control -> _exe: values (also _exe.exe: for an exe without ".exe"; old
         // values of the exe deleted whatever their case), nvapps.xml and ExtendedProfile.xml; untick -> all gone
         [Fact]
         public void ProfileSettingIsWrittenAndRemoved()
@@ -207,7 +207,7 @@ namespace nHancerTests
             return App.AnswerMessageBox(answer);
         }
 
-        // J9: predefined and prevented NVIDIA values are refused until "allow override" (a prevented one then after a
+        // predefined and prevented NVIDIA values are refused until "allow override" (a prevented one then after a
         // question); the profile is then shadowed: written twice in nvapps.xml, and so read back at the next start
         [Fact]
         public void PredefinedValuesAreProtectedUntilOverrideIsAllowed()
@@ -257,7 +257,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J15: Tools -> restore driver defaults, then "best quality": the global view and the registry follow
+        // Tools -> restore driver defaults, then "best quality": the global view and the registry follow
         [Fact]
         public void RestoreDefaultsAndBestQuality()
         {
@@ -305,7 +305,7 @@ namespace nHancerTests
                 Assert.Contains("<PROPERTY Label=\"aa_default\" Value=\"0x00000000\"", Profile(xml, "Base Profile"));
         }
 
-        // J16: the tray menu's quick settings are global, whatever the window shows, and the window follows
+        // the tray menu's quick settings are global, whatever the window shows, and the window follows
         [Fact]
         public void TrayQuickSettingsChangeGlobalValues()
         {
@@ -341,7 +341,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J18: advanced mode shows the aniso-filter optimisation group and moves the groups below it; off moves them back
+        // advanced mode shows the aniso-filter optimisation group and moves the groups below it; off moves them back
         [Fact]
         public void AdvancedModeShowsAnisoFilterGroup()
         {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace nHancerTests
 {
-    // J19-J25: scanner, help texts, splash, About, web links, GPU information, updater; and the texts they rest on.
+    // Scanner, help texts, splash, About, web links, GPU information, updater; and the texts they rest on.
     public class ShellJobTests
     {
         private static readonly string BrowserLog = App.Home + "/xdg-open.log";
@@ -52,7 +52,7 @@ namespace nHancerTests
             });
         }
 
-        // J19: desktop shortcuts lead the scanner to foo.exe and to foo2.exe in a sibling folder that begins with the
+        // desktop shortcuts lead the scanner to foo.exe and to foo2.exe in a sibling folder that begins with the
         // first one's name: both profiles are found, the others are not
         [Fact]
         public void ScanFindsGameBehindShortcut()
@@ -119,7 +119,7 @@ namespace nHancerTests
             return lnk.ToArray();
         }
 
-        // J20: a click on an option shows its help; an AA mode radio its mode's help; a link goes to the browser
+        // a click on an option shows its help; an AA mode radio its mode's help; a link goes to the browser
         [Fact]
         public void OptionClickShowsHelpAndLinksOpenBrowser()
         {
@@ -146,7 +146,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J21: without /nosplash a borderless topmost splash with the version shows and closes itself; with it none
+        // without /nosplash a borderless topmost splash with the version shows and closes itself; with it none
         [Fact]
         public void SplashShowsVersionAndClosesItself()
         {
@@ -166,7 +166,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J22: About shows its texts over the logo; its links go to the browser; a key closes both windows
+        // About shows its texts over the logo; its links go to the browser; a key closes both windows
         [Fact]
         public void AboutShowsCreditsLinksAndClosesOnKey()
         {
@@ -205,7 +205,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J23: the Help menu's links go to the browser; https is not accepted
+        // the Help menu's links go to the browser; https is not accepted
         [Fact]
         public void HelpMenuOpensWebLinks()
         {
@@ -222,7 +222,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J24: Tools > GPU information shows the stand-in GPU and saves the text to a file
+        // Tools > GPU information shows the stand-in GPU and saves the text to a file
         [Fact]
         public void GPUInfoShowsStandInGPUAndSaves()
         {
@@ -258,7 +258,7 @@ namespace nHancerTests
             App.Stop();
         }
 
-        // J25: Help > check for updates / configure start the updater with /checknow and /configure <window handle>
+        // Help > check for updates / configure start the updater with /checknow and /configure <window handle>
         [Fact]
         public void UpdateMenusStartUpdater()
         {

@@ -8,7 +8,7 @@ namespace nHancerTests
 {
     public class StartTests
     {
-        // J1/J4: the start reads the stand-in GPU and driver, the driver key's global values and the seeded profiles
+        // the start reads the stand-in GPU and driver, the driver key's global values and the seeded profiles
         [Fact]
         public void StartsWithSeededProfilesAndGlobalValues()
         {
