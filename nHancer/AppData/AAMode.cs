@@ -211,8 +211,7 @@ namespace nHancer.AppData
 		{
 			get 
 			{
-				string[] keys = {this.D3DRegKey};
-				return keys;
+				return new string[] {this.D3DRegKey};
 			} // end get
 		} // end method
 		// ***************************************************************************
@@ -220,8 +219,7 @@ namespace nHancer.AppData
 		{
 			get 
 			{
-				string[] keys = {this.D3DRegKey};
-				return keys;
+				return new string[] {this.D3DRegKey};
 			} // end get
 		} // end method
 		// ***************************************************************************
@@ -229,8 +227,7 @@ namespace nHancer.AppData
 		{
 			get 
 			{
-				byte[][] values = {this.D3DRegValue};
-				return values;
+				return new byte[][] {this.D3DRegValue};
 			} // end get
 		} // end method
 		// ***************************************************************************
@@ -255,7 +252,7 @@ namespace nHancer.AppData
 				val |= (uint)this.aaGammaMode;
 				val |= (uint)this.aaTransMode;
 				if (this.selAAMode.Type == 1 && !this.EnhanceOnly) 
-					val |= 0x10000000;
+					val |= (uint)AAEnhanceModeType.Override;
 				else if (this.selAAMode.Type != 0) 
 				{
 					if (this.aaEnhanceMode == 0)
@@ -263,7 +260,7 @@ namespace nHancer.AppData
 					val |= (uint)this.aaEnhanceMode;                          
 				} // end if
 				else if (this.EnhanceOnly)
-					val = 0x20000000;
+					val = (uint)AAEnhanceModeType.Enhance;
 				return val;
 			} // end get
 			set 
@@ -330,9 +327,9 @@ namespace nHancer.AppData
 				val[2] = uintToXMLString((uint)this.aaTransMode);                  
 
 				if (this.EnhanceOnly)
-					val[3] = uintToXMLString(0x20000000);
+					val[3] = uintToXMLString((uint)AAEnhanceModeType.Enhance);
 				else if (this.selAAMode.Type == 1)
-					val[3] = uintToXMLString(0x10000000);
+					val[3] = uintToXMLString((uint)AAEnhanceModeType.Override);
 				else if (this.selAAMode.Type == 0)
 					val[3] = uintToXMLString(0);
 				else 
@@ -459,7 +456,7 @@ namespace nHancer.AppData
 			{
 				return (this.Overridden && 
 					!this.IsPredefined &&
-					!(this.EnhanceOnly && this.D3DHexValue == 0x20000000));
+					!(this.EnhanceOnly && this.D3DHexValue == (uint)AAEnhanceModeType.Enhance));
 			} // end get
 		} // end method
 		// ***************************************************************************

@@ -3,7 +3,7 @@ using System;
 namespace nHancer.AppData
 {
     // Anisotropic filtering level: 0 = application-controlled, 1 = off, else the level (2x ... 16x).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3DOGL_AnisoLevel / aniso_level.
+    // Registry value / nvapps.xml label (assumed names): D3DOGL_AnisoLevel / aniso_level.
     public class AFMode : Setting
     {
         private static readonly uint[] levels = { 0, 1, 2, 4, 6, 8, 12, 16 };

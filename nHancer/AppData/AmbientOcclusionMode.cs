@@ -3,7 +3,7 @@ using System;
 namespace nHancer.AppData
 {
     // Ambient occlusion: D3DHexValue 0 = off, 1 = on (ChkBtnAOEnabled); AoFlags = the compatibility flags (ComboAOFlags).
-    // Registry values and nvapps.xml labels are not named by the sources: chosen as
+    // Registry values / nvapps.xml labels (assumed names):
     // D3D_AmbientOcclusion / ambient_occlusion_mode and D3D_AmbientOcclusionFlags / ambient_occlusion_flags.
     public class AmbientOcclusionMode : Setting
     {

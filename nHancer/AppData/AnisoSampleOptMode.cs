@@ -47,7 +47,7 @@ namespace nHancer.AppData
 			get
 			{
 				return new byte[][] { D3DRegValue,
-										Setting.uintToByteArray((uint)((D3DHexValue==1)?(0xA95300C4):0))};
+										Setting.uintToByteArray((D3DHexValue==1)?(0xA95300C4):0)};
 			}
 		}
 

@@ -302,8 +302,7 @@ namespace nHancer.AppData
 		{
 			try
 			{
-				string s = Texts.ResourceManager.GetString(key, Texts.Culture);
-				return s ?? fallback;
+				return Texts.ResourceManager.GetString(key, Texts.Culture) ?? fallback;
 			}
 			catch (MissingManifestResourceException)
 			{

@@ -504,7 +504,7 @@ namespace nHancer.AppData
             int chInt;
             foreach (char c in retString)
             {
-                ch = (char)c;
+                ch = c;
                 if (ch > 255)
                 {
                     chInt = ch;

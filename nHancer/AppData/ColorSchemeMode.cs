@@ -20,8 +20,7 @@ namespace nHancer.AppData {
 
         public override void CopyFrom(Setting src) {
             base.CopyFrom(src);
-            ColorSchemeMode src2 = (ColorSchemeMode)src;
-            colorScheme = src2.colorScheme;
+            colorScheme = ((ColorSchemeMode)src).colorScheme;
         }
 
         #endregion

@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Direct3D 9 control bits (combo ComboD3D9ControlBits).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3D_ControlBits / d3d9_control_bits.
+    // Registry value / nvapps.xml label (assumed names): D3D_ControlBits / d3d9_control_bits.
     public class D3D9ControlBits : Setting
     {
         public override object Clone()

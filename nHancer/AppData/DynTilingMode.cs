@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // SLI dynamic tiling: number of tile divisions (hex text TxtDynTiling).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3DOGL_DynamicTiling / dynamic_tiling.
+    // Registry value / nvapps.xml label (assumed names): D3DOGL_DynamicTiling / dynamic_tiling.
     public class DynTilingMode : Setting
     {
         public override object Clone()

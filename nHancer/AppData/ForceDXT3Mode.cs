@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Force DXT3 texture format: radio/tray index 0 = off (0), 1 = on (1).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3D_ForceDXT3 / force_dxt3.
+    // Registry value / nvapps.xml label (assumed names): D3D_ForceDXT3 / force_dxt3.
     public class ForceDXT3Mode : Setting
     {
         public override object Clone()

@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Forced mipmaps: radio index 0 = none (0), 1 = bilinear (1), 2 = trilinear (2).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3D_ForceMipMaps / force_mipmaps.
+    // Registry value / nvapps.xml label (assumed names): D3D_ForceMipMaps / force_mipmaps.
     public class ForceMipMapMode : Setting
     {
         public override object Clone()

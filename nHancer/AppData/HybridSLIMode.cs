@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Hybrid SLI mode bits for Direct3D (hex text TxtHybridMode), the counterpart of HybridSLIDX10Mode.
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3D_HybridRenderingMode / hybrid_rendering_mode.
+    // Registry value / nvapps.xml label (assumed names): D3D_HybridRenderingMode / hybrid_rendering_mode.
     public class HybridSLIMode : Setting
     {
         public override object Clone()

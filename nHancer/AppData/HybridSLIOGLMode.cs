@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Hybrid SLI mode bits for OpenGL (hex text TxtHybridModeOGL), the counterpart of HybridSLIDX10Mode.
-    // Registry value and nvapps.xml label are not named by the sources: chosen as OGL_HybridRenderingMode / hybrid_ogl_rendering_mode.
+    // Registry value / nvapps.xml label (assumed names): OGL_HybridRenderingMode / hybrid_ogl_rendering_mode.
     public class HybridSLIOGLMode : Setting
     {
         public override object Clone()

@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Multiple CPU core support for SLI configurations: radio index 0 = off (0), 1 = on (1).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3DOGL_MultiCore / multi_core_support.
+    // Registry value / nvapps.xml label (assumed names): D3DOGL_MultiCore / multi_core_support.
     public class MultiCPUMode : Setting
     {
         public override object Clone()

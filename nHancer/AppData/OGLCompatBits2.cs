@@ -1,8 +1,8 @@
 namespace nHancer.AppData
 {
     // Second set of OpenGL application support bits (combo ComboCompatBits2).
-    // Registry value and nvapps.xml label are not named by the sources: chosen after OGLCompatBits
-    // as OGL_App_SupportBits2 / ws_app_support_bits2.
+    // Registry value / nvapps.xml label (assumed names, after OGLCompatBits):
+    // OGL_App_SupportBits2 / ws_app_support_bits2.
     public class OGLCompatBits2 : Setting
     {
         public override object Clone()

@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // OpenGL multi-display/multi-GPU mode: radio index 0 = compatibility (0), 1 = multi-display performance (1), 2 = single-display performance (2).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as OGL_MultiDisplayMode / ogl_multidisplay_mode.
+    // Registry value / nvapps.xml label (assumed names): OGL_MultiDisplayMode / ogl_multidisplay_mode.
     public class OGLMultiDisplayMode : Setting
     {
         public override object Clone()

@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // OpenGL single-backbuffer depth buffer: radio index 0 = disable (0), 1 = enable (1).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as OGL_SingleBackDepthBuffer / ogl_single_backdepth_buffer.
+    // Registry value / nvapps.xml label (assumed names): OGL_SingleBackDepthBuffer / ogl_single_backdepth_buffer.
     public class OGLSingleBackDepthBufferMode : Setting
     {
         public override object Clone()

@@ -2,7 +2,7 @@ namespace nHancer.AppData
 {
     // OpenGL threading control, one value of flag bits (check boxes ChkBtnOGLCtrl*):
     // 0x1 = multi-threading on, 0x2 = multi-threading off, 0x4 = error reporting on.
-    // Registry value, nvapps.xml label and bits are not named by the sources: chosen as Ogl_ThreadControl / ogl_thread_control.
+    // Registry value / nvapps.xml label (assumed names, as are the bits): Ogl_ThreadControl / ogl_thread_control.
     public class OGLThreadingMode : Setting
     {
         private const uint ThreadingOn = 0x1;

@@ -10,7 +10,7 @@ namespace nHancer.AppData
             return new PrerenderLimitMode(this);
         }
 
-        public PrerenderLimitMode(PrerenderLimitMode src):base((Setting) src){}
+        public PrerenderLimitMode(PrerenderLimitMode src):base(src){}
         public PrerenderLimitMode(Settings settings) : base(SettingType.PrerenderLimit, settings) 
 		{
 			this.D3DHexValue = 0x00000003; // official value
@@ -79,7 +79,7 @@ namespace nHancer.AppData
             return new PowerMode(this);
         }
 
-        public PowerMode(PowerMode src):base((Setting) src){}
+        public PowerMode(PowerMode src):base(src){}
         public PowerMode(Settings settings)
             : base(SettingType.PowerMode, settings)
         {

@@ -25,8 +25,7 @@ namespace nHancer.AppData
         public override void CopyFrom(Setting src)
         {
             base.CopyFrom(src);
-            SLICompatMode convert = (SLICompatMode)src;
-            this.OGLOpts = convert.OGLOpts;
+            this.OGLOpts = ((SLICompatMode)src).OGLOpts;
         }
 
         public SLICompatMode(Settings settings)

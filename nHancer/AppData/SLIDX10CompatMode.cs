@@ -58,7 +58,7 @@ namespace nHancer.AppData
 			set
 			{
 				uint v = 0;
-				switch ((int) value)
+				switch (value)
 				{
 					case 0: v = 4; break;
 					case 1: v = 0; break;

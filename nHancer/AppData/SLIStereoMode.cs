@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // SLI stereo blit control bits (hex text TxtSLIStereo).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3DOGL_SLIStereoBlit / sli_stereo_blit.
+    // Registry value / nvapps.xml label (assumed names): D3DOGL_SLIStereoBlit / sli_stereo_blit.
     public class SLIStereoMode : Setting
     {
         public override object Clone()

@@ -458,8 +458,7 @@ namespace nHancer.AppData
 
 		public bool OverrideD3DBugWarning()
 		{
-			DialogResult res = MessageBox.Show(Texts.OverrideD3DBugWarning, "nHancer", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-			return res == DialogResult.Yes;
+			return MessageBox.Show(Texts.OverrideD3DBugWarning, "nHancer", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes;
 		}
 
 		#endregion

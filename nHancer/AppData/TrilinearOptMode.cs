@@ -1,7 +1,7 @@
 namespace nHancer.AppData
 {
     // Trilinear optimization: radio/tray index 0 = off (0), 1 = on (1).
-    // Registry value and nvapps.xml label are not named by the sources: chosen as D3DOGL_TrilinearOpt / trilinear_optimization.
+    // Registry value / nvapps.xml label (assumed names): D3DOGL_TrilinearOpt / trilinear_optimization.
     public class TrilinearOptMode : Setting
     {
         public override object Clone()

@@ -118,15 +118,15 @@ namespace nHancer.AppData
 
 		public override void SetRegValue( string key, byte[] val)
 		{
-			string key1 = key.ToUpper();
-			if( key1.Equals(D3DRegKey))
+			string upperKey = key.ToUpper();
+			if( upperKey.Equals(D3DRegKey))
 			{
 				D3DHexValue = byteArrayToUint( val );
 				Overridden = true;
 				return;
 			}
 			else 
-				if( key1.Equals("OGL_TRIPLEBUFFER"))
+				if( upperKey.Equals("OGL_TRIPLEBUFFER"))
 			{
 				TripleBuffer = (byteArrayToUint(val)==0)?OnOffType.Off : OnOffType.On;
 				Overridden = true;
