@@ -300,8 +300,7 @@ namespace nHancer.UI
             }
             if (!selected)
             {
-                string stationstr = "0x" + aabits.D3DHexValue.ToString("x");
-                this.ComboAAFeatureBits.Text = stationstr;
+                this.ComboAAFeatureBits.Text = "0x" + aabits.D3DHexValue.ToString("x");
             }
 
         }
@@ -418,8 +417,7 @@ namespace nHancer.UI
             }
             if (!selected)
             {
-                string stationstr = "0x" + aabits.D3DHexValue.ToString("x");
-                this.ComboAAFeatureBitsDX10.Text = stationstr;
+                this.ComboAAFeatureBitsDX10.Text = "0x" + aabits.D3DHexValue.ToString("x");
             }
 
         }
@@ -671,8 +669,7 @@ namespace nHancer.UI
             }
             if (!selected)
             {
-                string stationstr = "0x" + d3d9bits.D3DHexValue.ToString("x");
-                this.ComboD3D9ControlBits.Text = stationstr;
+                this.ComboD3D9ControlBits.Text = "0x" + d3d9bits.D3DHexValue.ToString("x");
             }
 
         }

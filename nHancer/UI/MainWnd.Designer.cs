@@ -248,7 +248,7 @@ namespace nHancer.UI {
             InitializeComponent();
             this.GlobalSettingsActive = true;
             this.appScanner = new ApplicationScanner(this.BackWorkerScan);
-            this.overrideCheckBoxes = new CheckBox[37];
+            this.overrideCheckBoxes = new CheckBox[Settings.SettingCount];
             this.overrideCheckBoxes[(int)SettingType.SLIGraph] = this.ChkOvrdSLIGraph;
             this.overrideCheckBoxes[(int)SettingType.SLI] = this.ChkOvrdSLI;
             this.overrideCheckBoxes[(int)SettingType.SLIDX10] = this.ChkOvrdSLIDX10;

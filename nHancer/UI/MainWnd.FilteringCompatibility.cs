@@ -96,7 +96,7 @@ namespace nHancer.UI
 				return;
 			for(int i=0; i<this.trayMenuSLI.GetLength(0); i++)
 			{
-				MenuItem itm = this.trayMenuSLI[i] as MenuItem;
+				MenuItem itm = this.trayMenuSLI[i];
 				if(itm != null)
 					itm.Checked = (sliMode.TrayMenuIndex == i);
 			}
@@ -232,8 +232,7 @@ namespace nHancer.UI
 				}
 				if(!bComboBoxEntryFound)
 				{
-					string str = Texts.OnlyHexValueAllowed;
-					MessageBox.Show(str, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					UpdateComboSLIDX10Mode(sliCompatMode);
 					return;
 				}
@@ -336,7 +335,7 @@ namespace nHancer.UI
 				return;
 			for(int i=0; i<this.trayMenuPerf.GetLength(0); i++)
 			{
-				MenuItem itm = this.trayMenuPerf[i] as MenuItem;
+				MenuItem itm = this.trayMenuPerf[i];
 				if(itm != null)
 					itm.Checked = (perfMode.TrayMenuIndex == i);
 			}
@@ -588,8 +587,7 @@ namespace nHancer.UI
 				}
 				if(!bComboBoxEntryFound)
 				{
-					string str = Texts.OnlyHexValueAllowed;
-					MessageBox.Show(str, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					UpdateComboOGLCompatBits(oglBits);
 					return;
 				}
@@ -686,8 +684,7 @@ namespace nHancer.UI
 				}
 				if(!bComboBoxEntryFound)
 				{
-					string str = Texts.OnlyHexValueAllowed;
-					MessageBox.Show(str, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					UpdateComboOGLCompatBits2(oglBits);
 					return;
 				}
@@ -777,8 +774,7 @@ namespace nHancer.UI
 				// an emptied box is being edited: warn only of what is not hex
 				if(TxtDynTiling.Text.Length == 0)
 					return;
-				string str = Texts.OnlyHexValueAllowed;
-				MessageBox.Show(str, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
 
@@ -838,12 +834,12 @@ namespace nHancer.UI
 
 		private void setActiveLODBIASTrayMenu()
 		{
-			Setting lodBiasSetting = nHancerMainInst.BaseSettings[SettingType.LODBIAS] as Setting;
+			Setting lodBiasSetting = nHancerMainInst.BaseSettings[SettingType.LODBIAS];
 			if(lodBiasSetting == null)
 				return;
 			for(int i=0; i<this.trayMenuLOD.GetLength(0); i++)
 			{
-				MenuItem itm = this.trayMenuLOD[i] as MenuItem;
+				MenuItem itm = this.trayMenuLOD[i];
 				if(itm != null)
 					itm.Checked = ((int)lodBiasSetting.D3DHexValue == (i - 4));
 			}
@@ -854,7 +850,7 @@ namespace nHancer.UI
 			MenuItem itm = sender as MenuItem;
 			if(itm == null)
 				return;
-			Setting lodBiasSetting = nHancerMainInst.BaseSettings[SettingType.LODBIAS] as Setting;
+			Setting lodBiasSetting = nHancerMainInst.BaseSettings[SettingType.LODBIAS];
 			if(lodBiasSetting == null)
 				return;
 			for(int i=0; i<this.trayMenuLOD.GetLength(0); i++)

@@ -49,16 +49,16 @@ namespace nHancer.UI {
 			if (this.bRebuildingUI || this.nHancerMainInst.CurrentSettings == null) {
 				return;
 			}
-			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
+			OGLThreadingMode threadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
 			CheckBox checkBox = sender as CheckBox;
-			if (!this.checkPredefinedState(oGLThreadingMode))
+			if (!this.checkPredefinedState(threadingMode))
 			{
 				this.bRebuildingUI = true;
-				checkBox.Checked = oGLThreadingMode.MultiThreadOff;
+				checkBox.Checked = threadingMode.MultiThreadOff;
 				this.bRebuildingUI = false;
 				return;
 			}
-			oGLThreadingMode.MultiThreadOff = checkBox.Checked;
+			threadingMode.MultiThreadOff = checkBox.Checked;
 			this.nHancerMainInst.SendActiveSettingChangedEvent();
 		}
 
@@ -68,16 +68,16 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
+			OGLThreadingMode threadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
 			CheckBox checkBox = sender as CheckBox;
-			if (!this.checkPredefinedState(oGLThreadingMode))
+			if (!this.checkPredefinedState(threadingMode))
 			{
 				this.bRebuildingUI = true;
-				checkBox.Checked = oGLThreadingMode.MultiThreadOn;
+				checkBox.Checked = threadingMode.MultiThreadOn;
 				this.bRebuildingUI = false;
 				return;
 			}
-			oGLThreadingMode.MultiThreadOn = checkBox.Checked;
+			threadingMode.MultiThreadOn = checkBox.Checked;
 			this.nHancerMainInst.SendActiveSettingChangedEvent();
 		}
 
@@ -87,16 +87,16 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			OGLThreadingMode oGLThreadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
+			OGLThreadingMode threadingMode = this.nHancerMainInst.CurrentSettings[SettingType.OGLThreading] as OGLThreadingMode;
 			CheckBox checkBox = sender as CheckBox;
-			if (!this.checkPredefinedState(oGLThreadingMode))
+			if (!this.checkPredefinedState(threadingMode))
 			{
 				this.bRebuildingUI = true;
-				checkBox.Checked = oGLThreadingMode.ErrorOn;
+				checkBox.Checked = threadingMode.ErrorOn;
 				this.bRebuildingUI = false;
 				return;
 			}
-			oGLThreadingMode.ErrorOn = checkBox.Checked;
+			threadingMode.ErrorOn = checkBox.Checked;
 			this.nHancerMainInst.SendActiveSettingChangedEvent();
 		}
 
@@ -131,8 +131,7 @@ namespace nHancer.UI {
 			}
 			catch (System.Exception)
 			{
-				string text = Texts.OnlyHexValueAllowed;
-				System.Windows.Forms.MessageBox.Show(text, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+				System.Windows.Forms.MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 			}
 		}
 
@@ -158,8 +157,7 @@ namespace nHancer.UI {
 			}
 			catch (System.Exception)
 			{
-				string text = Texts.OnlyHexValueAllowed;
-				System.Windows.Forms.MessageBox.Show(text, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+				System.Windows.Forms.MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 			}
 		}
 
@@ -185,24 +183,23 @@ namespace nHancer.UI {
 			}
 			catch (System.Exception)
 			{
-				string text = Texts.OnlyHexValueAllowed;
-				System.Windows.Forms.MessageBox.Show(text, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+				System.Windows.Forms.MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 			}
 		}
 
 		private void UpdateComboAOFlags(AmbientOcclusionMode aoMode)
 		{
-			bool flag = false;
+			bool bComboBoxEntryFound = false;
 			foreach (CompatBitEntry compatBitEntry in this.ComboAOFlags.Items)
 			{
 				if (compatBitEntry.BitMask == aoMode.AoFlags)
 				{
 					this.ComboAOFlags.SelectedItem = compatBitEntry;
-					flag = true;
+					bComboBoxEntryFound = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!bComboBoxEntryFound)
 			{
 				this.ComboAOFlags.Text = "0x" + aoMode.AoFlags.ToString("x");
 			}
@@ -254,32 +251,31 @@ namespace nHancer.UI {
 			{
 				text = text.Substring(2);
 			}
-			uint num = 0u;
+			uint val = 0u;
 			try
 			{
-				num = uint.Parse(text, System.Globalization.NumberStyles.HexNumber);
+				val = uint.Parse(text, System.Globalization.NumberStyles.HexNumber);
 			}
 			catch (System.Exception)
 			{
-				bool flag = false;
+				bool bComboBoxEntryFound = false;
 				foreach (CompatBitEntry compatBitEntry in this.ComboAOFlags.Items)
 				{
 					if (compatBitEntry.Text == this.ComboAOFlags.Text)
 					{
-						flag = true;
-						num = compatBitEntry.BitMask;
+						bComboBoxEntryFound = true;
+						val = compatBitEntry.BitMask;
 						break;
 					}
 				}
-				if (!flag)
+				if (!bComboBoxEntryFound)
 				{
-					string text2 = Texts.OnlyHexValueAllowed;
-					System.Windows.Forms.MessageBox.Show(text2, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+					System.Windows.Forms.MessageBox.Show(Texts.OnlyHexValueAllowed, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 					this.UpdateComboAOFlags(ambientOcclusionMode);
 					return;
 				}
 			}
-			if (num != ambientOcclusionMode.AoFlags)
+			if (val != ambientOcclusionMode.AoFlags)
 			{
 				if (!this.checkPredefinedState(ambientOcclusionMode))
 				{
@@ -288,7 +284,7 @@ namespace nHancer.UI {
 					this.bRebuildingUI = false;
 					return;
 				}
-				ambientOcclusionMode.AoFlags = num;
+				ambientOcclusionMode.AoFlags = val;
 				this.nHancerMainInst.SendActiveSettingChangedEvent();
 			}
 		}
@@ -382,8 +378,7 @@ namespace nHancer.UI {
 
 		private void menuHelpAbout_Click(object sender, System.EventArgs e)
 		{
-			About form_About = new About();
-			form_About.ShowDialog(this);
+			new About().ShowDialog(this);
 		}
 
 		private void menuProfileExport_Click(object sender, System.EventArgs e)
@@ -423,9 +418,9 @@ namespace nHancer.UI {
 		{
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			this.nHancerMainInst.RegStorage.DeleteAllProfiles();
-			foreach (AppDefinition current in this.nHancerMainInst.ApplicationList)
+			foreach (AppDefinition app in this.nHancerMainInst.ApplicationList)
 			{
-				this.nHancerMainInst.RegStorage.SaveApplicationSettings(current, true);
+				this.nHancerMainInst.RegStorage.SaveApplicationSettings(app, true);
 			}
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 			System.Windows.Forms.MessageBox.Show(Texts.RegistryUpdated, "nHancer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
@@ -433,8 +428,7 @@ namespace nHancer.UI {
 
 		private void menuToolsGPUInfo_Click(object sender, System.EventArgs e)
 		{
-			GPUInfoDlg gPUInfoDlg = new GPUInfoDlg();
-			gPUInfoDlg.ShowDialog();
+			new GPUInfoDlg().ShowDialog();
 		}
 
 		private void menuToolsAllowOverridePreDef_Click(object sender, System.EventArgs e)
@@ -509,10 +503,10 @@ namespace nHancer.UI {
 				return;
 			}
 			Control control = sender as Control;
-			string text = control.Tag as string;
-			if (text != null && text.Length > 0)
+			string helpCode = control.Tag as string;
+			if (helpCode != null && helpCode.Length > 0)
 			{
-				this.RTxtDescription.Rtf = nHancerMain.HelpRM.GetString(text);
+				this.RTxtDescription.Rtf = nHancerMain.HelpRM.GetString(helpCode);
 			}
 		}
 
@@ -527,18 +521,18 @@ namespace nHancer.UI {
 			{
 				return;
 			}
-			AAMode aAMode = this.nHancerMainInst.CurrentSettings[SettingType.AntiAliasing] as AAMode;
-			if (aAMode == null)
+			AAMode aaMode = this.nHancerMainInst.CurrentSettings[SettingType.AntiAliasing] as AAMode;
+			if (aaMode == null)
 			{
 				return;
 			}
 			int rdButtonIndex = this.getRdButtonIndex(this.rdButtonsAAModes, radioButton);
 			if (rdButtonIndex >= 0)
 			{
-				string aAModeHelpCode = aAMode.GetAAModeHelpCode(rdButtonIndex);
-				if (aAModeHelpCode != null && aAModeHelpCode.Length > 0)
+				string helpCode = aaMode.GetAAModeHelpCode(rdButtonIndex);
+				if (helpCode != null && helpCode.Length > 0)
 				{
-					this.RTxtDescription.Rtf = nHancerMain.HelpRM.GetString(aAModeHelpCode);
+					this.RTxtDescription.Rtf = nHancerMain.HelpRM.GetString(helpCode);
 				}
 			}
 		}
@@ -597,8 +591,7 @@ namespace nHancer.UI {
 
 		private void menuToolsRemoveCustomProfiles_Click(object sender, System.EventArgs e)
 		{
-			System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show(Texts.ConfirmDeleteCustomProfiles, "nHancer", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand);
-			if (dialogResult == System.Windows.Forms.DialogResult.Yes)
+			if (System.Windows.Forms.MessageBox.Show(Texts.ConfirmDeleteCustomProfiles, "nHancer", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Hand) == System.Windows.Forms.DialogResult.Yes)
 			{
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 				this.nHancerMainInst.RemoveAllCustomProfiles();
@@ -624,9 +617,9 @@ namespace nHancer.UI {
 			{
 				if (!profile.FoundOnSystemNew)
 				{
-					foreach (AppDefinition.ExecDefinition current2 in profile.Executables)
+					foreach (AppDefinition.ExecDefinition exe in profile.Executables)
 					{
-						if (this.nHancerMainInst.AppScanner.exeInSystem(current2.Executable, current2.Launcher))
+						if (this.nHancerMainInst.AppScanner.exeInSystem(exe.Executable, exe.Launcher))
 						{
 							profile.FoundOnSystemNew = true;
 							profile.FoundOnSystem = true;

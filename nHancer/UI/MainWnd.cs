@@ -595,12 +595,12 @@ public partial class MainWnd : System.Windows.Forms.Form
       return;
       
     int typeVal = 0;
-    for (; typeVal < 37; typeVal++)
+    for (; typeVal < AppData.Settings.SettingCount; typeVal++)
     {
       if (object.ReferenceEquals(chkBtn, overrideCheckBoxes[typeVal]))
         break;
     }
-    if (typeVal == 37)
+    if (typeVal == AppData.Settings.SettingCount)
       return; // not found!
     
     AppData.SettingType type = (AppData.SettingType)typeVal;
@@ -766,7 +766,7 @@ public partial class MainWnd : System.Windows.Forms.Form
            // Save original position, merge menu and delete old one, insert new menu at position of menuTrayAA
         int idx = MenuTrayIcon.MenuItems.IndexOf( menuTrayAA );
         if( idx >= 0 ) AAMenuIndex = idx;
-        System.Windows.Forms.MenuItem temp = (System.Windows.Forms.MenuItem)menuTrayAA.CloneMenu();               
+        System.Windows.Forms.MenuItem temp = menuTrayAA.CloneMenu();               
         for( int i = 0; i < trayMenuAAFlags.Length; i++ )
         {
           idx = menuTrayAA.MenuItems.IndexOf( trayMenuAAFlagsOrig[i] );
