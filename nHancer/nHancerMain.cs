@@ -37,7 +37,7 @@ namespace nHancer
 		public delegate void GlobalSettingRegChangedEventHandler(object source, GlobalSettingRegChangedEventArgs args);
 		public delegate void XMLRepositoryChangedEventHandler (object source, XMLRepositoryChangedEventArgs args);
 
-		private const int WS_SHOWNORMAL = 1;
+		private const int SW_SHOWNORMAL = 1;
 		[DllImport("User32.dll")]
 		private static extern bool ShowWindowAsync (IntPtr hWnd, int cmdShow);
 		[DllImport("User32.dll")]
@@ -95,27 +95,27 @@ namespace nHancer
 
 		public event ApplicationChangedEventHandler OnApplicationChangedEventHandler {
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			add { applicationChanged += (ApplicationChangedEventHandler)value; }
+			add { applicationChanged += value; }
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			remove{ applicationChanged -= (ApplicationChangedEventHandler)value; }
+			remove{ applicationChanged -= value; }
 		}
 		public event ActiveSettingChangedEventHandler OnActiveSettingChangedEventHandler {
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			add { activeSettingChanged += (ActiveSettingChangedEventHandler)value; }
+			add { activeSettingChanged += value; }
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			remove{ activeSettingChanged -= (ActiveSettingChangedEventHandler)value; }
+			remove{ activeSettingChanged -= value; }
 		}
 		public event GlobalSettingRegChangedEventHandler OnGlobalSettingRegChangedEventHandler {
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			add { globalSettingRegChanged += (GlobalSettingRegChangedEventHandler)value; }
+			add { globalSettingRegChanged += value; }
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			remove{ globalSettingRegChanged -= (GlobalSettingRegChangedEventHandler)value; }
+			remove{ globalSettingRegChanged -= value; }
 		}
 		public event XMLRepositoryChangedEventHandler OnXMLRepositoryChangedEventHandler {
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			add { xmlRepositoryChanged += (XMLRepositoryChangedEventHandler)value; }
+			add { xmlRepositoryChanged += value; }
 			[MethodImpl (MethodImplOptions.Synchronized)]
-			remove{ xmlRepositoryChanged -= (XMLRepositoryChangedEventHandler)value; }
+			remove{ xmlRepositoryChanged -= value; }
 		}
 		
 		public static nHancerMain GetInstance()
@@ -243,8 +243,7 @@ namespace nHancer
 						if (!process.Id.Equals(currentProcess.Id))
 						{
 							trace ("Another nHancer process found: Triggering process.");
-							nHancerServiceRemoting.Wakeup tmp = nHancerServiceRemoting.Wakeup.GetInstance ();
-							tmp.SetWakeup ();
+							nHancerServiceRemoting.Wakeup.GetInstance ().SetWakeup ();
 							return;
 						}
 					}
@@ -323,7 +322,7 @@ namespace nHancer
 
 				if (nHancer.Properties.Settings.Default.ForceHardwareID.Length == 0)
 				{
-					this.hardwareID = (FirstPhysicalGPU != null ? (uint) FirstPhysicalGPU.ExtDevID : 0);
+					this.hardwareID = (FirstPhysicalGPU != null ? FirstPhysicalGPU.ExtDevID : 0);
 				}
 				else
 				{
@@ -334,7 +333,7 @@ namespace nHancer
 				
 				if (nHancer.Properties.Settings.Default.ForceDriverVersion == 0)
 				{
-					this.geForceDriverVersion = (FirstDisplay != null ? (uint) FirstDisplay.DriverVersion : 0);
+					this.geForceDriverVersion = (FirstDisplay != null ? FirstDisplay.DriverVersion : 0);
 				}
 				else
 				{
@@ -522,12 +521,12 @@ namespace nHancer
 		public void SendActiveSettingChangedEvent (bool forceUpdate)
 		{
 			if (this.activeSettingChanged != null) {
-				AppData.Settings Settings = this.CurrentSettings;
-				AppDefinition AppDefinition = this.CurrentApplication;
+				AppData.Settings settings = this.CurrentSettings;
+				AppDefinition appDef = this.CurrentApplication;
 				AppData.Settings baseSettings = this.BaseSettings;
-				if (forceUpdate || (AppDefinition != null && AppDefinition.Changed) || (Settings != null && Settings.Changed) || (baseSettings != null && baseSettings.Changed)) {
+				if (forceUpdate || (appDef != null && appDef.Changed) || (settings != null && settings.Changed) || (baseSettings != null && baseSettings.Changed)) {
 					Trace ("ActiveSettingChangedEvent Sent!");
-					ActiveSettingChangedEventArgs args = new ActiveSettingChangedEventArgs(object.ReferenceEquals(Settings, BaseSettings), Settings, AppDefinition);
+					ActiveSettingChangedEventArgs args = new ActiveSettingChangedEventArgs(object.ReferenceEquals(settings, BaseSettings), settings, appDef);
 					this.activeSettingChanged(this, args);
 				}
 			}
@@ -733,8 +732,8 @@ namespace nHancer
 				importedDef.Settings.ClearPredef ();
 				
 				List<MatchLevel> matchList = FindBestMatchInAppList(importedDef, this.ApplicationList, MatchLevelEnum.nameOnly);
-				MatchLevelEnum bestMatchValABA;
-				AppDefinition bestMatch = GetSingleBestMatchFromMatchList(matchList, out bestMatchValABA);
+				MatchLevelEnum bestMatchLevel;
+				AppDefinition bestMatch = GetSingleBestMatchFromMatchList(matchList, out bestMatchLevel);
 					
 				if (bestMatch != null)
 				{
@@ -941,7 +940,7 @@ namespace nHancer
 							if (matchedByName.Count >= 1)
 							{
 								if (match.IncludesPredefinedSettings ||
-									!match.EqualsNVSettings ((object)app, true))
+									!match.EqualsNVSettings (app, true))
 								{
 									match.CopyPredefOpts(matchedByName, false, true);
 									if (app.XMLCustomizedFlag  ||  (prio == 3))
@@ -1003,12 +1002,12 @@ namespace nHancer
 						}
 						else
 						{
-							ArrayList matchedByName2 = FindProfilesWithSameName (app, true, false);
+							ArrayList matchedByName = FindProfilesWithSameName (app, true, false);
 							bool remove = false;
-							foreach (AppDefinition match in matchedByName2)
+							foreach (AppDefinition match in matchedByName)
 							{
 								int prio = match.EqualsExecutables (app);
-								if (match.EqualsNVSettings ((object)app))
+								if (match.EqualsNVSettings (app))
 								{
 									if (prio == 0  ||  prio == 1)
 									{
@@ -1039,7 +1038,7 @@ namespace nHancer
 						{
 							AppDefinition match = matchedBySameExec [0] as AppDefinition;
 							int prio = match.EqualsExecutables (app);
-							if (match != null  &&  match.EqualsNVSettings ((object)app, true))
+							if (match != null  &&  match.EqualsNVSettings (app, true))
 							{
 								if (prio == 0  ||  prio == 1)
 								{
@@ -1280,7 +1279,7 @@ namespace nHancer
 		{
 			get
 			{
-				return (object) this.CurrentSettings == (object) this.baseSettings;
+				return this.CurrentSettings == this.baseSettings;
 			}
 		}
 
@@ -1379,9 +1378,9 @@ namespace nHancer
 				if (elem.IsBaseProfile)
 					continue;
 				
-				MatchLevelEnum MatchLevelEnum = compareExecutables (appDef, elem);
-				if (MatchLevelEnum >= MatchLevelEnum.allExes  || 
-					!completeMatch &&  MatchLevelEnum >= MatchLevelEnum.oneExe)
+				MatchLevelEnum matchLevel = compareExecutables (appDef, elem);
+				if (matchLevel >= MatchLevelEnum.allExes  || 
+					!completeMatch &&  matchLevel >= MatchLevelEnum.oneExe)
 				{
 					List.Add (elem);
 				}
@@ -1511,14 +1510,14 @@ namespace nHancer
 		public ArrayList FindProfilesWithSameName (string name)
 		{
 			ArrayList List = new ArrayList();
-			string nameUppered = name.Trim();
+			string trimmedName = name.Trim();
 
 			foreach(AppDefinition elem in this.ApplicationList)
 			{
 				if (elem.IsBaseProfile)
 					continue;
 				
-				if (elem.AppName.Trim().Equals (nameUppered))
+				if (elem.AppName.Trim().Equals (trimmedName))
 				{
 					List.Add (elem);
 				}
@@ -1648,7 +1647,7 @@ namespace nHancer
 
 		public void HandleRunningInstance (Process instance)
 		{
-			ShowWindowAsync(instance.MainWindowHandle, WS_SHOWNORMAL);
+			ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNORMAL);
 			SetForegroundWindow(instance.MainWindowHandle);
 		}
 
@@ -1760,12 +1759,12 @@ namespace nHancer
 		
 		public NVAPIDisplay FirstDisplay
 		{
-			get { return (this.NvAPI != null  &&  this.NvAPI.DisplayList.Count > 0 ? this.NvAPI.DisplayList[0] as NVAPIDisplay : null); }
+			get { return (this.NvAPI != null  &&  this.NvAPI.DisplayList.Count > 0 ? this.NvAPI.DisplayList[0] : null); }
 		}
 		
 		public NVAPILogicalGPU FirstLogicalGPU
 		{
-			get { return (this.FirstDisplay != null ? this.FirstDisplay.LogicalGPU as NVAPILogicalGPU : null); }
+			get { return (this.FirstDisplay != null ? this.FirstDisplay.LogicalGPU : null); }
 		}
 		
 		public NVAPIPhysicalGPU FirstPhysicalGPU

@@ -45,8 +45,7 @@ namespace nHancer.UI
             labVersion.Text = nHancerMain.Version;
             timeOut = Timeout;
 
-            TimerCallback cb = autoCloseCallback;
-            autoCloseTimer = new System.Threading.Timer(cb, null, -1, -1);
+            autoCloseTimer = new System.Threading.Timer(autoCloseCallback, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
         }
 
 
@@ -215,7 +214,7 @@ namespace nHancer.UI
 
             if (timeOut > 0)
             {
-                autoCloseTimer.Change(timeOut, -1);
+                autoCloseTimer.Change(timeOut, Timeout.Infinite);
             }
         }
 
@@ -305,7 +304,7 @@ namespace nHancer.UI
         {
             if (autoCloseTimer != null)
             {
-                autoCloseTimer.Change(-1, -1);
+                autoCloseTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 autoCloseTimer.Dispose();
             }
         }
