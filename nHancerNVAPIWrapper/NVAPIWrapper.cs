@@ -50,10 +50,7 @@ namespace nHancerNVAPIWrapper
         // Getter for NVAPI Handle
         public unsafe NvUnAttachedDisplayHandle__ *getHandle()
         {
-            NvUnAttachedDisplayHandle__ *value;
-
-            value = handle;
-            return (value);
+            return (handle);
         }
     }
 
@@ -122,10 +119,10 @@ namespace nHancerNVAPIWrapper
 
         public unsafe void setData(NV_DISPLAY_DRIVER_VERSION* data)
         {
-            drvVersion = (UInt32)((*(int*)(((byte*)data) + 4)));
-            build = (UInt32)((*(int*)(((byte*)data) + 8)));
-            BuildBranchString = Marshal.PtrToStringAnsi((IntPtr)((void*)(((byte*)data) + 12)));
-            AdapterString = Marshal.PtrToStringAnsi((IntPtr)((void*)(((byte*)data) + 76)));
+            drvVersion = data->drvVersion;
+            build = data->bldChangeListNum;
+            BuildBranchString = Marshal.PtrToStringAnsi((IntPtr)data->szBuildBranchString);
+            AdapterString = Marshal.PtrToStringAnsi((IntPtr)data->szAdapterString);
         }
     }
 

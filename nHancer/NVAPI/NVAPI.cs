@@ -78,14 +78,14 @@ namespace nHancer.NVAPI
             {
                 throw new NVAPIException(ret);
             }
-            NVAPISystemType systemType = (NVAPISystemType)(int)uintWrapper.value;
+            NVAPISystemType systemType = (NVAPISystemType)uintWrapper.value;
 
             ret = wrapper.GPU_GetGPUType(physicalGPUHandle, uintWrapper);
             if (ret != NVAPIStatus.NVAPI_OK)
             {
                 throw new NVAPIException(ret);
             }
-            NVAPIGPUType GPUType = (NVAPIGPUType)(int)uintWrapper.value;
+            NVAPIGPUType GPUType = (NVAPIGPUType)uintWrapper.value;
 
             ret = wrapper.GPU_GetPhysicalFrameBufferSize(
                 physicalGPUHandle, uintWrapper);
@@ -119,12 +119,10 @@ namespace nHancer.NVAPI
             }
             UInt32 currPCIEDownstreamWidth = uintWrapper.value;
 
-            NVAPIPhysicalGPU physGPU = new NVAPIPhysicalGPU(
+            return new NVAPIPhysicalGPU(
                 physicalGPUHandle, fullName.ToString(), ids, systemType,
                 GPUType, physicalFrameBufferSize, virtualFrameBufferSize,
                 VBiosVersionString.ToString(), currPCIEDownstreamWidth);
-
-            return physGPU;
         } 
         #endregion
 

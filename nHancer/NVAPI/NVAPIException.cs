@@ -15,8 +15,7 @@ namespace nHancer.NVAPI {
 
         public override string Message {
             get {
-                NVAPIStatus s = status;
-                switch (s) {
+                switch (status) {
                     case NVAPIStatus.NVAPI_OK: return "Success";
                     case NVAPIStatus.NVAPI_ERROR: return "Generic error";
                     case NVAPIStatus.NVAPI_LIBRARY_NOT_FOUND: return "nvapi.dll can not be loaded";
